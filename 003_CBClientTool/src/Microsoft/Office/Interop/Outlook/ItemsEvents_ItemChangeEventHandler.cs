@@ -1,0 +1,7 @@
+using System.Runtime.InteropServices;
+
+namespace Microsoft.Office.Interop.Outlook
+{
+        [TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.ItemsEvents_ItemChangeEventHandler")]
+		public delegate void ItemsEvents_ItemChangeEventHandler([In] [MarshalAs(UnmanagedType.IDispatch)] object Item);
+}

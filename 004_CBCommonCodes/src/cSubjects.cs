@@ -1,0 +1,14 @@
+namespace CBCommonCodes
+{
+    public class cSubjects
+    {
+        #region properties
+
+        public string SubjectName
+        {
+            get;
+            set;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,7 @@
+using System.CodeDom.Compiler;
+
+namespace taltadex.ErrorHandling
+{
+    [GeneratedCode("System.Web.Services", "4.0.30319.17929")]
+    public delegate void WriteLogJSCompletedEventHandler(object sender, WriteLogJSCompletedEventArgs e);
+}

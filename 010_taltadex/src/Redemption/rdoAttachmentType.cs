@@ -1,0 +1,13 @@
+using System.Runtime.InteropServices;
+
+namespace Redemption
+{
+    [TypeIdentifier("2d5e2d34-bed5-4b9f-9793-a31e26e6806e", "Redemption.rdoAttachmentType")]
+    public enum rdoAttachmentType
+    {
+        olByValue = 1,
+        olByReference = 4,
+        olEmbeddedItem = 5,
+        olOLE = 6
+    }
+}

@@ -1,0 +1,7 @@
+using System.CodeDom.Compiler;
+
+namespace taltadex.Registration
+{
+    [GeneratedCode("System.Web.Services", "4.0.30319.17929")]
+    public delegate void SaveLicenseCompletedEventHandler(object sender, SaveLicenseCompletedEventArgs e);
+}

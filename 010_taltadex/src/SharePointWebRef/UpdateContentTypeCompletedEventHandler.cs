@@ -1,0 +1,7 @@
+using System.CodeDom.Compiler;
+
+namespace taltadex.SharePointWebRef
+{
+    [GeneratedCode("System.Web.Services", "4.0.30319.17929")]
+    public delegate void UpdateContentTypeCompletedEventHandler(object sender, UpdateContentTypeCompletedEventArgs e);
+}

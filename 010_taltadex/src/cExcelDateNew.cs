@@ -1,0 +1,13 @@
+/*
+ * Holds a spreadsheet column range and whether dates there use full format.
+ */
+using Microsoft.Office.Interop.Excel;
+
+namespace taltadex
+{
+    public class cExcelDateNew
+    {
+        public string ColumnRange { get; set; }
+        public bool FullDateFormat { get; set; }
+    }
+}
