@@ -23,9 +23,13 @@ namespace SetupActions
         public bool Prompt()
         {
             _form = new frmDialog(_productName, _MessagetoDisplay);
+            try
+            {
             _mainWindowHanle = FindWindow(null, _productName + " Setup");
             if (_mainWindowHanle == IntPtr.Zero)
                 _mainWindowHanle = FindWindow("#32770", _productName);
+            }
+            catch (TypeLoadException) { } // no user32 FindWindow (Mono): no setup window found, the dialog has no owner
             return ShowDialog();
         }
 

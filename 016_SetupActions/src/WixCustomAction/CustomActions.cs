@@ -595,7 +595,7 @@ namespace WixCustomAction
 
                 objCrpto = new cCryptographer();
                 //Set in Old key
-                string ValueName = objCrpto.Encrypt(strProductName + "New");
+                string ValueName = objCrpto.Encrypt(strProductName);
                 //Set in New key
                 string ValueName_New = objCrpto.Encrypt(strProductName + "Upgrade");
                 Object regKeyValue = null;
