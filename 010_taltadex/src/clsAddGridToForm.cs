@@ -233,7 +233,8 @@ namespace taltadex
         public enum GridEditEvent
         {
             OnSingleClick = 0,
-            OnDoubleClick = 1
+            OnDoubleClick = 1,
+            CellValueChanged = 2
         }
 
         /// <summary>

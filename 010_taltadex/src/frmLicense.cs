@@ -106,6 +106,7 @@ namespace taltadex
                 InitializeComponent();
             }
             public frmLicense(Icon icon1, Bitmap bitmap, Icon icon2, Icon icon3, string p1, string p2, string p3, string p4, string ClientDateTime, cCommonFunctions.RegStatus regStatus, string p5, string p6, string CBKeyFormat, string p7)
+                : this(icon1, bitmap, icon2.ToBitmap(), icon3.ToBitmap(), p1, p2, p3, p4, ClientDateTime, regStatus, p5, p6, CBKeyFormat, p7, false)
             {
                 this.icon1 = icon1;
                 this.bitmap = bitmap;
