@@ -185,7 +185,7 @@ namespace taltadex
                 {
                     if (app == null)
                     {
-                        Type T = Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046"));
+                        Type T = typeof(Excel.ApplicationClass);
                         app = (Excel.Application)Activator.CreateInstance(T);
 
 

@@ -178,7 +178,7 @@ namespace taltadex
                 dynamic objWord;
                 try
                 {
-                    System.Type wordType = System.Type.GetTypeFromProgID("Word.Application");
+                    System.Type wordType = typeof(Microsoft.Office.Interop.Word.ApplicationClass);
                     objWord = System.Activator.CreateInstance(wordType);
                     wordType = null;
                 }

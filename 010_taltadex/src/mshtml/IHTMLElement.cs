@@ -10,7 +10,7 @@ namespace mshtml
     public interface IHTMLElement
     {
         [DispId(-2147417094)]
-        object document
+        dynamic document
         {
             [DispId(-2147417094)]
             [MethodImpl(MethodImplOptions.InternalCall)]
