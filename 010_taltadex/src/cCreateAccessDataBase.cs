@@ -94,12 +94,12 @@ namespace taltadex
             {
                 if (cCommonFunctions.Is64Bit)
                 {
-                    objAccess = (Microsoft.Office.Interop.Access.Application)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("73A4C9C1-D68D-11D0-98BF-00A0C90DC8D9")));
+                    objAccess = new Microsoft.Office.Interop.Access.Application();
                     dbdCurrDb = objAccess.DBEngine.CreateDatabase(strPath, ";LANGID=0x0409;CP=1252;COUNTRY=0", DatabaseTypeEnum.dbVersion40);
                 }
                 else
                 {
-                    cat = (ADOX.Catalog)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("00000602-0000-0010-8000-00AA006D2EA4")));
+                    cat = new ADOX.Catalog();
                     string strProvider = "";
                     strProvider = "Provider=Microsoft.Jet.OLEDB.4.0;";
                     strProvider = strProvider + "Data Source=" + strPath + ";";
@@ -142,7 +142,7 @@ namespace taltadex
 
             try
             {
-                objADOXTable = (ADOX.Table)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("00000609-0000-0010-8000-00AA006D2EA4")));
+                objADOXTable = new ADOX.Table();
                 objADOXTable.Name = strTableName;
                 cat.Tables.Append(objADOXTable);
             }
@@ -196,7 +196,7 @@ namespace taltadex
 
             try
             {
-                ADOX.Column objADOXColumn = (ADOX.Column)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("0000061B-0000-0010-8000-00AA006D2EA4")));
+                ADOX.Column objADOXColumn = new ADOX.Column();
                 objADOXColumn.Name = FieldName;
                 objADOXColumn.Type = ADOX.DataTypeEnum.adVarWChar;
                 objADOXColumn.ParentCatalog = cat;
@@ -239,7 +239,7 @@ namespace taltadex
 
             try
             {
-                ADOX.Column objADOXColumn     = (ADOX.Column)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("0000061B-0000-0010-8000-00AA006D2EA4")));
+                ADOX.Column objADOXColumn     = new ADOX.Column();
                 objADOXColumn.Name = strIDName;
                 objADOXColumn.Type = ADOX.DataTypeEnum.adInteger;
 
@@ -383,7 +383,7 @@ namespace taltadex
 
             try
             {
-                ADOX.Column objADOXColumn     = (ADOX.Column)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("0000061B-0000-0010-8000-00AA006D2EA4")));
+                ADOX.Column objADOXColumn     = new ADOX.Column();
                 objADOXColumn.Name            = strFieldName;
                 objADOXColumn.Type            = ColumnDataType;
 
