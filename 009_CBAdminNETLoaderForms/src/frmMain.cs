@@ -17,6 +17,8 @@ using System.Windows.Forms;
 using CBCommonCodes;
 using taltadex;
 using Microsoft.Office.Interop.Outlook;
+using Exception = System.Exception;
+using Application = System.Windows.Forms.Application;
 using Microsoft.Win32;
 using System.Linq;
 using System.Collections.Generic;

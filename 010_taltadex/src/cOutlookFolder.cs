@@ -1,5 +1,6 @@
 using System;
 using Microsoft.Office.Interop.Outlook;
+using Exception = System.Exception;
 using System.Diagnostics;
 
 namespace taltadex

@@ -1,5 +1,6 @@
 namespace KanbanTaskManager
 {
+    using Outlook = Microsoft.Office.Interop.Outlook;
     public class AddinExpressUtils
     {
         /// <summary>

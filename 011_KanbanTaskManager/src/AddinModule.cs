@@ -1,5 +1,6 @@
 namespace KanbanTaskManager
 {
+    using Outlook = Microsoft.Office.Interop.Outlook;
     using AddinExpress.MSO;
     using AddinExpress.OL;
     using taltadex;

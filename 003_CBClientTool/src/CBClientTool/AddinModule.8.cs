@@ -9,6 +9,7 @@ using Microsoft.Win32;
 using AddinExpress.MSO;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Outlook;
+using Exception = System.Exception;
 using taltadex;
 using System.Security.Cryptography;
 using taltadex.OutlookCode;

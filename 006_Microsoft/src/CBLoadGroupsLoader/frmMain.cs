@@ -10,6 +10,7 @@ using System.Diagnostics;
 using taltadex;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Outlook;
+using Exception = System.Exception;
 using CBCommonCodes;
 using System;
 using System.Linq;
