@@ -3,8 +3,8 @@ namespace Microsoft.Office.Interop.Outlook
 {
     public enum OlDefaultFolders
     {
-        olFolderDeletedItems = 3, olFolderOutbox = 4, olFolderSentMail = 5, olFolderInbox = 6, olFolderCalendar = 9,
-        olFolderContacts = 10, olFolderTasks = 13, olFolderDrafts = 16, olPublicFoldersAllPublicFolders = 18
+        olFolderDeletedItems = 3, olFolderSentMail = 5, olFolderInbox = 6, olFolderCalendar = 9, olFolderTasks = 13,
+        olFolderDrafts = 16, olPublicFoldersAllPublicFolders = 18
     }
 
     public enum OlItemType { olMailItem = 0, olAppointmentItem = 1, olTaskItem = 3, olPostItem = 6 }

@@ -262,7 +262,6 @@ namespace Microsoft.Office.Interop.Outlook
         string To { get; set; }
         string HTMLBody { get; set; }
         OlBodyFormat BodyFormat { get; set; }
-        void Send();
     }
 
     public interface MailItem : _MailItem { }

@@ -224,14 +224,6 @@ namespace Microsoft.Office.Interop.Outlook
     {
         public string To { get => Get("To", ""); set => Set("To", value); }
         public OlBodyFormat BodyFormat { get => Get("BodyFormat", OlBodyFormat.olFormatHTML); set => Set("BodyFormat", (int)value); }
-
-        /// <summary>Sends the mail: it goes into the sender's Sent Items.</summary>
-        public void Send()
-        {
-            Set("SentOn", DateTime.Now);
-            d.FolderID = FileStore.DefaultFolder(FileStore.Mailbox(FileStore.UserName).StoreID, 5).EntryID;
-            Save();
-        }
     }
 
     public class ContactItemClass : OutlookItem, _ContactItem
