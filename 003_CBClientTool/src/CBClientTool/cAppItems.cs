@@ -1,3 +1,4 @@
+using MAPIFolder = Microsoft.Office.Interop.Outlook.MAPIFolder;
 using Microsoft.Office.Interop.Outlook;
 using System;
 using System.Runtime.InteropServices;

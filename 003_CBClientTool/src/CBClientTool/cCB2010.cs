@@ -1,3 +1,4 @@
+using MAPIFolder = Microsoft.Office.Interop.Outlook.MAPIFolder;
 using System;
 using System.Collections.Generic;
 using Microsoft.Office.Interop.Outlook;
