@@ -49,6 +49,31 @@ namespace taltadex
             _Comment = comment;
             CaptureError();
         }
+        public cErrorHandling(System.Diagnostics.StackTrace trace, Exception NewException) : this(trace, NewException, false)
+        {
+        }
+        /// <summary>
+        /// Reads the failing method, line and message from the trace and the exception, writes them
+        /// to the log (the error report) and sets cCommonFunctions.ErrorStateProperty to Error.
+        /// </summary>
+        private void CaptureError()
+        {
+            try
+            {
+                cCommonFunctions.ErrorStateProperty = cCommonFunctions.ErrorState.Error;
+                StackFrame objFrame = objtrace == null ? null : objtrace.GetFrame(0);
+                MethodBase objMethod = objFrame == null ? null : objFrame.GetMethod();
+                strFunction = objMethod == null ? "" : objMethod.Name;
+                ClassName = objMethod == null || objMethod.DeclaringType == null ? "" : objMethod.DeclaringType.FullName;
+                _line = objFrame == null ? "" : objFrame.GetFileLineNumber().ToString();
+                ErrorMessage = objException == null ? "" : objException.ToString();
+                UserName = cCommonFunctions.CurrentUser;
+                OSVersion = Environment.OSVersion.VersionString;
+                OutlookVersion = cCommonFunctions.ObjOutlookVersion.ToString();
+                new cErrorHandling(true).CreatLog(strFunction, ClassName, "Line " + _line + ": " + ErrorMessage + " (" + ProductName + " " + cCommonFunctions.ApplicationVersion + ", Outlook " + OutlookVersion + ", " + OSVersion + ")", Comments);
+            }
+            catch { }
+        }
         public cErrorHandling(bool StartLogging)
         {
             if (string.IsNullOrEmpty(ProductName)) { ProductName = GetProductName(); }

@@ -5,7 +5,7 @@ using Microsoft.Office.Interop.Excel;
 
 namespace taltadex
 {
-    public class cExcelDateNew
+    public class cExcelDate
     {
         public string ColumnRange { get; set; }
         public bool FullDateFormat { get; set; }
