@@ -13,7 +13,7 @@ using System.Web.Script.Serialization;
  
 namespace taltadex
 {
-    public class cRedemption 
+    public partial class cRedemption 
     {
 
  

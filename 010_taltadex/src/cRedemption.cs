@@ -11,7 +11,7 @@ using System.Windows.Forms;
 namespace taltadex
 {
 
-    public class cRedemption
+    public partial class cRedemption
     {
         private const string SAFETYCODE = "SwedishSafetyCode";
 
