@@ -582,7 +582,7 @@ namespace taltadex
             return objOutlookVersion;
 
         }
-        public OL.MAPIFolder trytoLoadFolderbyIDorPath(string EntryId, string StoreId, string FolderPath)
+        public OL.MAPIFolder trytoLoadFolderbyIDorPath(string EntryId, string StoreId = "", string FolderPath = "")
         {
             if (!cCommonFunctions.LogAndCheck("trytoLoadFolderbyIDorPath", "taltadex.OutlookCode.cOutlookCode"))
             {

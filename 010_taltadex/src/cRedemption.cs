@@ -43,7 +43,7 @@ namespace taltadex
         {
         }
 
-        public RDOSession GetRDOSession(bool firstMapi)
+        public RDOSession GetRDOSession(bool firstMapi = true)
         {
             if (!cCommonFunctions.LogAndCheck("GetRDOSession", "taltadex.OutlookCode.cRedemption", "", "")) { return null; }
             RDOSession objSession = RedemptionLoader.new_RDOSession();
