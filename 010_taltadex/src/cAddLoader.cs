@@ -15,7 +15,7 @@ namespace taltadex
         public bool LoaderDisplayed = false;
         private float FontSize;
 
-        public cAddLoader(object _objForm, float _FontSize)
+        public cAddLoader(object _objForm, float _FontSize = 12)
         {
             this.objForm = _objForm;
             this.FontSize = _FontSize;

@@ -62,8 +62,9 @@ namespace taltadex
            }
        }
 
-       public DataTable GetAddUpdateDataTable(string Query,ref  System.Data.OleDb.OleDbDataAdapter da, System.Data.OleDb.OleDbConnection con)
+       public DataTable GetAddUpdateDataTable(string Query,out  System.Data.OleDb.OleDbDataAdapter da, System.Data.OleDb.OleDbConnection con)
        {
+           da = null;
            if (!cCommonFunctions.LogAndCheck("GetDataTable", "taltadex.cDataBaseCommands", "", ""))
                return null;
            try
