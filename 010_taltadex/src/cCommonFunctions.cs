@@ -957,11 +957,11 @@ namespace taltadex
             return (enmSPAuthType)intType;
         }
 
-        /// <summary>Site address of a SharePoint URL: trimmed, without a page (/_layouts/…, /Forms/…, *.aspx) or end slash.</summary>
+        /// <summary>Site address of a SharePoint URL: trimmed, without a list or page (/Lists/…, /_layouts/…, /Forms/…, *.aspx) or end slash.</summary>
         public static string Process_URL(string strURL)
         {
             if (!LogAndCheck("Process_URL", "taltadex.cCommonFunctions", strURL, "")) return strURL;
-            string strSite = Regex.Replace((strURL ?? "").Trim(), @"(/_layouts/.*|/Forms/.*|/[^/]*\.aspx.*)$", "", RegexOptions.IgnoreCase);
+            string strSite = Regex.Replace((strURL ?? "").Trim(), @"(/Lists/.*|/_layouts/.*|/Forms/.*|/[^/]*\.aspx.*)$", "", RegexOptions.IgnoreCase);
             return strSite.TrimEnd('/');
         }
 
