@@ -12,7 +12,7 @@ using System.Windows.Forms;
 namespace taltadex
 {
 
-    public class cRedemption
+    public partial class cRedemption
     {
         private const string SAFETYCODE = "SwedishSafetyCode";
 
@@ -44,7 +44,7 @@ namespace taltadex
         {
         }
 
-        public RDOSession GetRDOSession(bool firstMapi)
+        public RDOSession GetRDOSession(bool firstMapi = true)
         {
             if (!cCommonFunctions.LogAndCheck("GetRDOSession", "taltadex.OutlookCode.cRedemption", "", "")) { return null; }
             RDOSession objSession = RedemptionLoader.new_RDOSession();
