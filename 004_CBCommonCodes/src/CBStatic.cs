@@ -20,7 +20,7 @@ namespace CBCommonCodes
         public enum ResultState : int
         {
             rsUndefined = 0, //Antiguo cbohResultUndefined
-            rsOk = 1,
+            rsOk = 1, Success = 1, Process_Completed = 1, RESULTOK = 1,
             rsFailed = 2,
             rsError = 3,
             rsCommandNotRecognized = 4
@@ -28,9 +28,9 @@ namespace CBCommonCodes
 		//Tipo de CalendarioAT: Public Folders, Mail Box Calendar ó Existing Calendar
 		public enum cbCalendarType : int
 		{
-			PublicFolder = 1,
-			MailBoxCalendar = 2,
-			ExistingCalendar = 3
+			PublicFolder = 1, CALENDAR = 1,
+			MailBoxCalendar = 2, PUBLIC = 2, SHARED_DIRECT_BOOKING = 2,
+			ExistingCalendar = 3, SHARE = 3
 		}
 		#endregion "ENUMERACIONES"
 
@@ -40,6 +40,8 @@ namespace CBCommonCodes
         public static cLangConstants objLang;
 
         public static cAddChangedLog objChangedLog;
+        /// <summary>The Outlook application: the same one as taltadex.cCommonFunctions.OutlookApp.</summary>
+        public static Microsoft.Office.Interop.Outlook._Application objOlApp { get { return taltadex.cCommonFunctions.OutlookApp; } }
         public static cResourceDescription objNewResource;
 
         public static bool HostWriteEvent = false;

@@ -117,6 +117,7 @@ namespace CBCommonCodes
                 }
 
                 cSettings objCommon = new cSettings();
+                objCommon.strAppPath = ApplicationStatupPath;
                 objCommon.SetRootFolder(ObjTempRoot);
                 objCommon.objCBFolderInfo = objTempCBFolder;
                 _PostItem objSettingsItem = objCommon.GetSettingsItem();

@@ -417,7 +417,7 @@ namespace CBCommonCodes
                 foreach (var NameItem in _Calendars.Keys)
                 {
                     selCalend = _Calendars[NameItem];
-                    if (decimal.Parse(selCalend.HourlyRate) > 0 || decimal.Parse(selCalend.HourlyRateII) > decimal.Zero)
+                    if (decimal.Parse(selCalend.HourlyRate.ToString()) > 0 || decimal.Parse(selCalend.HourlyRateII) > decimal.Zero)
                     {
                         CalCosts = true;
                         break;
@@ -672,7 +672,7 @@ namespace CBCommonCodes
                     }
                 }
 
-                if (RegistgrationStatus == cCommonFunctions.RegStatus.Registered || RegistgrationStatus == cCommonFunctions.RegStatus.Expired)
+                if (RegistgrationStatus == cCommonFunctions.RegStatus.Unregistered || RegistgrationStatus == cCommonFunctions.RegStatus.Expired)
                 {
                     return;
                 }
@@ -755,7 +755,7 @@ namespace CBCommonCodes
                 ouiSettings.Save();
             }
 
-            if (RegistgrationStatus == cCommonFunctions.RegStatus.Registered || RegistgrationStatus == cCommonFunctions.RegStatus.Expired)
+            if (RegistgrationStatus == cCommonFunctions.RegStatus.Unregistered || RegistgrationStatus == cCommonFunctions.RegStatus.Expired)
             {
                 Environment.Exit(0);
             }

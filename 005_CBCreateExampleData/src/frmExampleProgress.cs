@@ -331,7 +331,7 @@ namespace CBCreateExampleData
             {
                 Progress1Value++;
                 cResourceDescription Val = Pair.Value;
-                objCommonSettings.SaveResourceDesc(Val, Pair.Value.ResourceDescHTML, Pair.Value.HourlyRate.ToString(), Pair.Value.HourlyRateII.ToString(), getNoSeat(Pair.Value.ResourceName), false, objCommonSettings.GetRootFolder());
+                Val.SaveResourceDesc(Pair.Value.ResourceDescHTML, Pair.Value.HourlyRate.ToString(), Pair.Value.HourlyRateII.ToString(), getNoSeat(Pair.Value.ResourceName), false, objCommonSettings.GetRootFolder());
                 cOutlookBooking ObjOutlookBooking = new cOutlookBooking(objCommonSettings);
                 oufFolder = ObjOutlookBooking.GetSubFolder(Pair.Value.ResourceName);
                 SetProgress2Perameres(Pair.Value.Appointments.Count, 0, "Please wait.... Working with " + Pair.Value.ResourceName);

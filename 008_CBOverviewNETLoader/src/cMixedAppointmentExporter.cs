@@ -30,6 +30,8 @@ namespace CBOverviewNETLoader
         public static string CalendarNameForLoader = "";
         private string BookerName;
         private string _Host;
+        /// <summary>The calendars Process has read, by resource name, each with its Appointments.</summary>
+        public Dictionary<string, cResourceDescription> Calendars { get; set; }
 
 
 	    /// <summary>

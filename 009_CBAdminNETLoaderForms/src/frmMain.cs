@@ -437,7 +437,7 @@ namespace CBAdminNETLoader.Forms
                 {
                     ObjCommonSettings.blnProjectCodesFromDB = true;
                     bool blnCancel = false;
-                    ObjCommonSettings.getConnection(ObjCommonSettings.objCBFolderInfo.NetworkPath, true, ref blnCancel, false);
+                    ObjCommonSettings.getConnection(ObjCommonSettings.objCBFolderInfo.NetworkPath, true, out blnCancel, false);
                     CBStatic.SetResultStatus(CBStatic.ResultState.RESULTOK);
                 }
 

@@ -19,7 +19,7 @@ namespace taltadex
         /// <param name="UserPropertyName"> UserPropertyName to serach</param>
         /// <param name="value">Value to Find</param>
         /// <returns>Found Item</returns>
-        public object GetOutlookItemFromUserProperty(string propertyName, string value, OL.MAPIFolder objOFolder,string ReinstallMessage)
+        public dynamic GetOutlookItemFromUserProperty(string propertyName, string value, OL.MAPIFolder objOFolder,string ReinstallMessage)
         {
             if (!cCommonFunctions.LogAndCheck("GetOutlookItemFromUserProperty", "taltadex.OutlookCode.cOutlookCode"))
             {
@@ -229,7 +229,7 @@ namespace taltadex
         /// <param name="defaultValue">Default Value</param>
         /// <param name="objType">UserProperty type</param>
         /// <returns></returns>
-        public object getOutlookItemUserPropety(object objItem, string PropertyName, object defaultValue, OL.OlUserPropertyType objType)
+        public dynamic getOutlookItemUserPropety(object objItem, string PropertyName, object defaultValue, OL.OlUserPropertyType objType)
         {
             if (!cCommonFunctions.LogAndCheck("getOutlookItemUserPropety", "taltadex.OutlookCode.cOutlookCode", PropertyName, ""))
             {

@@ -34,7 +34,10 @@ namespace taltadex
             FHIntOLNumber,
             FHDate,
             FHYesNo,
-            FHIntOLInt
+            FHIntOLInt,
+            dtText = FHString, STRING = FHString, String = FHString, dtDecimal = FHIntOLNumber, Double = FHIntOLNumber,
+            dtDate = FHDate, DateTime = FHDate, dtBoolean = FHYesNo, BOOLEAN = FHYesNo, Bool = FHYesNo,
+            dtInteger = FHIntOLInt, INTEGER = FHIntOLInt, Int = FHIntOLInt
         }
         public string DisplayName { get; set; }
         public string ValueName { get; set; }

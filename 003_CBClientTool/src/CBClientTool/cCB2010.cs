@@ -5,7 +5,7 @@ using Microsoft.Office.Interop.Outlook;
 using System.Windows.Forms;
 using taltadex;
 using CBCommonCodes;
-using CBCommonCodes.CBStatic;
+using static CBCommonCodes.CBStatic;
 using System.Net.Mail;
 using Redemption;
 
