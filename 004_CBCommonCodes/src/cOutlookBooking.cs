@@ -115,12 +115,12 @@ namespace CBCommonCodes
                 }
                 try
                 {
-                      StoreID = objSeriesItem.Parent.StoreId;
+                      StoreID = objSeriesItem.Parent.StoreID;
 
                 }
                 catch
                 {
-                    StoreID = objSeriesItem.Parent.Parent.StoreId;
+                    StoreID = objSeriesItem.Parent.Parent.StoreID;
                 }
                 Duration = Convert.ToDecimal(objSeriesItem.Duration) / Convert.ToDecimal(60); //the duration is a property not a field | dont add a set to the code
 
