@@ -12,7 +12,7 @@ using Microsoft.Office.Interop.Outlook.StandIn;
 namespace Microsoft.Office.Interop.Outlook
 {
     /// <summary>Outlook. Every instance is the same Outlook: they share the session, explorers and inspectors.</summary>
-    public class ApplicationCore : _Application
+    public class ApplicationCore : _Application, ApplicationEvents_11_Event
     {
         internal static readonly NameSpaceClass session = new NameSpaceClass();
         internal static object active;   // the window activated last (explorer or inspector)
@@ -40,13 +40,18 @@ namespace Microsoft.Office.Interop.Outlook
             return session.GetDefaultFolder(f).Items.Add(ItemType);
         }
 
-        /// <summary>Closes the inspectors and explorers.</summary>
+        static ApplicationEvents_11_QuitEventHandler onQuit;
+
+        /// <summary>Closes the inspectors and explorers, then raises Quit.</summary>
         public void Quit()
         {
             InspectorsClass.list.Clear();
             ExplorersClass.list.Clear();
             active = null;
+            onQuit?.Invoke();
         }
+
+        event ApplicationEvents_11_QuitEventHandler ApplicationEvents_11_Event.Quit { add { onQuit += value; } remove { onQuit -= value; } }
     }
 
     [ProgId("Outlook.Application")]

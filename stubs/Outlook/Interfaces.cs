@@ -11,6 +11,12 @@ namespace Microsoft.Office.Interop.Outlook
     public delegate void ItemsEvents_ItemAddEventHandler([In] [MarshalAs(UnmanagedType.IDispatch)] object Item);
     public delegate void ItemsEvents_ItemChangeEventHandler([In] [MarshalAs(UnmanagedType.IDispatch)] object Item);
     public delegate void MAPIFolderEvents_12_BeforeItemMoveEventHandler(object Item, MAPIFolder MoveTo, ref bool Cancel);
+    public delegate void ApplicationEvents_11_QuitEventHandler();
+
+    public interface ApplicationEvents_11_Event
+    {
+        event ApplicationEvents_11_QuitEventHandler Quit;
+    }
 
     public interface _Application
     {
@@ -27,7 +33,7 @@ namespace Microsoft.Office.Interop.Outlook
     }
 
     [ComImport, Guid("00063001-0000-0000-C000-000000000046"), CoClass(typeof(ApplicationClass))]
-    public interface Application : _Application { }
+    public interface Application : _Application, ApplicationEvents_11_Event { }
 
     public interface _NameSpace
     {
