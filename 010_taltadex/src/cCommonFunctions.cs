@@ -844,13 +844,12 @@ namespace taltadex
         }
 
         /// <summary>
-        /// A unique value for file names, content IDs and call-back IDs: "-" and six random digits
-        /// (seven characters, an integer).
+        /// A unique value for file names, content IDs and call-back IDs: six random digits (an integer).
         /// </summary>
         public static string GetNew6DigitRandom()
         {
             if (!LogAndCheck("GetNew6DigitRandom", "taltadex.cCommonFunctions", "", "")) return "";
-            return (-objRandom.Next(100000, 1000000)).ToString();
+            return objRandom.Next(100000, 1000000).ToString();
         }
         private static readonly Random objRandom = new Random();
 

@@ -2267,13 +2267,13 @@ namespace KanbanTaskManager
                 {
                     objfi = arrFIObj[filesCount];
                     string CommandType = objfi.Name;
-                    // Add/edit callback files carry a seven-character prefix before the fixed
-                    // name. Stripping those first 7 characters lets the switch match the plain
-                    // name. For example, a 29-character name "XXXXXXXKTMAddEditCallBack.txt"
-                    // becomes the 22-character "RENTERAAddEditCallBack.txt".
+                    // Add/edit callback files carry a six-digit prefix before the fixed
+                    // name. Stripping those first 6 characters lets the switch match the plain
+                    // name. For example, a 32-character name "123456RENTERAAddEditCallBack.txt"
+                    // becomes the 26-character "RENTERAAddEditCallBack.txt".
                     if (CommandType.Contains("RENTERAAddEditCallBack.txt"))
                     {
-                        CommandType = CommandType.Substring(7, CommandType.Length - 7);
+                        CommandType = CommandType.Substring(6, CommandType.Length - 6);
                     }
                     switch (CommandType)
                     {

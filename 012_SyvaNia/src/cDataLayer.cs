@@ -1788,7 +1788,7 @@ namespace SyvaNia
                         objDatabase.excuteSQLCommand("DROP TABLE tblExtraField");
                     }
                     String sqlcmd = "Select Extravalue from tblTasks";
-                    if (!objDatabase.excuteSQLCommand(sqlcmd))
+                    if (objDatabase.excuteSQLCommand(sqlcmd))
                     {
                         objDatabase.DeleteExtraValueField();
                     }

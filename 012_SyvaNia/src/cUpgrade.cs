@@ -1101,11 +1101,10 @@ namespace SyvaNia
                                 "IsDeleted," +
                                "Createdby," +
                                 "PhaseID," +
-                                "ProjectID," +
-                                "Sequence)" +
+                                "ProjectID)" +
                                 "SELECT PSubject,Assignto,TaskColor,StartDate,DueDate,ModifiedDate,TaskStatus," +
                                 "Priority,CompletedInpesrcent,DateCompleted,TotalworkInHrs,ActualworkInHrs," +
-                                "Completed,TaskDescription,IsDeleted,Createdby,PhaseID,ProjectID,Sequence" +
+                                "Completed,TaskDescription,IsDeleted,Createdby,PhaseID,ProjectID" +
                                 " FROM dbo.tblProjectTasks";
                     try
                     {
@@ -1144,7 +1143,7 @@ namespace SyvaNia
                     strConnection += "Jet OLEDB:Engine Type=5";
                     OleDbConnection objConn = new OleDbConnection(strConnection);
                     OleDbCommand objCmd = objConn.CreateCommand();
-                    // Unlike the statement for the other connection type, this copy does not carry
+                    // Like the statement for the other connection type, this copy does not carry
                     // Sequence across.
                     string strQuery = string.Format("INSERT INTO tblTasks(Subject,Assignto,TaskColor,StartDate,DueDate,ModifiedDate,TaskStatus,Priority,CompletedInPercent,DateCompleted,TotalworkInHrs,ActualworkInHrs,Completed,TaskDescription,IsDeleted,Createdby,PhaseID,ProjectID)SELECT PSubject,Assignto,TaskColor,StartDate,DueDate,ModifiedDate,TaskStatus,Priority,CompletedInpesrcent,DateCompleted,TotalworkInHrs,ActualworkInHrs,Completed,TaskDescription,IsDeleted,Createdby,PhaseID,ProjectID FROM tblProjectTasks");
 
@@ -1195,7 +1194,7 @@ namespace SyvaNia
                     "[StartDate] [datetime] ,[DueDate] [datetime] ,[ModifiedDate] [datetime] ,[TaskStatus] [int] ,[Priority] [int] " +
                     ",[CompletedInPercent] [int] ,[DateCompleted] [datetime] ,[TotalworkInHrs] [int] ,[ActualworkInHrs] [int] " +
                     ",[Completed] [int] ,[TaskDescription] [nText] ,[IsDeleted] [bit] NULL,[Createdby] [nvarchar](255) ,[LastModifiedBy] [nvarchar](255) " +
-                    ",[PhaseID] [int] NULL,[ProjectID] [int] NULL,,PRIMARY KEY CLUSTERED ([ID] ASC)WITH (PAD_INDEX  = oFF, STATISTICS_NoRECoMPUTE  = oFF, IgNoRE_DUP_KEY = oFF, ALLoW_RoW_LoCKS  = oN, " +
+                    ",[PhaseID] [int] NULL,[ProjectID] [int] NULL,PRIMARY KEY CLUSTERED ([ID] ASC)WITH (PAD_INDEX  = oFF, STATISTICS_NoRECoMPUTE  = oFF, IgNoRE_DUP_KEY = oFF, ALLoW_RoW_LoCKS  = oN, " +
                     "ALLoW_PAgE_LoCKS  = oN) oN [PRIMARY]) oN [PRIMARY]");
                 // Each "@" starts a new statement. Adding a statement means prefixing it the same
                 // way, or it will be joined to the one before.
