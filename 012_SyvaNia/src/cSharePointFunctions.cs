@@ -303,6 +303,7 @@ namespace SyvaNia
             try
             {
                 Field objField = objSPHelper.GetFieldFromList(strListName, strFieldName);
+                if (objField == null) return new Dictionary<string, string>();
                 return XElement.Parse(objField.SchemaXml).Descendants("CHOICE").Select((c, i) => new { c, i }).ToDictionary(x => x.i.ToString(), x => x.c.Value);
             }
             catch (Exception ex)
