@@ -173,16 +173,16 @@ public class SyvaNiaTests
         Assert.Equal(3, RENTERAStatic.ObjDataLayer.GetLatestTasks(0, 0, 0, DateTime.MinValue, true)[objTask.TaskId].Sequence);
     }
 
-    [Fact]
-    public void SharePointStore_ListsTasksAndChangesSinceToken()
+    /// <summary>A new site of the stand-in SharePoint server (the server makes the site's store when it starts).</summary>
+    static string NewSharePointSite()
     {
-        // a site of the stand-in server (it makes the site's store when it starts)
         TcpListener objFree = new TcpListener(IPAddress.Loopback, 0);
         objFree.Start();
         int intPort = ((IPEndPoint)objFree.LocalEndpoint).Port;
         objFree.Stop();
+        string strSite = "/sites/k" + Guid.NewGuid().ToString("N").Substring(0, 8);
         string strExe = Path.Combine(Path.GetDirectoryName(typeof(SyvaNiaTests).Assembly.Location), "..", "..", "bin", "SharePointServer.exe");
-        Process objServer = Process.Start(new ProcessStartInfo("mono", "\"" + strExe + "\" " + intPort + " /sites/kanban") { UseShellExecute = false, RedirectStandardOutput = true });
+        Process objServer = Process.Start(new ProcessStartInfo("mono", "\"" + strExe + "\" " + intPort + " " + strSite) { UseShellExecute = false, RedirectStandardOutput = true });
         try
         {
             Assert.StartsWith("SharePoint stand-in site:", objServer.StandardOutput.ReadLine());
@@ -191,7 +191,13 @@ public class SyvaNiaTests
         {
             if (!objServer.HasExited) objServer.Kill();
         }
-        Connect(cConnectionInfo.DBConnectionType.SharePoint, "http://127.0.0.1:" + intPort + "/sites/kanban");
+        return "http://127.0.0.1:" + intPort + strSite;
+    }
+
+    [Fact]
+    public void SharePointStore_ListsTasksAndChangesSinceToken()
+    {
+        Connect(cConnectionInfo.DBConnectionType.SharePoint, NewSharePointSite());
         cDataLayer objData = RENTERAStatic.ObjDataLayer;
         // 014's first set-up of a SharePoint store: the five lists, a new installation; again: they exist
         bool IsNew;
@@ -230,6 +236,17 @@ public class SyvaNiaTests
         Assert.Equal(new[] { objTask.TaskId + ":Write all texts:False", objOther.TaskId + "::True", objNew.TaskId + ":Check links:False" },
             objChanged.Values.OrderBy(t => t.TaskId).Select(t => t.TaskId + ":" + t.Task_Name + ":" + t.IsDeleted));
         Assert.Empty(objData.GetLatestTasks(0, 0, 0, DateTime.MinValue, false));
+
+        // the extra field: its list and the tasks' lookup come and go
+        Assert.True(RENTERAStatic.SetupExtraField("", "Customer"));
+        cExtraValue objValue = objData.AddEditExtraValue(new cExtraValue { Name = "ACME" });
+        objNew.ExtraValueID = objValue.ID;
+        objData.AddEditTask(objNew);
+        Assert.Equal(objValue.ID, objData.GetLatestTasks(0, 0, 0, DateTime.MinValue, true)[objNew.TaskId].ExtraValueID);
+        Assert.Equal("ACME", objData.GetReportSharePointTask()[objNew.TaskId].ExtraField);
+        Assert.True(RENTERAStatic.SetupExtraField("Customer", ""));
+        Assert.False(objData.CheckOldSPListExist("RENTERA Customer"));
+        Assert.Equal(2, objData.GetLatestTasks(0, 0, 0, DateTime.MinValue, true).Count);
     }
 
     [Fact]
@@ -309,5 +326,33 @@ public class SyvaNiaTests
         Assert.Equal("Write texts", objKanban.GetTaskItemFromID(42, objFolder).Subject);
         objKanban.DeleteTask(42, objFolder);
         Assert.Null(objKanban.GetTaskItemFromID(42, objFolder));
+    }
+
+    [Fact]
+    public void SharePointStore_OlderListsAreUpgraded()
+    {
+        string strUrl = NewSharePointSite();
+        Connect(cConnectionInfo.DBConnectionType.SharePoint, strUrl);
+        bool IsNew;
+        Assert.True(RENTERAStatic.ObjDataLayer.CreateSPList(true, out IsNew));
+        RENTERAStatic.ObjDataLayer.AddEditPhase(new cPhaseProperties { PhaseCaption = "Todo" });
+        RENTERAStatic.ObjDataLayer.AddEditPhase(new cPhaseProperties { PhaseCaption = "Done" });
+        // back to an older layout: the phase list under its old name, without Sequence; the projects' Completed Date still End Date
+        Microsoft.SharePoint.Client.ClientContext objContext = new Microsoft.SharePoint.Client.ClientContext(strUrl);
+        cSharePointHelper objHelper = new cSharePointHelper(objContext);
+        Microsoft.SharePoint.Client.List objPhases = objHelper.GetList("RENTERA Phases");
+        objHelper.DeleteField(objHelper.GetListFields(objPhases), "Sequence");
+        objPhases.Title = "Kanban Task Manager Phase";
+        Microsoft.SharePoint.Client.List objProjects = objHelper.GetList("RENTERA Projects");
+        objHelper.DeleteField(objHelper.GetListFields(objProjects), "Completed Date");
+        objHelper.AddDateTimeField(objProjects, false, false, "End Date", "End Date", true, cSharePointHelper.DateTimeFormats.DateTime, true, Microsoft.SharePoint.Client.AddFieldOptions.DefaultValue);
+        objContext.ExecuteQuery();
+
+        Assert.True(new cUpgrade(RENTERAStatic.objCommonSettings.objConnectionInfo, false, RENTERAStatic.ObjDataLayer).CheckUpdate());
+        Assert.False(RENTERAStatic.ObjDataLayer.CheckOldSPListExist("Kanban Task Manager Phase"));
+        Assert.Equal(new[] { "Todo:1", "Done:2" }, RENTERAStatic.ObjDataLayer.GetLatestPhases(DateTime.Now, true).Values.Select(p => p.PhaseCaption + ":" + p.PhaseOrder));
+        DateTime dtEnd = new DateTime(2024, 5, 31);
+        int intProject = RENTERAStatic.ObjDataLayer.AddEditProject(new cProjectProperties { ProjectName = "Website", ProjectCompletedDate = dtEnd }).ProjectId;
+        Assert.Equal(dtEnd, RENTERAStatic.ObjDataLayer.GetLatestProjects(DateTime.Now, true)[intProject].ProjectCompletedDate);
     }
 }
