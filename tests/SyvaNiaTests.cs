@@ -3,7 +3,6 @@
 // the SharePoint store of the stand-in site.
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;

@@ -31,6 +31,7 @@ namespace SyvaNia
         {
             small = 1,
             large = 2,
+            tsSmall = 1, tsLarge = 2,
         }
 
         /// <summary>
