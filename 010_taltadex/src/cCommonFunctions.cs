@@ -613,7 +613,7 @@ namespace taltadex
 
         #region Outlook
         /// <summary>
-        /// Obtains Outlook into OutlookApp when it is not set yet; when that fails the message is
+        /// Obtains Outlook into OutlookApp (and its version into ObjOutlookVersion) when it is not set yet; when that fails the message is
         /// shown and OutlookApp stays null (callers decide to shut down).
         /// </summary>
         public static void GetOutlook(string strMessage, string strCaption)
@@ -623,6 +623,7 @@ namespace taltadex
             try
             {
                 OutlookApp = new OL.Application();
+                new cOutlookCode().SetOutlookVersion();
             }
             catch (Exception ex)
             {

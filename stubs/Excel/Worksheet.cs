@@ -154,6 +154,7 @@ namespace Microsoft.Office.Interop.Excel
         public Range Style { get { return this; } }
 
         public object FormulaR1C1 { set { Put(value, true); } }
+        public object Text { get { return Cells.FirstCell().GetFormattedString(); } }
         public object NumberFormat { set { St.NumberFormat.Format = (string)value; } }
 
         /// <summary>xlCenter (-4108), xlLeft (-4131), xlRight (-4152), else general.</summary>

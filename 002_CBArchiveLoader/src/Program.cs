@@ -1,0 +1,33 @@
+/*
+ * CBArchive.exe (and its 64-bit copy CBArchive64.exe): runs the archive dialog. The program is
+ * started from the CB group's network folder, where it finds the group's settings.
+ */
+using System;
+using System.Diagnostics;
+using System.Windows.Forms;
+using taltadex;
+
+namespace CBArchiveLoader
+{
+    static class Program
+    {
+        /// <summary>
+        /// Runs ExportToDB with the bitness of this process, which its Load compares with Outlook's.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            if (!cCommonFunctions.LogAndCheck("Main", "CBArchiveLoader.Program", "", "")) return;
+            try
+            {
+                Application.EnableVisualStyles();
+                Application.SetCompatibleTextRenderingDefault(false);
+                Application.Run(new ExportToDB(Environment.Is64BitProcess));
+            }
+            catch (Exception ex)
+            {
+                new cErrorHandling(new StackTrace(1, true), ex, false);
+            }
+        }
+    }
+}
