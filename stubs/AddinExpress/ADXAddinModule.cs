@@ -12,6 +12,7 @@ using Microsoft.Win32;
 using AddinExpress.OL;
 
 [assembly: InternalsVisibleTo("OutlookAddinHost")]
+[assembly: InternalsVisibleTo("Tests")]   // the add-in tests raise the host's events the same way
 
 namespace Extensibility
 {
