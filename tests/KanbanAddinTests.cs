@@ -75,7 +75,7 @@ public class KanbanAddinTests
         module.OnConnection(objApp, ext_ConnectMode.ext_cm_Startup, module, ref custom);
         module.OnStartupComplete(ref custom);
         module.RaiseExplorerActivate(objExplorer);
-        Pump(1500);
+        Assert.True(PumpUntil(() => Field<System.Windows.Forms.Timer>("timCallBack").Enabled));
     }
 
     cTaskProperties NewTask(string strName, int intPhase)
@@ -90,14 +90,22 @@ public class KanbanAddinTests
         if (module != null) module.GetContainer().Dispose();
     }
 
-    static void Pump(int intMs)
+    /// <summary>Runs the message loop (the add-in's timers) until blnDone, at most 10 s; false when it never came.</summary>
+    static bool PumpUntil(Func<bool> blnDone)
     {
-        DateTime dteEnd = DateTime.Now.AddMilliseconds(intMs);
-        do
+        DateTime dteEnd = DateTime.Now.AddSeconds(10);
+        while (!blnDone())
         {
+            if (DateTime.Now > dteEnd) return false;
             Application.DoEvents();
             Thread.Sleep(10);
-        } while (DateTime.Now < dteEnd);
+        }
+        return true;
+    }
+
+    static string CallBackFile(string strName)
+    {
+        return cCommonFunctions.GetFilePath("RENTERA", strName);
     }
 
     T Field<T>(string strName)
@@ -124,10 +132,12 @@ public class KanbanAddinTests
     }
 
     /// <summary>What 015 writes after a sync: the store's tasks (RENTERASyncCallBack.txt).</summary>
+    /// <summary>The add-in handles it on its next callback tick and deletes it.</summary>
     void WriteSyncCallBack()
     {
         cSynchCallBack objCallBack = new cSynchCallBack { objTaskProp = RENTERAStatic.ObjDataLayer.GetLatestTasks(0, 0, 0, DateTime.MinValue, true).Values.ToArray() };
-        File.WriteAllText(cCommonFunctions.GetFilePath("RENTERA", "RENTERASyncCallBack.txt"), new JavaScriptSerializer().Serialize(objCallBack));
+        File.WriteAllText(CallBackFile("RENTERASyncCallBack.txt"), new JavaScriptSerializer().Serialize(objCallBack));
+        Assert.True(PumpUntil(() => !File.Exists(CallBackFile("RENTERASyncCallBack.txt"))));
     }
 
     [Fact]
@@ -165,8 +175,7 @@ public class KanbanAddinTests
             Assert.Contains("\"PhaseCaption\":\"Doing\"", strBoard);
             Assert.Contains("\"Task_Name\":\"Write texts (old)\"", strBoard);
             // the first refresh tick (1 s) asks for the latest tasks, then every 5 minutes
-            Pump(1500);
-            Assert.Equal(300000, Field<System.Windows.Forms.Timer>("RefereshTimer").Interval);
+            Assert.True(PumpUntil(() => Field<System.Windows.Forms.Timer>("RefereshTimer").Interval == 300000));
             Assert.Equal(2, SyncQueue.Count(c => c.Contains(SEP + "SyncItems" + SEP)));
             // leaving the folder closes the board
             SwitchTo(objApp.GetNamespace("MAPI").GetDefaultFolder(OL.OlDefaultFolders.olFolderInbox));
@@ -210,9 +219,7 @@ public class KanbanAddinTests
 
             string strSyncAll = SyncQueue.Last();
             WriteSyncCallBack();
-            Pump(1200);
-            Assert.False(File.Exists(cCommonFunctions.GetFilePath("RENTERA", "RENTERASyncCallBack.txt")));
-            Assert.True(File.Exists(cCommonFunctions.GetFilePath("RENTERA", "KanbanTaskManagerSettings.txt")));
+            Assert.True(File.Exists(CallBackFile("KanbanTaskManagerSettings.txt")));
             Assert.Equal(strSyncAll, SyncQueue.Peek());
             Assert.True(btnSync.Enabled);
             Assert.Equal(new[] { "Check links", "Write texts" }, RENTERAStatic.objDicTasks.Values.Select(t => t.Task_Name).OrderBy(n => n));
@@ -224,7 +231,6 @@ public class KanbanAddinTests
             Assert.Equal(new[] { "Check links", "Write texts" }, lstOutlook.OrderBy(n => n));
 
             WriteSyncCallBack();
-            Pump(1200);
             Assert.DoesNotContain(strSyncAll, SyncQueue);
         }
         finally { Stop(); }
@@ -239,12 +245,9 @@ public class KanbanAddinTests
             Start(cCommonFunctions.RegStatus.Registered);
             SwitchTo(objKanban);
             // the syncs of the start and of the first refresh answer first: the sync program runs one command at a time
-            Pump(1200);
-            for (int i = 0; i < 5 && SyncQueue.Count > 0; i++)
-            {
-                WriteSyncCallBack();
-                Pump(700);
-            }
+            Assert.True(PumpUntil(() => SyncQueue.Count == 2));
+            WriteSyncCallBack();
+            WriteSyncCallBack();
             Assert.Empty(SyncQueue);
             Field<ADXRibbonButton>("btnNewRENTERATask").Act(objExplorer, null);
             objInspector = objApp.ActiveInspector();
@@ -273,10 +276,9 @@ public class KanbanAddinTests
 
             // 015: stores the task and answers in <6 digits>RENTERAAddEditCallBack.txt
             cTaskProperties objStored = RENTERAStatic.ObjDataLayer.AddEditTask(objSent);
-            string strCallBack = cCommonFunctions.GetFilePath("RENTERA", cCommonFunctions.GetNew6DigitRandom() + "RENTERAAddEditCallBack.txt");
+            string strCallBack = CallBackFile(cCommonFunctions.GetNew6DigitRandom() + "RENTERAAddEditCallBack.txt");
             File.WriteAllText(strCallBack, new JavaScriptSerializer().Serialize(new cSynchCallBack { objTaskProp = new[] { objStored }, Uniqevalue = objSync.Uniqevalue, IsSingleEdit = true }));
-            Pump(1200);
-            Assert.False(File.Exists(strCallBack));
+            Assert.True(PumpUntil(() => !File.Exists(strCallBack)));
             Assert.Empty(SyncQueue);
             Assert.Equal(intDoing, RENTERAStatic.objDicTasks[objStored.TaskId].PhaseId);
             Assert.False(RENTERAStatic.objDicTasks.ContainsKey(int.Parse(objSync.Uniqevalue)));
@@ -353,9 +355,8 @@ public class KanbanAddinTests
             Start(cCommonFunctions.RegStatus.Registered);
             Assert.True(Field<ADXCommandBarButton>("cmdbarBtnKanbanStatistics").Visible);
             // as 014/015 report a store they cannot reach (RENTERASettings.txt)
-            File.WriteAllText(cCommonFunctions.GetFilePath("RENTERA", "RENTERASettings.txt"), new JavaScriptSerializer().Serialize(new cSettingsCallBack { IsConnectedToDB = false }));
-            Pump(1200);
-            Assert.False(File.Exists(cCommonFunctions.GetFilePath("RENTERA", "RENTERASettings.txt")));
+            File.WriteAllText(CallBackFile("RENTERASettings.txt"), new JavaScriptSerializer().Serialize(new cSettingsCallBack { IsConnectedToDB = false }));
+            Assert.True(PumpUntil(() => !File.Exists(CallBackFile("RENTERASettings.txt"))));
             Assert.False(Field<bool>("IsConnectedtoDB"));
             Assert.False(Field<ADXCommandBarButton>("cmdbarBtnKanbanStatistics").Visible);
             Assert.False(Field<ADXCommandBarButton>("cmdbarbtnKanbanSyncTasks").Visible);
