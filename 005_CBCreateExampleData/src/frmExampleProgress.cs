@@ -31,6 +31,10 @@ namespace CBCreateExampleData
         private cOutlookCloseEventHandler ObjOLClose;
         private Outlook.MAPIFolder ObjTempRoot; 
         /// <summary>
+        /// The settings loaded by StartupCode, replaced by the page's JSON in GenerateExampleData.
+        /// </summary>
+        private cSettings objCommonSettings;
+        /// <summary>
         /// Created lazily by Loader the first time it is shown and reused afterwards.
         /// </summary>
         private cAddLoader objLoader;
@@ -372,6 +376,7 @@ namespace CBCreateExampleData
         {
             // Passes max, value and text to the page's JavaScript functions
             // startCalendarProgressbar and startAppointmentProgressbar.
+            if (webBrowserExample.Document == null) return;
             webBrowserExample.Document.InvokeScript("startCalendarProgressbar", new Object[] { Progress1Max, Progress1Value, Progress1Text });
             webBrowserExample.Document.InvokeScript("startAppointmentProgressbar", new Object[] {Progress2Max, Progress2Value, Progress2Text });
         }

@@ -134,7 +134,7 @@ namespace CBMonitoring
         }
 
         /// <summary>
-        /// Tries the registered COM class first and falls back to CBClientTool.dll in the program
+        /// Tries the Version class of CBClientTool.dll beside this program first and falls back to CBClientTool.dll in the program
         /// files folder if that throws. It then writes GetVersion as an Int64 to
         /// ClientToolVersion.txt, so a version of 1234 becomes the text 1234 with no newline.
         /// </summary>
@@ -147,7 +147,7 @@ namespace CBMonitoring
             try
             {
                 string ClientToolClassName = "13FE32AD-4BF8-495f-AB4D-6C61BD463EA5";
-                t = Type.GetTypeFromCLSID(new Guid(ClientToolClassName));
+                t = System.Reflection.Assembly.LoadFrom(Application.StartupPath + "\\CBClientTool.dll").GetType("CBClientTool.Version");
                 obj = Activator.CreateInstance(t);
                 if (t != null)
                 {

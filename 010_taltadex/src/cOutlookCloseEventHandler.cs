@@ -35,7 +35,7 @@ namespace taltadex
                 if (!cCommonFunctions.LogAndCheck("AttachQuitEvent", "taltadex.cOutlookCloseEventHandler", "", "")) return;
                 objOutlookEvents = (Outlook.ApplicationEvents_11_Event)cCommonFunctions.OutlookApp;
                 objOutlookEvents.Quit += OutlookQuit;
-                objAttachTimer.Dispose();
+                objAttachTimer?.Dispose();
             }
             catch (Exception ex)
             {

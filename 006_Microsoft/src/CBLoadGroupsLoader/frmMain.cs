@@ -30,6 +30,8 @@ namespace CBLoadGroupsLoader
 
         cOutlookCloseEventHandler ObjOLClose;
         bool _Is64Bit;
+        // The CB folders of the XML settings, and those whose network folder is missing (filled by ReadXMLSettings).
+        System.Collections.Generic.Dictionary<string, cCBFolders> dicCBFolders, dicCBMissingNW;
 
         private void frmMain_Load(object sender, EventArgs e)
         {
