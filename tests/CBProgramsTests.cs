@@ -174,7 +174,7 @@ public class CBProgramsTests
         if (File.Exists(strDll))
         {
             dynamic objVersion = Activator.CreateInstance(Assembly.LoadFrom(strDll).GetType("CBClientTool.Version"));
-            Assert.Equal((string)objVersion.GetVersion(), File.ReadAllText(strFile));
+            Assert.Equal(long.Parse(objVersion.GetVersion()).ToString(), File.ReadAllText(strFile));
             File.Delete(strFile);
         }
         else Assert.False(File.Exists(strFile));
