@@ -17,6 +17,7 @@ namespace RENTERAExampleData
     {
         private mshtml.HTMLButtonElementEvents_Event cmdHTMLOK;
         private mshtml.HTMLButtonElementEvents_Event cmdHTMLCancel;
+        private mshtml.HTMLDocument objHTMLDocument;
         private cOutlookCloseEventHandler ObjOLCLoseHandler;
         private cCommonSettings objCommonSettings;
         private cAddLoader objLoader;
@@ -62,8 +63,8 @@ namespace RENTERAExampleData
 
             try
             {
-                mshtml.HTMLInputElement txtGetRENTERASetting = (mshtml.HTMLInputElement)webRENTERAPage.Document.GetElementById("txtGetRENTERASetting").DomElement;
-                mshtml.HTMLInputElement txtGetRENTERATask = (mshtml.HTMLInputElement)webRENTERAPage.Document.GetElementById("txtGetRENTERATask").DomElement;
+                mshtml.HTMLInputElement txtGetRENTERASetting = (mshtml.HTMLInputElement)objHTMLDocument.getElementById("txtGetRENTERASetting");
+                mshtml.HTMLInputElement txtGetRENTERATask = (mshtml.HTMLInputElement)objHTMLDocument.getElementById("txtGetRENTERATask");
 
                 string TaaskSettingJson = txtGetRENTERASetting.value;
                 // The page text can hold a doubled escape before a slash. It is reduced to a
@@ -546,6 +547,58 @@ namespace RENTERAExampleData
                 timHTMLBinding.Enabled = false;
                 BindHtmlControls();
 
+            }
+            catch (Exception exCptn)
+            {
+                cErrorHandling Err = new cErrorHandling(new StackTrace(1, true), exCptn);
+            }
+        }
+
+        /// <summary>
+        /// Binds the page's OK and Cancel buttons, hides the start-up loader and shows the page.
+        /// Where no engine renders the page (the browser has no document), the page file is read
+        /// into a document of its own, which holds the same elements.
+        /// </summary>
+        private void BindHtmlControls()
+        {
+            if (!cCommonFunctions.LogAndCheck("BindHtmlControls", "RENTERAExampleData.FrmMain", "", "")) return;
+
+            try
+            {
+                if (webRENTERAPage.Document != null)
+                {
+                    objHTMLDocument = (mshtml.HTMLDocument)webRENTERAPage.Document.DomDocument;
+                }
+                else
+                {
+                    objHTMLDocument = new mshtml.HTMLDocument();
+                    objHTMLDocument.write(File.ReadAllText(RENTERAStatic.getRENTERAWebPagesPath(RENTERAStatic.enRENTERAPageName.ExampleData)));
+                    objHTMLDocument.close();
+                }
+                cmdHTMLOK = (mshtml.HTMLButtonElementEvents_Event)objHTMLDocument.getElementById("cmdOK");
+                cmdHTMLOK.onclick += cmdHTMLOK_onclick;
+                cmdHTMLCancel = (mshtml.HTMLButtonElementEvents_Event)objHTMLDocument.getElementById("cmdCancel");
+                cmdHTMLCancel.onclick += cmdHTMLCancel_onclick;
+                objLoader.HideLoader();
+                webRENTERAPage.Visible = true;
+            }
+            catch (Exception exCptn)
+            {
+                cErrorHandling Err = new cErrorHandling(new StackTrace(1, true), exCptn);
+            }
+        }
+
+        /// <summary>
+        /// Ends the program. OK, Cancel and the closing form all call it, so it exits at once
+        /// instead of closing the form again.
+        /// </summary>
+        private void ApplicatinEnd()
+        {
+            if (!cCommonFunctions.LogAndCheck("ApplicatinEnd", "RENTERAExampleData.FrmMain", "", "")) return;
+
+            try
+            {
+                Environment.Exit(0);
             }
             catch (Exception exCptn)
             {

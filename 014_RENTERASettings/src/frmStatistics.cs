@@ -488,6 +488,44 @@ namespace RENTERASettings
         }
 
         /// <summary>
+        /// An earlier workbook is refreshed only when it holds the report sheets T1..Tn of the
+        /// reports asked for now (n follows the extra field and single user mode). Otherwise it is
+        /// kept aside under a timestamped name and a new workbook is built.
+        /// </summary>
+        private void CheckExistingReport()
+        {
+            if (!taltadex.cCommonFunctions.LogAndCheck("CheckExistingReport", "RENTERASettings.frmStatistics", "", ""))
+            {
+                return;
+            }
+            try
+            {
+                string strFile = Path.Combine(SyvaNia.RENTERAStatic.GetRENTERAMyDocumentsFolder(), "KanbanTaskManagerReports.xlsx");
+                if (File.Exists(strFile))
+                {
+                    List<string> lstSheets = new List<string>();
+                    Microsoft.Office.Interop.Excel.Application objApp = new Microsoft.Office.Interop.Excel.Application();
+                    foreach (Microsoft.Office.Interop.Excel.Worksheet objSheet in objApp.Workbooks.Open(strFile).Worksheets)
+                    {
+                        lstSheets.Add(objSheet.Name);
+                    }
+                    objApp.Quit();
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(objApp);
+                    int intReports = ReportPositions().Length;
+                    blnCreateNewReport = !lstSheets.Contains("T" + intReports) || lstSheets.Contains("T" + (intReports + 1));
+                    if (blnCreateNewReport)
+                    {
+                        File.Move(strFile, Path.Combine(SyvaNia.RENTERAStatic.GetRENTERAMyDocumentsFolder(), "KanbanTaskManagerReports - " + DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".xlsx"));
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                taltadex.cErrorHandling objErrors = new taltadex.cErrorHandling(new StackTrace(1, true), ex, false);
+            }
+        }
+
+        /// <summary>
         /// Download SharePoint Data and add to the SharePoint mdb connected excel
         /// </summary>
         /// <param name="connectionString"></param>

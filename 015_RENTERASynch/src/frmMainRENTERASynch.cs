@@ -22,6 +22,9 @@ namespace RENTERASynch
         Dictionary<Int32, cProjectProperties> LatestProjects = null;
         Dictionary<Int32, cResponsibleProperties> LatestResponsibles = null;
         cOutlookCloseEventHandler ObjOLCLoseHandler;
+        // The add-in starts its next queued command only on a sync or add/edit callback, so every
+        // run ends with one; the ends that wrote none write an empty sync callback.
+        bool IsCallBackWritten = false;
 
         public frmMain(string commandLine)
         {
@@ -45,6 +48,7 @@ namespace RENTERASynch
                 RENTERAStatic.GetSettingsObject();
                 if (RENTERAStatic.objCommonSettings == null)
                 {
+                    CreateCallBackSyncJson(false);
                     Environment.Exit(0);
                 }
                 else
@@ -89,10 +93,12 @@ namespace RENTERASynch
                         cSettingsCallBack objSettingsCallback = new cSettingsCallBack();
                         objSettingsCallback.IsConnectedToDB = false;
                         CreateNoConnectionCallBackSettingsJson(objSettingsCallback);
+                        CreateCallBackSyncJson(false);
                         Environment.Exit(0);
                     }
                     RunCommands();                    
                 }
+                if (!IsCallBackWritten) CreateCallBackSyncJson(false);
                 Environment.Exit(0);
             }
             catch (Exception ex)
@@ -113,7 +119,7 @@ namespace RENTERASynch
                 cSynchCallBack objSyncCallBacks = null;
                 if (args.Length == 2)
                 {
-                    string SettingsFilePath = args[1];
+                    string SettingsFilePath = args[1].TrimEnd();
                     if (File.Exists(SettingsFilePath))
                     {
                         string jsonResult = File.ReadAllText(SettingsFilePath);
@@ -128,11 +134,11 @@ namespace RENTERASynch
                 }
                 else
                 {
-                    Environment.Exit(0);
+                    return;
                 }
                 if (objSyncCallBacks == null)
                 {
-                    Environment.Exit(0);
+                    return;
                 }
                 if (objSyncCallBacks.objTaskProp != null)
                 {
@@ -259,6 +265,7 @@ namespace RENTERASynch
                 sWriter.Write(jsonResult);
                 sWriter.Flush();
                 sWriter.Close();
+                IsCallBackWritten = true;
             }
             catch (Exception ex)
             {
@@ -474,6 +481,7 @@ namespace RENTERASynch
                 sWriter.Write(jsonResult);
                 sWriter.Flush();
                 sWriter.Close();
+                IsCallBackWritten = true;
             }
             catch (Exception ex)
             {

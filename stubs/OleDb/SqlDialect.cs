@@ -148,6 +148,14 @@ namespace System.Data.OleDb
                     t.InsertRange(i + 1, new[] { ".", "[" + parts[1] + "]" });
                 }
                 else if (blnJet && k == "&") t[i] = "||";
+                else if (blnJet && u == "IIF" && Kw(t, i + 1, "("))
+                {
+                    // IIf(c, x) and IIf(c, x, ) give Null when c is false; SQLite's iif needs the third argument.
+                    int c = Close(t, i + 1);
+                    List<List<string>> args = Split(t, i + 2, c, ",");
+                    if (args.Count == 2) t.InsertRange(c, new[] { ",", "NULL" });
+                    else if (args.Count == 3 && args[2].Count == 0) t.Insert(c, "NULL");
+                }
                 else if (!blnJet && k[0] == '\'' && Kw(t, i - 1, "N")) t.RemoveAt(--i);
                 else if (!blnJet && (u == "'TRUE'" || u == "'FALSE'")) t[i] = u == "'TRUE'" ? "1" : "0";
                 else if (u == "@@IDENTITY") t[i] = "last_insert_rowid()";
