@@ -412,22 +412,9 @@ public class RenteraProgramsTests
     [Fact]
     public void Upgrade_OlderAccessStore()
     {
-        string strFile = Path.Combine(strDir, Guid.NewGuid().ToString("N") + ".mdb");
-        new cCreateAccessDataBase().CreateAccessDataBase(strFile);
-        string strConn = cCommonFunctions.GetAccessConnectionString(strFile);
-        foreach (string strSQL in new[] {
-            "CREATE TABLE tblResponsible(ResponsibleID AUTOINCREMENT PRIMARY KEY, Name TEXT(255), Email TEXT(255))",
-            "CREATE TABLE tblPhases(PhaseID AUTOINCREMENT PRIMARY KEY, PhaseCaption TEXT(255), PhaseDesc MEMO)",
-            "CREATE TABLE tblProjects(ProjectID AUTOINCREMENT PRIMARY KEY, ProjectName TEXT(255), ProjectDesc MEMO, StartDate DATETIME, EndDate DATETIME)",
-            "CREATE TABLE tblProjectTasks(ID AUTOINCREMENT PRIMARY KEY, PSubject TEXT(255), Assignto INTEGER, TaskColor INTEGER, StartDate DATETIME, DueDate DATETIME, ModifiedDate DATETIME, TaskStatus INTEGER, Priority INTEGER, CompletedInpesrcent INTEGER, DateCompleted DATETIME, TotalworkInHrs INTEGER, ActualworkInHrs INTEGER, Completed INTEGER, TaskDescription MEMO, IsDeleted YESNO, Createdby TEXT(255), PhaseID INTEGER, ProjectID INTEGER)",
-            "CREATE TABLE tblRegistration(RegistrationID TEXT(255), RegistrationInfo TEXT(255))",
-            "INSERT INTO tblResponsible(Name, Email) VALUES('Bo', 'bo@example.com')",
-            "INSERT INTO tblPhases(PhaseCaption, PhaseDesc) VALUES('Todo', '')",
-            "INSERT INTO tblProjects(ProjectName, ProjectDesc, StartDate, EndDate) VALUES('Move', '', #01/02/2015 00:00:00#, #12/31/2015 00:00:00#)",
-            "INSERT INTO tblProjectTasks(PSubject, Assignto, StartDate, DueDate, ModifiedDate, DateCompleted, IsDeleted, Createdby, PhaseID, ProjectID) VALUES('Pack boxes', 1, #03/01/2015 00:00:00#, #03/05/2015 00:00:00#, #03/01/2015 00:00:00#, #03/04/2015 00:00:00#, False, 'Bo', 1, 1)" })
-        {
-            Assert.Equal(0, new cDataBaseCommands(strConn).ExecuteCommand(strSQL));
-        }
+        // the older layout SyvaNiaTests upgrades in-process; without its client date, whose licence check would ask the licence server
+        string strConn = (string)typeof(SyvaNiaTests).GetMethod("OldAccessStore", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+        Assert.Equal(0, new cDataBaseCommands(strConn).ExecuteCommand("DELETE FROM tblRegistration"));
         new cCommonSettings { objRegStatus = cCommonFunctions.RegStatus.Trial, objDicRegistration = new Dictionary<string, string>(),
             objConnectionInfo = new cConnectionInfo { ConnectionType = cConnectionInfo.DBConnectionType.Access, StrConnectionDBPath = strConn } }.SaveJSonSettings();
         Run("RENTERASettings.exe", "tester" + SEP + "Upgrade");
