@@ -99,6 +99,13 @@ namespace Microsoft.Office.Interop.Outlook
             FileStore.DeleteItem(d);
         }
 
+        /// <summary>Moves the item into the folder (what a drag in Outlook does) unless a BeforeItemMove handler cancels.</summary>
+        public dynamic Move(MAPIFolder DestFldr)
+        {
+            if (master == null && d.EntryID != "" && !FolderClass.RaiseBeforeItemMove(this, DestFldr)) { d.FolderID = DestFldr.EntryID; Save(); }
+            return this;
+        }
+
         public void Display(object Modal = null) { GetInspector.Display(); }
 
         /// <summary>The item's window (shown by its Display).</summary>
