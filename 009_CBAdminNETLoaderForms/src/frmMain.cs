@@ -54,6 +54,11 @@ namespace CBAdminNETLoader.Forms
         /// Passed by ref to cLoadCommonSettings.LoadSettings during startup, which may fill it in.
         /// </summary>
         cCBFolders objTempCBFolder = null;
+        /// <summary>
+        /// The settings loaded at startup, which every entry point of the page reads and changes.
+        /// </summary>
+        cSettings ObjCommonSettings = null;
+        cLoadCommonSettings objLoadSettings = null;
         #endregion
         #region Constructor
         /// <summary>
