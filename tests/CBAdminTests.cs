@@ -97,7 +97,11 @@ public class CBAdminTests
         return frm;
     }
 
-    static void Close(Form frm) => frm.BeginInvoke(new Action(frm.Close));
+    static void Close(Form frm)
+    {
+        frm.BeginInvoke(new Action(frm.Close));
+        Wait(() => !Application.OpenForms.Cast<Form>().Contains(frm));
+    }
 
     /// <summary>A page message; each dialog it shows is answered in turn (by its type name) on the dialog's thread.</summary>
     static string Send(frmMain frm, string strMessage, string strParameter, params Tuple<string, Action<Form>>[] objAnswers)
