@@ -26,8 +26,8 @@ namespace taltadex
         /// <summary>Licence state; cRegistration's status texts (Trial, Expire, Register, UnSubscribe) are names too.</summary>
         public enum RegStatus
         {
-            Program = 0, NotRegistered = 0,
-            Trial = 1, RegisteredTrial = 1, rsOwner = 1,
+            Program = 0, NotRegistered = 0, rsOwner = 0,
+            Trial = 1, RegisteredTrial = 1,
             Register = 2, Registered = 2, REGISTERED = 2, rsRegistered = 2, rstLicensed = 2,
             Expire = 3, Expired = 3, rstExpired = 3,
             UnSubscribe = 4, Unregistered = 4, rstUnLicensed = 4,
@@ -670,13 +670,14 @@ namespace taltadex
             return null;
         }
 
-        /// <summary>True when the folder is in another mailbox than the user's own (a shared or room mailbox).</summary>
+        /// <summary>True when the folder is in another mailbox than the user's own (a shared or room mailbox; not a public folder).</summary>
         public static bool IsRoomMailBox(OL.MAPIFolder objFolder)
         {
             if (!LogAndCheck("IsRoomMailBox", "taltadex.cCommonFunctions", "", "")) return false;
             try
             {
-                return objFolder.StoreID != OutlookApp.Session.GetDefaultFolder(OL.OlDefaultFolders.olFolderCalendar).StoreID;
+                return objFolder.StoreID != OutlookApp.Session.GetDefaultFolder(OL.OlDefaultFolders.olFolderCalendar).StoreID
+                    && objFolder.StoreID != OutlookApp.Session.GetDefaultFolder(OL.OlDefaultFolders.olPublicFoldersAllPublicFolders).StoreID;
             }
             catch (Exception ex)
             {

@@ -21,18 +21,10 @@ namespace CBClientTool
     /// <summary>
     ///   Represents the entry point for the CBClientTool add-in.
     /// </summary>
-    [ProgId("CBClientTool.AddinModule")]
-    [Guid("0A62D544-21BA-4893-A7E2-F4A75094A086")]
     public partial class AddinModule : ADXAddinModule
     {
-        private cCB2010 objCB2010;
-        private bool IsExporting;
 
 
-        /// <summary>
-        ///   Represents the Outlook Application.
-        /// </summary>
-        public Outlook._Application OutlookApp { get { return taltadex.cCommonFunctions.OutlookApp; }  }
 
 
         //->140227

@@ -67,6 +67,8 @@ namespace CBClientTool
         private System.Windows.Forms.ImageList CBImageList2007;
 
         private Dictionary<string, cPerCBGroupSettings> dicCBRootFolders;
+        private Dictionary<string, CBCommonCodes.cCBFolders> dicCBFolders;
+        private Dictionary<string, CBCommonCodes.cCBFolders> dicCBMissingNW;
         private cCB2010 objCB2010;
         private cPerCBGroupSettings objCBGroupSettings;
         private cInspectorEvents itemEvents;

@@ -17,6 +17,7 @@ namespace CBClientTool
     public partial class CBFormHost : ADXOlForm
     {
         private cPerCBGroupSettings objCurrentGroupSettings;
+        private cOutlookCode objOL;
 
         private string Host;
         private int NumberOfParticipants;
@@ -350,11 +351,11 @@ namespace CBClientTool
                             cRedemption objRedempotion = new cRedemption();
                             string strName = "";
                             string strEmailAddress = "";
-                            objRedempotion.getCurrentUserDetaiils(ref strName, ref strEmailAddress);
+                            objRedempotion.getCurrentUserDetaiils(out strName, out strEmailAddress);
                             objNewHost.Email = strEmailAddress;
                             objCurrentGroupSettings.objCurrCommonSettings.Hosts.DicList.Add(cCommonFunctions.CurrentUser.ToLower(), objNewHost);
 
-                            string strHosts = ((cHosts)objCurrentGroupSettings.objCurrCommonSettings.Hosts).ToString();
+                            string strHosts = ((cHOSTs)objCurrentGroupSettings.objCurrCommonSettings.Hosts).ToString();
                             _PostItem objPostItem = objCurrentGroupSettings.objCurrCommonSettings.GetSettingsItem();
 
                             if (objPostItem != null)

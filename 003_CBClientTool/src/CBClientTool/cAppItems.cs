@@ -19,6 +19,50 @@ namespace CBClientTool
         const string LockItem = "LockItem";
         string FolderName = "";
         bool _IsRoomMailbox = false;
+        cRedemption objRedemption = new cRedemption();
+
+        /// <summary>
+        /// Watches the items of a CB calendar: items added or changed without an inspector
+        /// </summary>
+        public cAppItems(Items ouisItems, bool isCurrFolderCB, cPerCBGroupSettings CurrCommonSettings, string FolderName, bool IsRoomMailbox)
+        {
+            if (!cCommonFunctions.LogAndCheck("cAppItems", "CBClientTool.cAppItems")) return;
+            try
+            {
+                this.ouisItems = ouisItems;
+                this.isCurrFolderCB = isCurrFolderCB;
+                this.CurrCommonSettings = CurrCommonSettings;
+                this.FolderName = FolderName;
+                this._IsRoomMailbox = IsRoomMailbox;
+                this.ouisItems.ItemAdd += ouisItems_ItemAdd;
+                this.ouisItems.ItemChange += ouisItems_ItemChange;
+            }
+            catch (System.Exception ex)
+            {
+                new cErrorHandling(new System.Diagnostics.StackTrace(1, true), ex, false);
+            }
+        }
+
+        /// <summary>
+        /// Stops watching the items
+        /// </summary>
+        public void DetachEvent()
+        {
+            if (!cCommonFunctions.LogAndCheck("DetachEvent", "CBClientTool.cAppItems")) return;
+            try
+            {
+                if (this.ouisItems != null)
+                {
+                    this.ouisItems.ItemAdd -= ouisItems_ItemAdd;
+                    this.ouisItems.ItemChange -= ouisItems_ItemChange;
+                }
+                ReleaseMonitoring();
+            }
+            catch (System.Exception ex)
+            {
+                new cErrorHandling(new System.Diagnostics.StackTrace(1, true), ex, false);
+            }
+        }
 
         ~cAppItems()
         {
@@ -51,7 +95,7 @@ namespace CBClientTool
             try
             {
                 string strCurrUser = "";
-                RDOAppointmentItem ouiItem = objRedemption.GetRDOItem(objCurrApp, ((dynamic)objCurrApp).EntryID, oufFolder.StoreID, false);
+                RDOAppointmentItem ouiItem = objRedemption.GetRDOItem(((dynamic)objCurrApp).EntryID, oufFolder.StoreID, false);
                 if (ouiItem != null)
                 {
   

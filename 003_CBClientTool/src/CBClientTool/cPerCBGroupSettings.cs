@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Outlook = Microsoft.Office.Interop.Outlook;
 using taltadex;
+using CBCommonCodes;
 
 namespace CBClientTool
 {
@@ -12,11 +13,22 @@ namespace CBClientTool
 
         public string objEntryID { get; set; } // This allow to identify the user folder configed by the grp manager
 
+        /// <summary>
+        /// The settings of the CB group
+        /// </summary>
+        public cSettings objCurrCommonSettings { get; set; }
+
         public Outlook.MAPIFolder objRootFolder
         {
             get
             {
                 return _objRootFolder;
+            }
+            set
+            {
+                _objRootFolder = value;
+                objRootItems = value.Items;
+                objRootItems.ItemChange += objRootItems_ItemChange;
             }
         }
 
