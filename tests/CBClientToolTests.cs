@@ -22,6 +22,7 @@ public class CBClientToolTests
     /// <summary>Dialog answers and timed user actions of the running host, in order.</summary>
     static readonly List<Func<Form, bool>> Pending = new List<Func<Form, bool>>();
     static DateTime HostStart;
+    static StringWriter HostOut;
 
     static CBClientToolTests()
     {
@@ -96,7 +97,7 @@ public class CBClientToolTests
     /// explorer activation), then the steps; returns what the host printed.</summary>
     static string Host(params string[] steps)
     {
-        StringWriter objOut = new StringWriter();
+        StringWriter objOut = HostOut = new StringWriter();
         TextWriter objOldOut = Console.Out, objOldError = Console.Error;
         Timer objTimer = new Timer { Interval = 100 };
         string strError = null;
@@ -163,12 +164,14 @@ public class CBClientToolTests
         });
     }
 
-    /// <summary>An action (of the user or of another program) ms after the host started.</summary>
-    static void At(int ms, Action action)
+    /// <summary>An action (of the user or of another program) ms after the host printed the line.</summary>
+    static void After(string strHostLine, int ms, Action action)
     {
+        DateTime dteSeen = DateTime.MaxValue;
         Pending.Add(f =>
         {
-            if ((DateTime.Now - HostStart).TotalMilliseconds < ms) return false;
+            if (dteSeen == DateTime.MaxValue && HostOut.ToString().Contains("host: " + strHostLine)) dteSeen = DateTime.Now;
+            if ((DateTime.Now - dteSeen).TotalMilliseconds < ms) return false;
             Timer objOnce = new Timer { Interval = 1 };   // its own timer: a dialog it shows is answered by the host's
             objOnce.Tick += (s, e) => { objOnce.Dispose(); action(); };
             objOnce.Start();
@@ -245,7 +248,8 @@ public class CBClientToolTests
     public void SettingsCallback_ReloadsGroup()
     {
         cSettings objSettings = NewGroup(out OL.MAPIFolder objRoot);
-        At(7200, () =>
+        string strExe = NetworkProgram(objSettings, "CBAdminNET");
+        After("click adxRbnBtnManage", 200, () =>
         {
             cSettings objOther = Load(objSettings.objCBFolderInfo.NetworkPath);
             objOther.ShowManage = false;
@@ -254,6 +258,7 @@ public class CBClientToolTests
         string strOut = Host("--folder", Folder(Calendar(objSettings, "Room 1")), "--wait", "800", "--click", "adxRbnBtnManage", "--wait", "2000", "--click", "adxRbnBtnManage");
         Assert.False(File.Exists(Path.Combine(CBStatic.GetAppFolder(), "CBSettingReload.txt")));
         Assert.Contains("adxRbnBtnManage: not offered", strOut);
+        Assert.Equal(1, Started(strExe));
     }
 
     /// <summary>J5 and J12: Search lists the calendars free at the chosen time; OK opens a new booking in the one
@@ -266,6 +271,9 @@ public class CBClientToolTests
         string[] strFree = null;
         Answer<frmSearch>(f =>
         {
+            Control<DateTimePicker>(f, "dtpStart").Value = Slot;
+            Control<DateTimePicker>(f, "dtpEnd").Value = Slot.AddHours(1);
+            Control<Button>(f, "btnSearch").PerformClick();
             strFree = Control<ListBox>(f, "lstCalendars").Items.Cast<string>().ToArray();
             Control<Button>(f, "btnOK").PerformClick();
         });
@@ -282,13 +290,25 @@ public class CBClientToolTests
     public void ManageOverview_StartNetworkPrograms(string strButton, string strProgram)
     {
         cSettings objSettings = NewGroup(out OL.MAPIFolder objRoot);
+        string strExe = NetworkProgram(objSettings, strProgram);
+        Host("--folder", Folder(Calendar(objSettings, "Room 1")), "--wait", "800", "--click", strButton);
+        Assert.Equal(1, Started(strExe));
+    }
+
+    /// <summary>A program of the network folder (64-bit name in a 64-bit Outlook) that counts its starts.</summary>
+    static string NetworkProgram(cSettings objSettings, string strProgram)
+    {
         string strExe = Path.Combine(objSettings.objCBFolderInfo.NetworkPath, strProgram + (Environment.Is64BitProcess ? "64" : "") + ".exe");
         CompilerResults objResult = new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(new CompilerParameters { GenerateExecutable = true, OutputAssembly = strExe },
-            "class P { static void Main() { System.IO.File.WriteAllText(System.Reflection.Assembly.GetEntryAssembly().Location + \".started\", \"\"); } }");
+            "class P { static void Main() { System.IO.File.AppendAllText(System.Reflection.Assembly.GetEntryAssembly().Location + \".started\", \"1\"); } }");
         Assert.Empty(objResult.Errors);
-        Host("--folder", Folder(Calendar(objSettings, "Room 1")), "--wait", "800", "--click", strButton);
-        for (int i = 0; i < 100 && !File.Exists(strExe + ".started"); i++) System.Threading.Thread.Sleep(100);
-        Assert.True(File.Exists(strExe + ".started"));
+        return strExe;
+    }
+
+    static int Started(string strExe)
+    {
+        System.Threading.Thread.Sleep(3000);
+        return File.Exists(strExe + ".started") ? File.ReadAllText(strExe + ".started").Length : 0;
     }
 
     /// <summary>J8: Description shows the current calendar's description.</summary>
@@ -476,7 +496,7 @@ public class CBClientToolTests
         cSettings objSettings = NewGroup(out OL.MAPIFolder objRoot);
         OL.MAPIFolder objRoom = Calendar(objSettings, "Room 1");
         Book(objRoom, Slot, 60);
-        At(7500, () => Book(objRoom, Slot.AddMinutes(15), 30));
+        After("ExplorerFolderSwitch", 1000, () => Book(objRoom, Slot.AddMinutes(15), 30));
         AnswerMessage(DialogResult.Cancel);
         string strDouble = CBStatic.objLang.LNGDOUBLEBOOKING;
         Host("--folder", Folder(objRoom), "--wait", "2500");
@@ -496,7 +516,7 @@ public class CBClientToolTests
         objCode.setOutlookItemUserPrperty(objApp, "OriginalStartDate", objApp.Start, OL.OlUserPropertyType.olDateTime);
         objCode.setOutlookItemUserPrperty(objApp, "OriginalDuration", objApp.Duration, OL.OlUserPropertyType.olNumber);
         objApp.Save();
-        At(7500, () => { OL._AppointmentItem objMoved = Item(objApp.EntryID); objMoved.Start = Slot.AddMinutes(30); objMoved.Save(); });
+        After("ExplorerFolderSwitch", 1000, () => { OL._AppointmentItem objMoved = Item(objApp.EntryID); objMoved.Start = Slot.AddMinutes(30); objMoved.Save(); });
         Host("--folder", Folder(objRoom), "--wait", "2500");
         Assert.Equal(Slot.AddHours(2), Item(objApp.EntryID).Start);
     }
@@ -529,7 +549,7 @@ public class CBClientToolTests
     public void GroupSettingsChangedElsewhere_ReadAgain()
     {
         cSettings objSettings = NewGroup(out OL.MAPIFolder objRoot);
-        At(7500, () =>
+        After("ExplorerFolderSwitch", 1000, () =>
         {
             OL._PostItem objItem = objSettings.GetSettingsItem();
             cOutlookCode objCode = new cOutlookCode();
