@@ -16,12 +16,12 @@ namespace taltadex
         public bool IsOkClicked = false;
         public string strDefaultValue = "";
         public int iDefaultId = 0;
-        private ListBox lstItems = new ListBox { Dock = DockStyle.Fill };
+        private ListBox lstItems = new ListBox { Name = "lstItems", Dock = DockStyle.Fill };
         private List<int> lstIds = new List<int>();
 
         public frmOLMoreItems(string strJson, cFieldNameProperties objFieldName, string strSelected, string strCaption, string strCancel, string strOk, Icon objIcon, Image objImage)
         {
-            Button btnOk = new Button { Text = strOk, Dock = DockStyle.Bottom, DialogResult = DialogResult.OK };
+            Button btnOk = new Button { Name = "btnOK", Text = strOk, Dock = DockStyle.Bottom, DialogResult = DialogResult.OK };
             Button btnCancel = new Button { Text = strCancel, Dock = DockStyle.Bottom, DialogResult = DialogResult.Cancel };
             Controls.Add(lstItems);
             Controls.Add(btnOk);
