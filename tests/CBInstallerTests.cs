@@ -10,6 +10,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using CBCommonCodes;
 using Microsoft.CSharp;
 using Microsoft.Win32;
@@ -118,18 +119,26 @@ static class Driver
         return objPublic.Folders.Add("CB " + Guid.NewGuid().ToString("N"), OL.OlDefaultFolders.olFolderInbox);
     }
 
-    /// <summary>A new install into the (empty) network folder an administrator made for it.</summary>
+    /// <summary>The (empty) network folder an administrator made for CB.</summary>
+    static string NewFolder()
+    {
+        return Directory.CreateDirectory(Path.Combine(strDir, Guid.NewGuid().ToString("N"), "CalendarBrowser")).FullName;
+    }
+
+    /// <summary>A new install into a new network folder.</summary>
     static string Install(OL.MAPIFolder objFolder, string strRun = "new")
     {
-        string strFolder = Path.Combine(strDir, Guid.NewGuid().ToString("N"), "CalendarBrowser");
-        Directory.CreateDirectory(strFolder);
+        string strFolder = NewFolder();
         Run(strRun, strFolder, objFolder.EntryID);
         return strFolder;
     }
 
+    /// <summary>A value the installer left in HKCU\Software\taltadex.nu\CalendarBrowser, read from Mono's file of the
+    /// key: Mono keeps a key in a process as that process first read it.</summary>
     static string Reg(string strName)
     {
-        return (string)Registry.GetValue("HKEY_CURRENT_USER\\Software\\taltadex.nu\\CalendarBrowser", strName, null);
+        string strFile = Path.Combine(Environment.GetEnvironmentVariable("HOME"), ".mono", "registry", "CurrentUser", "software", "taltadex.nu", "calendarbrowser", "values.xml");
+        return XDocument.Load(strFile).Root.Elements("value").Where(e => (string)e.Attribute("name") == strName).Select(e => e.Value).FirstOrDefault();
     }
 
     /// <summary>J1: the programs, libraries, pages and scripts in the new folder; the folder's settings file, the
@@ -165,6 +174,23 @@ static class Driver
         Assert.Contains(objFolder.Views.Cast<OL.View>(), v => v.Name == cCBOutlookCode.CBViewName);
         Assert.Equal(strFolder, new CCBHiddenFields().GetNWPathFromHiddenField(objFolder));
         Assert.Equal("", objFolder.WebViewURL);
+    }
+
+    /// <summary>J2: the install's client tool check runs the monitoring program of the folder, which finds the client
+    /// tool there (the current version) and leaves its version in ClientToolVersion.txt; the check takes the file up
+    /// and, the client tool being current, starts no client tool setup (which it would try, and log as failed here,
+    /// without one).</summary>
+    [Fact]
+    public void NewInstall_ClientToolCheck_FindsCurrentClientTool()
+    {
+        string strLog = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "taltadex.com", "Calendar Browser Installer", "Calendar Browser Installer.txt");
+        int intLogged = File.Exists(strLog) ? File.ReadAllText(strLog).Length : 0;
+        string strFolder = NewFolder();
+        File.Copy(Path.Combine(strBin, "CBClientTool.dll"), Path.Combine(strFolder, "CBClientTool.dll"));
+        Run("new", strFolder, NewOutlookFolder().EntryID);
+        Assert.True(File.Exists(Path.Combine(strFolder, "CBMonitoring.exe")));
+        Assert.False(File.Exists(Path.Combine(strFolder, "ClientToolVersion.txt")));
+        Assert.DoesNotContain("cClientTool", File.Exists(strLog) ? File.ReadAllText(strLog).Substring(intLogged) : "");
     }
 
     /// <summary>Processes running this program (a run starts it and leaves it running).</summary>

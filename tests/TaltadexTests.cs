@@ -8,6 +8,7 @@ using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -348,6 +349,7 @@ namespace Tests
         private readonly Queue<KeyValuePair<Func<Form, bool>, Action<Form>>> objSteps = new Queue<KeyValuePair<Func<Form, bool>, Action<Form>>>();
         private readonly HashSet<Form> objSeen = new HashSet<Form>();
         private readonly DateTime dtEnd = DateTime.Now.AddSeconds(40);
+        private static readonly FieldInfo objShown = typeof(Form).GetField("shown_raised", BindingFlags.NonPublic | BindingFlags.Instance);
         private Exception objError;
 
         public cAnswers()
@@ -397,7 +399,8 @@ namespace Tests
             }
             Form objForm = lstOpen.LastOrDefault(f => f.Visible);
             Action<Form> objAction = f => { };
-            if (objSteps.Count > 0 && objForm != null && objSteps.Peek().Key(objForm))
+            // a window is answered once Mono has raised its Shown (after Load): a Load that pumps messages is not a shown window
+            if (objSteps.Count > 0 && objForm != null && (bool)objShown.GetValue(objForm) && objSteps.Peek().Key(objForm))
                 objAction = objSteps.Dequeue().Value;
             objForm = objForm ?? lstOpen.FirstOrDefault(f => f.IsHandleCreated);
             // run after this tick, so a modal window that the step opens is answered by the next ticks; the message
