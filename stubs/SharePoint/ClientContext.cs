@@ -129,23 +129,9 @@ namespace Microsoft.SharePoint.Client
         public string Email { get { return SpStore.A(X, "Email"); } }
     }
 
-    /// <summary>Regional settings of the stand-in site: the time zone of this machine.</summary>
+    /// <summary>Regional settings of the stand-in site.</summary>
     public class RegionalSettings : ClientObject
     {
-        public TimeZone TimeZone { get { return new TimeZone(); } }
-    }
-
-    public class TimeZone : ClientObject
-    {
-        public string Description { get { return TimeZoneInfo.Local.DisplayName; } }
-        public ClientResult<DateTime> UTCToLocalTime(DateTime date)
-        {
-            return new ClientResult<DateTime> { Value = TimeZoneInfo.ConvertTimeFromUtc(DateTime.SpecifyKind(date, DateTimeKind.Utc), TimeZoneInfo.Local) };
-        }
-        public ClientResult<DateTime> LocalTimeToUTC(DateTime date)
-        {
-            return new ClientResult<DateTime> { Value = TimeZoneInfo.ConvertTimeToUtc(DateTime.SpecifyKind(date, DateTimeKind.Unspecified), TimeZoneInfo.Local) };
-        }
     }
 }
 

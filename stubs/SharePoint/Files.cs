@@ -102,18 +102,6 @@ namespace Microsoft.SharePoint.Client
         {
             using (SpStore s = SpStore.Open(context.Url, false)) return new FileInformation(new MemoryStream(s.ReadFile(serverRelativeUrl)));
         }
-
-        /// <summary>Writes a file at once: a document library file or an item attachment.</summary>
-        public static void SaveBinaryDirect(ClientContext context, string serverRelativeUrl, Stream stream, bool overwriteIfExists)
-        {
-            var m = new MemoryStream();
-            stream.CopyTo(m);
-            using (SpStore s = SpStore.Open(context.Url, false))
-            {
-                if (!overwriteIfExists && s.FileRec(serverRelativeUrl) != null) throw new IOException("A file with the name " + serverRelativeUrl + " already exists.");
-                s.PutFile(serverRelativeUrl, m.ToArray(), context.Login, null);
-            }
-        }
     }
 
     public class FileCollection : ClientObjectCollection<File>

@@ -1,4 +1,4 @@
-// Stand-in for SharePoint's client object model (Microsoft.SharePoint.Client): lists, list items, item attachments
+// Stand-in for SharePoint's client object model (Microsoft.SharePoint.Client): lists, list items
 // and the change log, kept in the site's file store (SpStore.cs).
 using System;
 using System.Collections.Generic;
@@ -168,9 +168,6 @@ namespace Microsoft.SharePoint.Client
             }
         }
 
-        public AttachmentCollection AttachmentFiles { get { return new AttachmentCollection(this); } }
-        internal string AttachmentFolder { get { return SpStore.A(list.X, "Url") + "/Attachments/" + id; } }
-        internal ClientContext Ctx { get { return list.ctx; } }
 
         public void Update()
         {
@@ -209,41 +206,6 @@ namespace Microsoft.SharePoint.Client
     public class FieldUserValue : FieldLookupValue
     {
         public string Email { get; internal set; }
-    }
-
-    public class AttachmentCreationInformation
-    {
-        public string FileName { get; set; }
-        public Stream ContentStream { get; set; }
-    }
-
-    public class Attachment : ClientObject
-    {
-        internal Attachment(string url) { ServerRelativeUrl = url; }
-        public string FileName { get { return ServerRelativeUrl.Substring(ServerRelativeUrl.LastIndexOf('/') + 1); } }
-        public string ServerRelativeUrl { get; private set; }
-    }
-
-    public class AttachmentCollection : ClientObjectCollection<Attachment>
-    {
-        readonly ListItem item;
-
-        internal AttachmentCollection(ListItem i)
-        {
-            item = i;
-            Check = i.Check;
-            Source = () => i.Ctx.Data.Elements("File").Select(f => SpStore.A(f, "Url"))
-                .Where(u => u.StartsWith(i.AttachmentFolder + "/", StringComparison.OrdinalIgnoreCase)).Select(u => new Attachment(u)).ToList();
-        }
-
-        public Attachment Add(AttachmentCreationInformation attachmentCreationInfo)
-        {
-            var m = new MemoryStream();
-            attachmentCreationInfo.ContentStream.CopyTo(m);
-            string url = item.AttachmentFolder + "/" + attachmentCreationInfo.FileName;
-            item.Ctx.Do(s => s.PutFile(url, m.ToArray(), item.Ctx.Login, null));
-            return new Attachment(SpStore.Norm(url));
-        }
     }
 
     public class ChangeQuery
