@@ -1,6 +1,6 @@
 // Tests of the library jobs no program calls, made as the example (examples/LibraryExample) calls them (issue 22):
-// frmHTMLSearch, cRTFtoHTML, cExcelReport, the document-library upload, cDeleteMonitor, and 004's calendar
-// rename/remove from an XML file.
+// frmHTMLSearch, cRTFtoHTML, cExcelReport, the document-library upload, cDeleteMonitor, 004's calendar
+// rename/remove from an XML file and 008's cParseRecurringApps.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -218,6 +218,36 @@ namespace Tests
             Assert.Equal(new[] { "Board room" }, LoadSettings(strNW).Calendars.Keys);
             Assert.Equal(new[] { "Board room" }, objRoot.Folders.Cast<OL.MAPIFolder>().Select(f => f.Name));
             Assert.Equal(objRoot.EntryID, File.ReadAllText(Path.Combine(CBStatic.GetAppFolder(), "CBSettingReload.txt")));
+            TaltadexTests.AssertNoErrorLogged(strLog);
+        }
+
+        /// <summary>The occurrences in the period of the recurring bookings of the host asked for; a single booking and
+        /// another host's series are left out.</summary>
+        [Fact]
+        public void RecurringApps_OccurrencesInPeriodOfHost()
+        {
+            CBStatic.setLangObject();
+            string strLog = TaltadexTests.NewErrorLog();
+            OL.MAPIFolder objCalendar = cCommonFunctions.OutlookApp.Session.GetDefaultFolder(OL.OlDefaultFolders.olFolderCalendar).Folders.Add(TaltadexTests.NewName("Room"), OL.OlDefaultFolders.olFolderCalendar);
+            DateTime dtStart = new DateTime(2030, 3, 4);
+            foreach (string[] strBooking in new[] { new[] { "Team meeting", "alice", "5" }, new[] { "Visit", "alice", "" }, new[] { "Training", "bob", "5" } })
+            {
+                OL._AppointmentItem objApp = (OL._AppointmentItem)objCalendar.Items.Add(OL.OlItemType.olAppointmentItem);
+                objApp.Subject = strBooking[0];
+                objApp.Start = dtStart.AddHours(9);
+                objApp.Duration = 60;
+                objApp.UserProperties.Add("CBUPHOST", OL.OlUserPropertyType.olText).Value = strBooking[1];
+                if (strBooking[2] != "")
+                {
+                    OL.RecurrencePattern objPattern = objApp.GetRecurrencePattern();
+                    objPattern.RecurrenceType = OL.OlRecurrenceType.olRecursWeekly;
+                    objPattern.Occurrences = int.Parse(strBooking[2]);
+                }
+                objApp.Save();
+            }
+            List<cAppItemProperties> lstApps = new CBOverviewNETLoader.cParseRecurringApps().GetRecurringAppointments(objCalendar, dtStart, dtStart.AddDays(15), "alice", new cSettings { ExtraBookingInformation = true });
+            Assert.Equal(new[] { dtStart, dtStart.AddDays(7), dtStart.AddDays(14) }.Select(d => d.AddHours(9)), lstApps.Select(a => a.Start));
+            Assert.All(lstApps, a => Assert.Equal(new object[] { "Team meeting", "alice", "60", true }, new object[] { a.Subject, a.Host, a.Duration, a.IsRecurring }));
             TaltadexTests.AssertNoErrorLogged(strLog);
         }
     }

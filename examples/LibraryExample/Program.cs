@@ -1,5 +1,5 @@
 // Example caller of the library jobs that no program of the repository calls (issue 22):
-//   MONO_IOMAP=all xvfb-run -a mono bin/LibraryExample.exe [search|rtf|excel|upload|delete|calendar]
+//   MONO_IOMAP=all xvfb-run -a mono bin/LibraryExample.exe [search|rtf|excel|upload|delete|calendar|recurring]
 // Each job makes its own input in the stand-ins (Outlook store, Word, Excel, Access, SharePoint) and prints
 // what the library computed from it; without an argument all jobs run in turn.
 using System;
@@ -35,7 +35,7 @@ namespace LibraryExample
                 cCommonFunctions.ApplicationName = "LibraryExample";
                 cCommonFunctions.GetOutlook("", "");
                 Dictionary<string, Action> dicJobs = new Dictionary<string, Action> { { "search", Search }, { "rtf", RTFtoHTML },
-                    { "excel", ExcelReport }, { "upload", Upload }, { "delete", DeleteMonitor }, { "calendar", Calendar } };
+                    { "excel", ExcelReport }, { "upload", Upload }, { "delete", DeleteMonitor }, { "calendar", Calendar }, { "recurring", Recurring } };
                 foreach (string strJob in args.Length > 0 ? args : dicJobs.Keys.ToArray())
                 {
                     Console.WriteLine("== " + strJob);
@@ -253,6 +253,37 @@ namespace LibraryExample
                 File.WriteAllText(strXML, "<Calendar><Name>Room 2</Name></Calendar>", Encoding.Unicode);
                 new cCalendarProcessor(LoadSettings(strNW)).RemoveCalendar(strXML);
                 Console.WriteLine("removed: " + string.Join(", ", LoadSettings(strNW).Calendars.Keys) + "; folders: " + string.Join(", ", objRoot.Folders.Cast<OL.MAPIFolder>().Select(f => f.Name)));
+            }
+            catch (Exception ex) { new cErrorHandling(new StackTrace(1, true), ex, false); }
+        }
+
+        /// <summary>cParseRecurringApps (008): the occurrences of the recurring bookings of a calendar in a period, with
+        /// their host; a single booking is left out.</summary>
+        static void Recurring()
+        {
+            if (!cCommonFunctions.LogAndCheck("Recurring", "LibraryExample.cProgram", "", "")) return;
+            try
+            {
+                CBStatic.setLangObject();
+                OL.MAPIFolder objCalendar = cCommonFunctions.OutlookApp.Session.GetDefaultFolder(OL.OlDefaultFolders.olFolderCalendar).Folders.Add("Room " + strUnique, OL.OlDefaultFolders.olFolderCalendar);
+                DateTime dtStart = DateTime.Today.AddDays(1);
+                foreach (string strSubject in new[] { "Team meeting", "Visit" })
+                {
+                    OL._AppointmentItem objApp = (OL._AppointmentItem)objCalendar.Items.Add(OL.OlItemType.olAppointmentItem);
+                    objApp.Subject = strSubject;
+                    objApp.Start = dtStart.AddHours(9);
+                    objApp.Duration = 60;
+                    objApp.UserProperties.Add("CBUPHOST", OL.OlUserPropertyType.olText).Value = "alice";
+                    if (strSubject == "Team meeting")
+                    {
+                        OL.RecurrencePattern objPattern = objApp.GetRecurrencePattern();
+                        objPattern.RecurrenceType = OL.OlRecurrenceType.olRecursWeekly;
+                        objPattern.Occurrences = 3;
+                    }
+                    objApp.Save();
+                }
+                foreach (cAppItemProperties objApp in new CBOverviewNETLoader.cParseRecurringApps().GetRecurringAppointments(objCalendar, dtStart, dtStart.AddDays(30), "", new cSettings { ExtraBookingInformation = true }))
+                    Console.WriteLine("occurrence: " + objApp.Start.ToString("yyyy-MM-dd HH:mm") + " " + objApp.Subject + ", " + objApp.Duration + " min, host " + objApp.Host);
             }
             catch (Exception ex) { new cErrorHandling(new StackTrace(1, true), ex, false); }
         }
