@@ -26,6 +26,8 @@ public class CBClientToolTests
 
     static CBClientToolTests()
     {
+        // a store of its own: the start-up of every host run reads the store, which the other classes fill
+        Environment.SetEnvironmentVariable("OUTLOOK_STANDIN_STORE", Path.Combine(Path.GetTempPath(), "cbclienttool-" + Guid.NewGuid().ToString("N")));
         cCommonFunctions.ProductName = "Calendar Browser";
         cCommonFunctions.GetOutlook("", "");
     }
