@@ -78,6 +78,8 @@ public class CBProgramsTests
     static void RunExampleData()
     {
         cCommonFunctions.ErrorStateProperty = 0;  // as in a new process: no error yet
+        // as in the program's own thread: its background work reports back on the form's thread
+        SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
         frmExampleProgress frm = new frmExampleProgress();
         frm.Show();
         WebBrowser web = (WebBrowser)frm.Controls["webBrowserExample"];
