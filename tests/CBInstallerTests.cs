@@ -228,8 +228,7 @@ static class Driver
 
         Run("upgrade", "", objFolder.EntryID);
         Assert.Equal("older version", File.ReadAllText(Path.Combine(strFolder, "OldFiles", "CBOH.exe")));
-        Assert.Equal(new[] { "CBOH.exe", "DevExpress.Data.v8.3.dll", "CALENDARBROWSER7.HTM" }.Select(f => false), 
-            new[] { "CBOH.exe", "DevExpress.Data.v8.3.dll", "CALENDARBROWSER7.HTM" }.Select(f => File.Exists(Path.Combine(strFolder, f))));
+        Assert.All(new[] { "CBOH.exe", "DevExpress.Data.v8.3.dll", "CALENDARBROWSER7.HTM" }, f => Assert.False(File.Exists(Path.Combine(strFolder, f)), f));
         Assert.Equal(File.ReadAllBytes(Path.Combine(strBin, "CBOverviewNET.exe")), File.ReadAllBytes(Path.Combine(strFolder, "CBOverviewNET.exe")));
         Assert.StartsWith(objFolder.EntryID, File.ReadAllText(Path.Combine(strFolder, "RegistrySettings.txt")));
         Assert.Equal(strFolder, Reg("NetworkPath"));
