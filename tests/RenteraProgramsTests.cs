@@ -254,6 +254,32 @@ public class RenteraProgramsTests
         Assert.DoesNotContain("frmSettings", arrForms);
     }
 
+    [Fact]
+    public void DisplaySettings_NewStoreWithExampleData_StatusSavedBefore013()
+    {
+        string strFolder = Path.Combine(strDir, "example");
+        if (strChildLog != null)
+        {
+            Drive(new RENTERASettings.frmMain("tester" + SEP + "DisplaySettings "), f =>
+            {
+                if (!(f is frmSharingOption)) return;
+                Find<RadioButton>(f, "rbAccess").Checked = true;
+                Find<TextBox>(f, "txtAccesssPath").Text = strFolder;
+                Find<CheckBox>(f, "chkExample").Checked = true;
+                Click(f, "btnOk");
+            });
+            return;
+        }
+        Directory.CreateDirectory(strFolder);
+        File.Delete(AppFile("KanbanTaskManagerSettings.txt"));
+        // 014 starts 013 and ends (in the child, 013 is looked for beside the test host's base folder, not found)
+        Assert.Contains("frmSharingOption", InChild(nameof(DisplaySettings_NewStoreWithExampleData_StatusSavedBefore013)));
+        // what 013 reads at its start: the new store, and the licence status that lets it build its data layer
+        RENTERAStatic.GetSettingsObject();
+        Assert.Equal(cCommonFunctions.RegStatus.Trial, RENTERAStatic.objCommonSettings.objRegStatus);
+        Assert.Contains("KanbanTaskManager.mdb", RENTERAStatic.objCommonSettings.objConnectionInfo.StrConnectionDBPath);
+    }
+
     /// <summary>013 as 014 starts it after a new store: the page's OK (or Cancel) button clicked once the browser
     /// has completed the page. Null in the child.</summary>
     static string ExampleData(string strTest, string strButton)

@@ -369,9 +369,12 @@ namespace RENTERASettings
                     }
                 }
                 // Example data is loaded by a separate program. This process exits right away, so
-                // the settings form and the result file are not produced by this run.
+                // the settings form and the result file are not produced by this run. The licence
+                // status is worked out and saved first: the program reads it from the settings file.
                 if (InsertExampleData)
                 {
+                    GetRegstrationStatus();
+                    RENTERAStatic.objCommonSettings.SaveJSonSettings();
                     string ExampleFilePath = "";
                     if (RENTERAStatic.IsDebugMode) { ExampleFilePath = @"E:\VS Code\KTMOL\RENTERAExampleData\bin\Debug\RENTERAExampleData.exe"; }
                     else { ExampleFilePath = System.AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "RENTERAExampleData.exe"; }
