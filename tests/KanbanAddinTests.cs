@@ -293,6 +293,41 @@ public class KanbanAddinTests
     }
 
     [Fact]
+    public void Board_TaskDroppedInAnotherColumn_GoesToTheStoreAndComesBack()
+    {
+        try
+        {
+            Start(cCommonFunctions.RegStatus.Registered);
+            SwitchTo(objKanban);
+            string strBoard;
+            frmHtml frmBoard = Board(out strBoard);
+            Assert.True(PumpUntil(() => SyncQueue.Count == 2));
+            WriteSyncCallBack();
+            WriteSyncCallBack();
+            int intTask = RENTERAStatic.objDicTasks.Keys.Single();
+            // the page's drop: the task to the column "Doing", after a task of sequence 2
+            frmBoard.MoveTask(intTask, intDoing, 3);
+            string strCommand = SyncQueue.Single();
+            Assert.StartsWith(cCommonFunctions.CurrentUser + SEP + "AddEditDeleteItem" + SEP, strCommand);
+            cSynchCallBack objSync = new JavaScriptSerializer().Deserialize<cSynchCallBack>(File.ReadAllText(strCommand.Split(new[] { SEP }, StringSplitOptions.None)[2]));
+            cTaskProperties objSent = objSync.objTaskProp.Single();
+            Assert.Equal(new object[] { intTask, "Write texts", intDoing, 3.0, intTask.ToString() }, new object[] { objSent.TaskId, objSent.Task_Name, objSent.PhaseId, objSent.Sequence, objSync.Uniqevalue });
+
+            // 015: stores the task and answers in <6 digits>RENTERAAddEditCallBack.txt
+            cTaskProperties objStored = RENTERAStatic.ObjDataLayer.AddEditTask(objSent);
+            string strCallBack = CallBackFile(cCommonFunctions.GetNew6DigitRandom() + "RENTERAAddEditCallBack.txt");
+            File.WriteAllText(strCallBack, new JavaScriptSerializer().Serialize(new cSynchCallBack { objTaskProp = new[] { objStored }, Uniqevalue = objSync.Uniqevalue, IsSingleEdit = true }));
+            Assert.True(PumpUntil(() => !File.Exists(strCallBack)));
+            cTaskProperties objInStore = RENTERAStatic.ObjDataLayer.GetLatestTasks(0, 0, 0, DateTime.MinValue, true)[intTask];
+            Assert.Equal(new object[] { intDoing, 3.0 }, new object[] { objInStore.PhaseId, objInStore.Sequence });
+            OL._TaskItem objItem = (OL._TaskItem)objKanban.Items.Cast<object>().Single();
+            Assert.Equal(intDoing.ToString(), objItem.UserProperties.Find(RENTERAConst.KanbanPhaseID).Value.ToString());
+            Assert.Contains("\"Sequence\":3", frmBoard.PageLoaded());
+        }
+        finally { Stop(); }
+    }
+
+    [Fact]
     public void LongProjectList_IsPickedThroughTheListForm()
     {
         OL._Inspector objInspector = null;

@@ -14,7 +14,7 @@ namespace KanbanTaskManager
     /// The Kanban board, shown by the forms manager in the Kanban folder's web-view pane: a browser with the page
     /// RENTERAPages\Views\KanbanTaskManager.html. The add-in hands its changes to the page through
     /// CallHTMLFormFunction (ChangeType and JSON, to the page's AddinChange); the page asks for the board and opens
-    /// tasks through the public methods below (window.external).
+    /// and moves tasks through the public methods below (window.external).
     /// </summary>
     [ComVisible(true)]
     public class frmHtml : ADXOlForm
@@ -110,6 +110,30 @@ namespace KanbanTaskManager
                 {
                     objTask.Display();
                 }
+            }
+            catch (Exception ex)
+            {
+                cErrorHandling obj = new cErrorHandling(new StackTrace(1, true), ex, false);
+                obj = null;
+            }
+        }
+
+        /// <summary>
+        /// Called by the page when a task is dropped in a column: the task takes that phase and its place in the
+        /// column (Sequence) and goes to the store through the sync program, as a task saved in its inspector does.
+        /// The reply (AddEditCallBack) brings the stored task back to the board and the Kanban folder.
+        /// </summary>
+        public void MoveTask(int TaskId, int PhaseId, double Sequence)
+        {
+            if (!cCommonFunctions.LogAndCheck("MoveTask", "KanbanTaskManager.frmHtml", "", ""))
+                return;
+            try
+            {
+                cTaskProperties objTaskProp = RENTERAStatic.objDicTasks[TaskId];
+                objTaskProp.PhaseId = PhaseId;
+                objTaskProp.Sequence = Sequence;
+                objTaskProp.ModifiedDate = DateTime.Now;
+                objAddin.CallSyncApp(KanbanTaskManager.AddinModule.SyncType.AddEditDeleteTask, objTaskProp, TaskId.ToString());
             }
             catch (Exception ex)
             {
