@@ -37,18 +37,21 @@ public class RenteraProgramsTests
 
     static object[] Column(string strConn, string strSQL) { return new cDataBaseCommands(strConn).GetDataTable(strSQL).Rows.Cast<DataRow>().Select(r => r[0]).ToArray(); }
 
-    /// <summary>A new Access store as 014 makes it and the settings file the programs read (trial licence); unless
-    /// empty, with a project, a phase, a responsible and two tasks. Earlier callback files are removed.</summary>
-    static string NewAccessStore(bool blnEmpty)
+    /// <summary>A new Access store as 014 makes it (or the lists of a SharePoint site) and the settings file the programs
+    /// read (trial licence); unless empty, with a project, a phase, a responsible and two open tasks. Earlier callback files
+    /// are removed.</summary>
+    static string NewAccessStore(bool blnEmpty, string strSite = null)
     {
         string strFile = Path.Combine(strDir, Guid.NewGuid().ToString("N") + ".mdb");
-        Assert.True(new cCreateRENTERAAccessDatabase(false).CreateDatabase(strFile));
-        string strConn = cCommonFunctions.GetAccessConnectionString(strFile);
-        RENTERAStatic.objCommonSettings = new cCommonSettings { objRegStatus = cCommonFunctions.RegStatus.Trial,
-            objConnectionInfo = new cConnectionInfo { ConnectionType = cConnectionInfo.DBConnectionType.Access, StrConnectionDBPath = strConn } };
+        Assert.True(strSite != null || new cCreateRENTERAAccessDatabase(false).CreateDatabase(strFile));
+        string strConn = strSite ?? cCommonFunctions.GetAccessConnectionString(strFile);
+        RENTERAStatic.objCommonSettings = new cCommonSettings { objRegStatus = cCommonFunctions.RegStatus.Trial, objConnectionInfo = new cConnectionInfo {
+            ConnectionType = strSite == null ? cConnectionInfo.DBConnectionType.Access : cConnectionInfo.DBConnectionType.SharePoint, StrConnectionDBPath = strConn } };
         RENTERAStatic.objOtherSettings = new cOtherSettings();
         RENTERAStatic.ObjDataLayer = null;
         Assert.True(RENTERAStatic.CreateConnection(true));
+        bool IsNew;
+        Assert.True(strSite == null || RENTERAStatic.ObjDataLayer.CreateSPList(true, out IsNew));
         if (!blnEmpty)
         {
             cDataLayer objData = RENTERAStatic.ObjDataLayer;
@@ -58,7 +61,7 @@ public class RenteraProgramsTests
             foreach (string strTask in new[] { "Write texts", "Check links" })
             {
                 objData.AddEditTask(new cTaskProperties { Task_Name = strTask, ProjectID = intProject, PhaseId = intPhase, ResponsibleID = intResp, StartDate = DateTime.Today,
-                    DueDate = DateTime.Today.AddDays(5), DateCompleted = DateTime.Today, TaskStatus = 1, Priority = 1, TotalworkInHrs = 8, Createdby = "tester" });
+                    DueDate = DateTime.Today.AddDays(5), TaskStatus = 1, Priority = 1, TotalworkInHrs = 90, Createdby = "tester" });
             }
         }
         RENTERAStatic.GetSettingsDicFromDB();
@@ -329,6 +332,7 @@ public class RenteraProgramsTests
         Synch("SyncAllItems", new cSynchCallBack());
         cSynchCallBack objCall = objJson.Deserialize<cSynchCallBack>(File.ReadAllText(AppFile("RENTERASyncCallBack.txt")));
         Assert.Equal(new[] { "Check links", "Write texts" }, objCall.objTaskProp.Select(t => t.Task_Name).OrderBy(s => s));
+        Assert.All(objCall.objTaskProp, t => Assert.Equal(new[] { RENTERAStatic.objDicProject.Keys.Single(), RENTERAStatic.objDicPhases.Keys.Single() }, new[] { t.ProjectID, t.PhaseId }));
         RENTERAStatic.GetSettingsObject();
         Assert.Equal("Website", RENTERAStatic.objCommonSettings.objProjectProp.Single().ProjectName);
     }
@@ -388,12 +392,21 @@ public class RenteraProgramsTests
     {
         NewAccessStore(false);
         foreach (string strFile in Directory.GetFiles(RENTERAStatic.GetRENTERAMyDocumentsFolder(), "*.xlsx")) File.Delete(strFile);
-        Assert.Subset(new HashSet<string>(Cells(ExcelReport(), "D1")), new HashSet<string> { "Write texts", "Check links", "Website", "Doing", "Anna" });
+        // hours: minutes / 60
+        Assert.Subset(new HashSet<string>(Cells(ExcelReport(), "D1")), new HashSet<string> { "Write texts", "Check links", "Website", "Doing", "Anna", "1.5" });
         // a later report refreshes the same workbook
         RENTERAStatic.ObjDataLayer.AddEditTask(new cTaskProperties { Task_Name = "Order paper", ProjectID = RENTERAStatic.objDicProject.Keys.Single(), PhaseId = RENTERAStatic.objDicPhases.Keys.Single(),
             ResponsibleID = RENTERAStatic.objDicResponsibles.Keys.Single(), StartDate = DateTime.Today, DueDate = DateTime.Today, DateCompleted = DateTime.Today, Createdby = "tester" });
         Assert.Contains("Order paper", Cells(ExcelReport(), "D1"));
         Assert.Single(Directory.GetFiles(RENTERAStatic.GetRENTERAMyDocumentsFolder(), "*.xlsx"));
+    }
+
+    [Fact]
+    public void ExcelReport_SharePointStore()
+    {
+        NewAccessStore(false, (string)typeof(SyvaNiaTests).GetMethod("NewSharePointSite", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null));
+        foreach (string strFile in Directory.GetFiles(RENTERAStatic.GetRENTERAMyDocumentsFolder(), "*.xlsx")) File.Delete(strFile);
+        Assert.Subset(new HashSet<string>(Cells(ExcelReport(), "D1")), new HashSet<string> { "Write texts", "Check links", "Website", "Doing", "Anna", "1.5" });
     }
 
     [Fact]

@@ -789,11 +789,12 @@ namespace taltadex
             return "'" + dtDate.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "'";
         }
 
-        /// <summary>The date for a data row, DBNull for an unset (minimum) date.</summary>
+        /// <summary>The date for a data row; for an unset (minimum) date Outlook's "none" date, 1 January 4501, which Access and
+        /// SQL Server keep (neither keeps the minimum date) and which a task read back gives Outlook as no date.</summary>
         public static object GetValidDate(DateTime dtDate)
         {
-            if (!LogAndCheck("GetValidDate", "taltadex.cCommonFunctions", "", "")) return DBNull.Value;
-            return dtDate == DateTime.MinValue ? (object)DBNull.Value : dtDate;
+            if (!LogAndCheck("GetValidDate", "taltadex.cCommonFunctions", "", "")) return dtDate;
+            return dtDate == DateTime.MinValue ? new DateTime(4501, 1, 1) : dtDate;
         }
 
         public static string TrimtoFirst255(string strText)

@@ -1840,9 +1840,7 @@ namespace SyvaNia
                 objProTask.TaskId = Convert.ToInt32(objrow[0]);
                 objProTask.Task_Name = objrow[1].ToString();
                 objProTask.ResponsibleID = Convert.ToInt32(objrow[2]);
-                // A direct cast is used, so a null date in columns 3, 4, 5 or 9 throws. The outer
-                // catch then logs the error, and every field after the failing one keeps its
-                // default on the returned object.
+                // The dates are cast directly: a save stores a date in each (GetValidDate).
                 objProTask.StartDate = (DateTime)objrow[3];
                 objProTask.DueDate = (DateTime)objrow[4];
                 objProTask.ModifiedDate = (DateTime)objrow[5];

@@ -157,6 +157,11 @@ namespace Microsoft.Office.Interop.Excel
                 cmd.CommandText = string.Concat(Parts(CommandText));
                 using (IDataReader r = cmd.ExecuteReader()) d.Load(r);
             }
+            // a date before Excel's first day (1 January 1900) goes into its cell as text, as Excel writes it
+            DataTable o = d.Clone();
+            foreach (DataColumn col in o.Columns) if (col.DataType == typeof(DateTime)) col.DataType = typeof(object);
+            foreach (DataRow row in d.Rows) o.Rows.Add(row.ItemArray.Select(v => v is DateTime && ((DateTime)v).Year < 1900 ? v.ToString() : v).ToArray());
+            d = o;
             IXLCell cell = objSheet.W.Cell(objDestination.R1, objDestination.C1);
             if (ListObject != null) ListObject.Fill(cell, d);
             else cell.InsertTable(d, false);

@@ -11,8 +11,8 @@ namespace System.Data.OleDb
     /// <summary>
     /// Rules. Both dialects: [dbo]./dbo./master.. prefixes dropped; @@IDENTITY, SCOPE_IDENTITY() -> last_insert_rowid();
     /// Now(), GETDATE() -> local 'yyyy-MM-dd HH:mm:ss'; SELECT [DISTINCT] TOP n -> LIMIT n; ";" separates statements.
-    /// Access: #date# -> 'yyyy-MM-dd HH:mm:ss' (the text form dates are stored in); Date() -> today; &amp; -> ||; [a.b] -> [a].[b]
-    /// (not after AS).
+    /// Access: #date# -> 'yyyy-MM-dd HH:mm:ss' (the text form dates are stored in); Date() -> today; &amp; -> ||; a / b -> a * 1.0 / b
+    /// (Access divides in floating point); [a.b] -> [a].[b] (not after AS).
     /// T-SQL: N'x' -> 'x'; 'True'/'False' -> 1/0 (bit); USE, CREATE DATABASE; SET and ALTER DATABASE do nothing;
     /// sys.databases, sysdatabases, sysobjects, sys.objects, sys.tables, INFORMATION_SCHEMA.TABLES/COLUMNS/TABLE_CONSTRAINTS/
     /// KEY_COLUMN_USAGE are views of the catalog. DDL: column types map to SQLite declared types that Mono.Data.Sqlite reads
@@ -148,6 +148,7 @@ namespace System.Data.OleDb
                     t.InsertRange(i + 1, new[] { ".", "[" + parts[1] + "]" });
                 }
                 else if (blnJet && k == "&") t[i] = "||";
+                else if (blnJet && k == "/") t[i] = "* 1.0 /";
                 else if (blnJet && u == "IIF" && Kw(t, i + 1, "("))
                 {
                     // IIf(c, x) and IIf(c, x, ) give Null when c is false; SQLite's iif needs the third argument.
