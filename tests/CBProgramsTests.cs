@@ -78,7 +78,17 @@ public class CBProgramsTests
     static void RunExampleData()
     {
         cCommonFunctions.ErrorStateProperty = 0;  // as in a new process: no error yet
-        // as in the program's own thread: its background work reports back on the form's thread
+        // as in the program's own thread: its background work (bgExampleData) reports back on the form's thread. Mono's
+        // WindowsFormsSynchronizationContext posts through one control for the whole process, made on the thread of the
+        // first test that made a form; tests of other classes may run on other threads, where no one pumps its messages
+        FieldInfo objInvoke = typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static);
+        Control objControl = (Control)objInvoke.GetValue(null);
+        if (objControl == null || objControl.IsDisposed || objControl.InvokeRequired)
+        {
+            objControl = new Control();
+            objControl.CreateControl();
+            objInvoke.SetValue(null, objControl);
+        }
         SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
         frmExampleProgress frm = new frmExampleProgress();
         frm.Show();
