@@ -410,11 +410,13 @@ public class CBClientToolTests
         Assert.Contains("Changed properties: Project;", strLog);
     }
 
-    /// <summary>J13: Export to PDF of the open booking writes the PDF where the user saves it.</summary>
+    /// <summary>J13: Export to PDF of the open booking writes the PDF where the user saves it, with the booking's
+    /// times and its resource line (the user property ResourceName, its label put in by Word).</summary>
     [Fact]
     public void ExportToPdf_WritesFile()
     {
         cSettings objSettings = NewGroup(out OL.MAPIFolder objRoot);
+        string strResource = CBStatic.objLang.LNGRESOURCENAME;
         OL._AppointmentItem objApp = Book(Calendar(objSettings, "Room 1"), Slot, 60);
         string strPdf = Path.Combine(Path.GetTempPath(), "booking-" + Guid.NewGuid().ToString("N") + ".pdf");
         Answer<Form>(f =>
@@ -424,7 +426,10 @@ public class CBClientToolTests
         }, f => f.Text == "Save As");
         Answer<taltadex.Forms.frmMessageBox>(f => Control<Button>(f, "btnNo").PerformClick());   // open the PDF now?
         Host("--folder", Folder(Calendar(objSettings, "Room 1")), "--wait", "800", "--inspect", objApp.EntryID, "--click", "adxRibbonBtnPDF");
-        Assert.StartsWith("%PDF", File.ReadAllText(strPdf));
+        string strText = File.ReadAllText(strPdf, System.Text.Encoding.GetEncoding(1252));
+        Assert.StartsWith("%PDF", strText);
+        Assert.Contains("(Start: " + Slot + ") Tj T*\n(End: " + Slot.AddHours(1) + ")", strText);
+        Assert.Contains("(" + strResource + ": Room 1)", strText);
     }
 
     /// <summary>J14: a double booking is refused on save (Retry keeps it open, unsaved); on close Cancel discards it.</summary>

@@ -118,11 +118,14 @@ namespace Microsoft.Office.Interop.Outlook
         }
 
         /// <summary>olMSG (the default): the item's record as JSON (what the Redemption stand-in reads back);
-        /// olHTML: the HTML body; any other type: subject and body as text.</summary>
+        /// olHTML: the HTML body; any other type (a document): the item's fields as "Name: value" lines (subject, an
+        /// appointment's location, start and end, then its user properties), a blank line and the body, as text.</summary>
         public void SaveAs(string Path, object Type = null)
         {
             OlSaveAsType t = Type is int ? (OlSaveAsType)Type : OlSaveAsType.olMSG;
-            File.WriteAllText(Path, t == OlSaveAsType.olMSG ? new JavaScriptSerializer().Serialize(d) : t == OlSaveAsType.olHTML ? HTMLBody : Subject + Environment.NewLine + Environment.NewLine + Body);
+            string fields = string.Concat(new[] { "Subject", "Location", "Start", "End" }.Where(n => n == "Subject" || this is AppointmentItemClass)
+                .Select(n => n + ": " + Field(n) + Environment.NewLine).Concat(d.UserProperties.Select(u => u.Name + ": " + new UserPropertyClass(this, u).Value + Environment.NewLine)));
+            File.WriteAllText(Path, t == OlSaveAsType.olMSG ? new JavaScriptSerializer().Serialize(d) : t == OlSaveAsType.olHTML ? HTMLBody : fields + Environment.NewLine + Body);
         }
     }
 
