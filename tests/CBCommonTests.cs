@@ -1,7 +1,8 @@
 // Tests of the CB library (004 CBCommonCodes) through the calls its programs make: the settings of a
 // CB root folder in the Outlook stand-in (002/005/009 load them, 009 saves them), a calendar added
 // with frmAddResource (009), the double-booking check (003), the licence state the add-in reads (003),
-// project codes in an Access database (009), and the booking data of an appointment (002/003/005).
+// project codes in an Access database (009), the booking data of an appointment (002/003/005), and the client tool
+// check (001/007) removing the old client tool.
 using System;
 using System.IO;
 using System.Linq;
@@ -107,6 +108,29 @@ public class CBCommonTests
     }
 
     /// <summary>A missing phrase stops the language load and leaves every later text null.</summary>
+    /// <summary>The client tool check of 001 and 007 on a network folder without the client tool: before its setup
+    /// runs, the old client tool, found among the installed programs, is reported and uninstalled by the updater
+    /// the check writes into the network folder.</summary>
+    [Fact]
+    public void ClientToolCheck_UninstallsOldClientTool()
+    {
+        string strNW = Path.Combine(Path.GetTempPath(), "cb-" + Guid.NewGuid().ToString("N")), strBin = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "bin");
+        string strOld = @"Software\Microsoft\Windows\CurrentVersion\Uninstall\{C005569F-756A-46E9-A762-8191B2C06CA2}";
+        Directory.CreateDirectory(strNW);
+        File.Copy(Path.Combine(strBin, "CBMonitoring.exe"), Path.Combine(strNW, "CBMonitoring.exe"));
+        File.WriteAllText(Path.Combine(strNW, "CBClientSetup.msi"), "");
+        using (Microsoft.Win32.RegistryKey objKey = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(strOld)) objKey.SetValue("DisplayName", "Calendar Browser Client");
+        Environment.SetEnvironmentVariable("MONO_PATH", strBin);   // the programs it starts there find their libraries
+        try
+        {
+            using (new Tests.cAnswers().OnMessageBox("OK"))
+                new cClientTool(strNW, "").CheckClientTools();
+        }
+        finally { Environment.SetEnvironmentVariable("MONO_PATH", null); }
+        Assert.True(File.Exists(Path.Combine(strNW, "CBClientToolUpdater.exe")));
+        Assert.Null(Microsoft.Win32.Registry.LocalMachine.OpenSubKey(strOld));
+    }
+
     [Fact]
     public void LanguageTable_HasEveryPhrase()
     {

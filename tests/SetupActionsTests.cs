@@ -79,11 +79,15 @@ namespace Tests
         {
             string strName = TaltadexTests.NewName("Upg");
             string strFolder = NewFolder(strAppData, strName), strSettings = Path.Combine(strFolder, "Settings.xml"), strBackup = Path.Combine(strFolder, "Backup_Settings.xml");
-            string strData = "FolderName=" + strName + ";FileName=Settings.xml;OldProductName=Old CB";
+            string strData = "FolderName=" + strName + ";FileName=Settings.xml;OldProductName=Old CB " + strName;
             File.WriteAllText(strSettings, "old");
-            // no installer database to ask here (no WMI under Mono): the old product counts as not installed, nothing is copied
+            // the old product not installed: the folder may not be its own, nothing is copied
             Run(CustomActions.BackupAppSettingFile, strData);
             Assert.False(File.Exists(strBackup));
+            // installed, as Windows lists installed programs: its settings are kept aside
+            using (RegistryKey objKey = Registry.LocalMachine.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Uninstall\" + strName)) objKey.SetValue("DisplayName", "Old CB " + strName);
+            Run(CustomActions.BackupAppSettingFile, strData);
+            Assert.Equal("old", File.ReadAllText(strBackup));
 
             // present settings stay as they are
             File.WriteAllText(strBackup, "backup");
