@@ -293,6 +293,44 @@ public class KanbanAddinTests
     }
 
     [Fact]
+    public void StoredTask_DeletedInItsInspector_LeavesTheStoreAndTheBoard()
+    {
+        try
+        {
+            Start(cCommonFunctions.RegStatus.Registered);
+            SwitchTo(objKanban);
+            Assert.True(PumpUntil(() => SyncQueue.Count == 2));
+            WriteSyncCallBack();
+            WriteSyncCallBack();
+            OL._TaskItem objTask = (OL._TaskItem)objKanban.Items.GetFirst();
+            int intTask = int.Parse(objTask.UserProperties.Find(RENTERAConst.KanbanTaskID).Value);
+            objTask.Display();
+            OL._Inspector objInspector = objApp.ActiveInspector();
+            module.RaiseNewInspector(objInspector, objKanban.Name);
+
+            // as the host's --delete: BeforeDelete, Delete, InspectorClose
+            Assert.False(ADXOutlookItemEvents.Raise(objTask, (c, e) => c.ProcessBeforeDelete(objTask, e)));
+            objTask.Delete();
+            module.RaiseInspectorClose(objInspector, objKanban.Name);
+            objInspector.Close(OL.OlInspectorClose.olDiscard);
+            cSynchCallBack objSync = new JavaScriptSerializer().Deserialize<cSynchCallBack>(File.ReadAllText(SyncQueue.Single().Split(new[] { SEP }, StringSplitOptions.None)[2]));
+            Assert.Equal(new object[] { intTask, true, intTask.ToString() }, new object[] { objSync.objTaskProp.Single().TaskId, objSync.objTaskProp.Single().IsDeleted, objSync.Uniqevalue });
+
+            // 015: deletes it in the store and answers
+            RENTERAStatic.ObjDataLayer.DeleteTask(objSync.objTaskProp.Single());
+            string strCallBack = CallBackFile(cCommonFunctions.GetNew6DigitRandom() + "RENTERAAddEditCallBack.txt");
+            File.WriteAllText(strCallBack, new JavaScriptSerializer().Serialize(objSync));
+            Assert.True(PumpUntil(() => !File.Exists(strCallBack)));
+            Assert.Empty(SyncQueue);
+            Assert.Empty(RENTERAStatic.objDicTasks);
+            string strBoard;
+            Board(out strBoard);
+            Assert.DoesNotContain("Write texts", strBoard);
+        }
+        finally { Stop(); }
+    }
+
+    [Fact]
     public void LongProjectList_IsPickedThroughTheListForm()
     {
         OL._Inspector objInspector = null;

@@ -24,7 +24,7 @@ internal static class Program
         if (args.Length == 0)
         {
             Console.Error.WriteLine("usage: OutlookAddinHost <AddinAssembly.dll> [--folder <folder path>] [--click <control name or id>[=<value>]]\n" +
-                "  [--inspect <item EntryID>] [--save] [--close] [--wait <ms>] ...");
+                "  [--inspect <item EntryID>] [--save] [--delete] [--close] [--wait <ms>] ...");
             return 2;
         }
         Type type = Types(Assembly.LoadFrom(args[0])).First(t => t.IsSubclassOf(typeof(ADXAddinModule)) && !t.IsAbstract);
@@ -51,6 +51,7 @@ internal static class Program
                 case "--click": i++; Step(() => Click(value)); break;
                 case "--inspect": i++; Step(() => { Log("Display " + value); ((dynamic)app).Session.GetItemFromID(value).Display(); }); break;
                 case "--save": Step(Save); break;
+                case "--delete": Step(Delete); break;
                 case "--close": Step(() => CloseInspector(inspectors.Last())); break;
                 case "--wait": i++; Pump(int.Parse(value)); break;
                 default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
@@ -198,15 +199,33 @@ internal static class Program
         ADXOutlookItemEvents.Raise(item, (c, e) => c.ProcessAfterWrite());
     }
 
+    /// <summary>Deletes the item of the last inspector (its Delete button): BeforeDelete (the add-in may cancel), Delete, then
+    /// the inspector closes (InspectorClose).</summary>
+    private static void Delete()
+    {
+        object inspector = inspectors.Last(), item = ((dynamic)inspector).CurrentItem;
+        Log("BeforeDelete");
+        if (ADXOutlookItemEvents.Raise(item, (c, e) => c.ProcessBeforeDelete(item, e))) { Log("delete cancelled"); return; }
+        string folder = FolderName(inspector);
+        ((dynamic)item).Delete();
+        Closed(inspector, folder);
+    }
+
     /// <summary>Closes an inspector: item Close (the add-in may cancel), InspectorClose, then the inspector closes discarding changes.</summary>
     private static void CloseInspector(object inspector)
     {
         object item = ((dynamic)inspector).CurrentItem;
         Log("Close");
         if (ADXOutlookItemEvents.Raise(item, (c, e) => c.ProcessClose(e))) { Log("close cancelled"); return; }
+        Closed(inspector, FolderName(inspector));
+    }
+
+    /// <summary>The inspector's window goes: InspectorClose, then it closes discarding changes.</summary>
+    private static void Closed(object inspector, string folder)
+    {
         inspectors.Remove(inspector);
         Log("InspectorClose");
-        module.RaiseInspectorClose(inspector, FolderName(inspector));
+        module.RaiseInspectorClose(inspector, folder);
         MethodInfo close = inspector.GetType().GetMethod("Close");
         close.Invoke(inspector, new[] { Enum.Parse(close.GetParameters()[0].ParameterType, "olDiscard") });
     }
