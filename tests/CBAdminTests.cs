@@ -17,12 +17,30 @@ using taltadex;
 using Xunit;
 using OL = Microsoft.Office.Interop.Outlook;
 
-public class CBAdminTests
+public class CBAdminTests : IDisposable
 {
+    readonly RegistryKey objOutlookKey = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Office\16.0\Outlook");
+
     static CBAdminTests()
     {
         cCommonFunctions.ProductName = "Calendar Browser";
         CBStatic.setLangObject();
+    }
+
+    /// <summary>Outlook of the bitness of the program run here: CBAdminNET.exe, the 32-bit build.</summary>
+    public CBAdminTests() => Bitness("x86");
+
+    public void Dispose()
+    {
+        objOutlookKey.DeleteValue("Bitness");
+        objOutlookKey.Close();
+    }
+
+    /// <summary>Outlook's bitness, for this process and (Mono writes the registry lazily) the programs it starts.</summary>
+    void Bitness(string strBitness)
+    {
+        objOutlookKey.SetValue("Bitness", strBitness);
+        objOutlookKey.Flush();
     }
 
     /// <summary>A CB group as the installer leaves it: the root folder under All Public Folders, the network
@@ -192,6 +210,20 @@ static class Driver { [STAThread] static void Main(string[] a) {
         cResourceDescription objRoom = objSettings.Calendars["Room 1"];
         Assert.Equal(new object[] { "25.5", "12", 8, "<p>Projector</p>", 5 },
             new object[] { objRoom.HourlyRate, objRoom.HourlyRateII, objRoom.Seats, objRoom.ResourceDescHTML, objSettings.ShortNoticeDays });
+    }
+
+    /// <summary>J26: with a 64-bit Outlook, CBAdminNET.exe (the 32-bit build) starts CBAdminNET64.exe of its folder (here a
+    /// program saying it was started) and ends.</summary>
+    [Fact]
+    public void Start_OtherBitnessOutlook_HandsOverToSibling()
+    {
+        string strNW = Path.Combine(Path.GetTempPath(), "cbadmin-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(strNW);
+        CompilerResults objResult = new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(new CompilerParameters { GenerateExecutable = true,
+            OutputAssembly = Path.Combine(strNW, "CBAdminNET64.exe") }, "class P { static void Main() { System.Console.Write(\"started \" + System.Reflection.Assembly.GetEntryAssembly().Location); } }");
+        Assert.Empty(objResult.Errors);
+        Bitness("x64");
+        Assert.Equal("started " + Path.Combine(strNW, "CBAdminNET64.exe"), RunInNetworkFolder(strNW, "LoadSetting", ""));
     }
 
     static Control Find(Form frm, string strName) => frm.Controls.Find(strName, true)[0];

@@ -146,10 +146,12 @@ static class Page
         return blnExcel + "|" + blnRemove + "|1|" + dteFrom.Year + "|" + dteFrom.Month + "|" + dteFrom.ToString("yyyy-MM-dd") + "|" + dteTo.ToString("yyyy-MM-dd") + "|0";
     }
 
-    /// <summary>Starts CBArchive(64).exe in the network folder through the page; returns what the page printed.</summary>
-    static string Run(string strNW, string strParameters, string strDatabase = "", string strExe = "CBArchive.exe")
+    /// <summary>Starts CBArchive(64).exe in the network folder through the page (by default the build of Outlook's bitness,
+    /// which without a Bitness value is this process's); returns what the page printed.</summary>
+    static string Run(string strNW, string strParameters, string strDatabase = "", string strExe = null)
     {
-        ProcessStartInfo objInfo = new ProcessStartInfo("mono", string.Join(" ", new[] { Path.Combine(strNW, "CBArchivePage.exe"), Path.Combine(strNW, strExe),
+        ProcessStartInfo objInfo = new ProcessStartInfo("mono", string.Join(" ", new[] { Path.Combine(strNW, "CBArchivePage.exe"),
+            Path.Combine(strNW, strExe ?? (Environment.Is64BitProcess ? "CBArchive64.exe" : "CBArchive.exe")),
             strParameters, "Room 1", strDatabase }.Select(s => "\"" + s + "\""))) { UseShellExecute = false, RedirectStandardOutput = true };
         objInfo.EnvironmentVariables["MONO_PATH"] = strBin;
         objInfo.EnvironmentVariables["MONO_IOMAP"] = "all";
@@ -297,20 +299,23 @@ static class Page
         Assert.Equal(new[] { CBStatic.objLang.LNGSUBJECT, "Board meeting", "Training" }, Column(Path.Combine(strNW, "CBAppointmentsReports.xlsx"), "C"));
     }
 
-    /// <summary>J9: with Outlook of the other bitness the program starts its sibling in its folder and ends. The
-    /// sibling's build cannot run in this Mono, so the page program stands in for it and says it was started.</summary>
-    [Fact]
-    public void Start_OtherBitnessOutlook_HandsOverToSibling()
+    /// <summary>J9: with Outlook of the other bitness the program (CBArchive.exe the 32-bit build, CBArchive64.exe the
+    /// 64-bit one) starts its sibling in its folder and ends. The page program stands in for the sibling (which would
+    /// wait for its page) and says it was started.</summary>
+    [Theory]
+    [InlineData("CBArchive.exe", "x64", "CBArchive64.exe")]
+    [InlineData("CBArchive64.exe", "x86", "CBArchive.exe")]
+    public void Start_OtherBitnessOutlook_HandsOverToSibling(string strExe, string strBitness, string strSibling)
     {
         string strNW = NewGroup(out OL.MAPIFolder objCalendar);
-        File.Copy(strPage, Path.Combine(strNW, "CBArchive.exe"), true);
+        File.Copy(strPage, Path.Combine(strNW, strSibling), true);
         RegistryKey objKey = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Office\16.0\Outlook");
-        objKey.SetValue("Bitness", Environment.Is64BitProcess ? "x86" : "x64");
+        objKey.SetValue("Bitness", strBitness);
         objKey.Flush(); // Mono writes the registry lazily; the program reads it in its own process
         try
         {
-            string strOutput = Run(strNW, "", "", Environment.Is64BitProcess ? "CBArchive64.exe" : "CBArchive.exe");
-            Assert.Contains("started " + Path.Combine(strNW, Environment.Is64BitProcess ? "CBArchive.exe" : "CBArchive64.exe"), strOutput);
+            string strOutput = Run(strNW, "", "", strExe);
+            Assert.Contains("started " + Path.Combine(strNW, strSibling), strOutput);
             Assert.DoesNotContain("calendars:", strOutput);
         }
         finally

@@ -91,12 +91,13 @@ static class Driver
         cAnswers.Click(f, "OK");
     }
 
-    /// <summary>Runs the installer through the driver (in strDriverFile, default the driver); returns what it printed
-    /// if blnOutput (a program the run starts and leaves running would hold the output open).</summary>
-    static string Run(string strRun, string strFolder, string strOLFolder, bool blnOutput = false, string strDriverFile = null)
+    /// <summary>Runs the installer (strInstaller, default the build of Outlook's bitness, which without a Bitness value is
+    /// this process's) through the driver (in strDriverFile, default the driver); returns what it printed if blnOutput
+    /// (a program the run starts and leaves running would hold the output open).</summary>
+    static string Run(string strRun, string strFolder, string strOLFolder, bool blnOutput = false, string strDriverFile = null, string strInstaller = null)
     {
-        string[] strArgs = strRun == "" ? new[] { Path.Combine(strBin, "CalendarBrowserInstaller.exe") }
-            : new[] { Path.Combine(strBin, "CalendarBrowserInstaller.exe"), typeof(CBInstallerTests).Assembly.Location, strRun, strFolder, strOLFolder };
+        strInstaller = Path.Combine(strBin, strInstaller ?? (Environment.Is64BitProcess ? "CalendarBrowserInstaller64.exe" : "CalendarBrowserInstaller.exe"));
+        string[] strArgs = strRun == "" ? new[] { strInstaller } : new[] { strInstaller, typeof(CBInstallerTests).Assembly.Location, strRun, strFolder, strOLFolder };
         ProcessStartInfo objInfo = new ProcessStartInfo("mono", string.Join(" ", new[] { strDriverFile ?? strDriver }.Concat(strArgs).Select(s => "\"" + s + "\"")))
             { UseShellExecute = false, RedirectStandardOutput = blnOutput };
         objInfo.EnvironmentVariables["MONO_PATH"] = strBin;  // the programs it starts from the install folder find the stand-ins
@@ -235,22 +236,25 @@ static class Driver
         Assert.Null(Reg("Upgrading"));
     }
 
-    /// <summary>J5: with Outlook of the other bitness the installer starts its sibling (in the folder it runs from:
-    /// here the driver's, where a copy of the driver stands in for the sibling and says it was started) and ends.</summary>
-    [Fact]
-    public void Start_OtherBitnessOutlook_HandsOverToSibling()
+    /// <summary>J5: with Outlook of the other bitness the installer (CalendarBrowserInstaller.exe the 32-bit build,
+    /// CalendarBrowserInstaller64.exe the 64-bit one) starts its sibling (in the folder it runs from: here the driver's,
+    /// where a copy of the driver stands in for the sibling and says it was started) and ends.</summary>
+    [Theory]
+    [InlineData("CalendarBrowserInstaller.exe", "x64", "CalendarBrowserInstaller64.exe")]
+    [InlineData("CalendarBrowserInstaller64.exe", "x86", "CalendarBrowserInstaller.exe")]
+    public void Start_OtherBitnessOutlook_HandsOverToSibling(string strInstaller, string strBitness, string strSibling)
     {
         string strRunFolder = Path.Combine(strDir, Guid.NewGuid().ToString("N"));
-        string strSibling = Path.Combine(strRunFolder, Environment.Is64BitProcess ? "CalendarBrowserInstaller.exe" : "CalendarBrowserInstaller64.exe");
+        strSibling = Path.Combine(strRunFolder, strSibling);
         Directory.CreateDirectory(strRunFolder);
         File.Copy(strDriver, strSibling);
         File.Copy(strDriver, Path.Combine(strRunFolder, "CBInstallerDriver.exe"));
         RegistryKey objKey = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Office\16.0\Outlook");
-        objKey.SetValue("Bitness", Environment.Is64BitProcess ? "x86" : "x64");
+        objKey.SetValue("Bitness", strBitness);
         objKey.Flush();  // Mono writes the registry lazily; the installer reads it in its own process
         try
         {
-            Assert.Equal("started " + strSibling, Run("", "", "", true, Path.Combine(strRunFolder, "CBInstallerDriver.exe")).Trim());
+            Assert.Equal("started " + strSibling, Run("", "", "", true, Path.Combine(strRunFolder, "CBInstallerDriver.exe"), strInstaller).Trim());
         }
         finally
         {

@@ -12,8 +12,8 @@ namespace CalendarBrowserLoader
     static class Program
     {
         /// <summary>
-        /// Runs frmMain with the startup folder and the bitness of this process, which its Load
-        /// compares with Outlook's.
+        /// Runs frmMain with the startup folder and the bitness of the build this file stands for
+        /// (CalendarBrowserInstaller64.exe the 64-bit one), which its Load compares with Outlook's.
         /// </summary>
         [STAThread]
         static void Main()
@@ -21,7 +21,7 @@ namespace CalendarBrowserLoader
             if (!cCommonFunctions.LogAndCheck("Main", "CalendarBrowserLoader.Program", "", "")) return;
             try
             {
-                Application.Run(new frmMain(Application.StartupPath, Environment.Is64BitProcess));
+                Application.Run(new frmMain(Application.StartupPath, System.Reflection.Assembly.GetExecutingAssembly().Location.EndsWith("64.exe", StringComparison.OrdinalIgnoreCase)));
             }
             catch (Exception ex)
             {

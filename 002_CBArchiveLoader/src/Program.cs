@@ -12,7 +12,8 @@ namespace CBArchiveLoader
     static class Program
     {
         /// <summary>
-        /// Runs ExportToDB with the bitness of this process, which its Load compares with Outlook's.
+        /// Runs ExportToDB with the bitness of the build this file stands for (CBArchive64.exe the 64-bit
+        /// one), which its Load compares with Outlook's.
         /// </summary>
         [STAThread]
         static void Main()
@@ -22,7 +23,7 @@ namespace CBArchiveLoader
             {
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
-                Application.Run(new ExportToDB(Environment.Is64BitProcess));
+                Application.Run(new ExportToDB(System.Reflection.Assembly.GetExecutingAssembly().Location.EndsWith("64.exe", StringComparison.OrdinalIgnoreCase)));
             }
             catch (Exception ex)
             {

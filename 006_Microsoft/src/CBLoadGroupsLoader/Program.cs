@@ -1,6 +1,6 @@
 /*
- * Runs the load-groups form for the bitness of this process; its Load handler does the work and ends
- * the program.
+ * Runs the load-groups form for the bitness of the build this file stands for (CBLoadGroups64.exe the
+ * 64-bit one); its Load handler does the work and ends the program.
  */
 using System;
 using System.Windows.Forms;
@@ -12,7 +12,7 @@ namespace CBLoadGroupsLoader
         [STAThread]
         static void Main()
         {
-            Application.Run(new frmMain(Environment.Is64BitProcess));
+            Application.Run(new frmMain(System.Reflection.Assembly.GetExecutingAssembly().Location.EndsWith("64.exe", StringComparison.OrdinalIgnoreCase)));
         }
     }
 }
