@@ -214,7 +214,7 @@ static class Page
 
         string strOutput = Run(strNW, Window(true, true, dteDay, dteDay.AddDays(2)), "Access");
         Assert.Contains("sharing dialog: Access", strOutput);
-        Assert.Contains(CBStatic.objLang.LNGAPPOINTMENTSEXPORTEDTODB + "2", strOutput);
+        Assert.Contains("Appointments exported to the database:2", strOutput);
 
         string strConnection = cCommonFunctions.GetAccessConnectionString(Path.Combine(strNW, "CBAppointments.mdb"));
         Assert.Equal(new[] { "Room 1|Board meeting|2|Alpha|150|30|10", "Room 1|Training|2|Alpha|200|40|0" },
