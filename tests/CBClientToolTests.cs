@@ -185,15 +185,19 @@ public class CBClientToolTests
 
     static string Folder(OL.MAPIFolder objFolder) { return objFolder.FolderPath; }
 
-    /// <summary>J1: at start-up the add-in loads the user's CB group (a trial group) and offers its Search.</summary>
+    /// <summary>J1: at start-up the add-in loads the user's CB group (a trial group), offers its Search and starts the
+    /// group's monitoring program (here one of the version the build gives CBMonitoring.exe) from its network folder.</summary>
     [Fact]
     public void Startup_LoadsGroupAndOffersSearch()
     {
-        NewGroup(out OL.MAPIFolder objRoot);
+        cSettings objSettings = NewGroup(out OL.MAPIFolder objRoot);
+        string strExe = NetworkProgram(objSettings, "CBMonitoring.exe", System.Diagnostics.FileVersionInfo.GetVersionInfo(
+            Path.Combine(Path.GetDirectoryName(typeof(AddinModule).Assembly.Location), "..", "..", "bin", "CBMonitoring.exe")).ProductVersion);
         Answer<frmSearch>(f => f.Close());
         string strOut = Host("--click", "adxRbnBtnSearch");
         Assert.Contains("host: click adxRbnBtnSearch", strOut);
         Assert.DoesNotContain("error", strOut);
+        Assert.Equal(1, Started(strExe));
     }
 
     /// <summary>Licence in force: an expired group is not loaded, so nothing of it is offered.</summary>
@@ -250,7 +254,7 @@ public class CBClientToolTests
     public void SettingsCallback_ReloadsGroup()
     {
         cSettings objSettings = NewGroup(out OL.MAPIFolder objRoot);
-        string strExe = NetworkProgram(objSettings, "CBAdminNET");
+        string strExe = NetworkProgram(objSettings, Environment.Is64BitProcess ? "CBAdminNET64.exe" : "CBAdminNET.exe");
         After("click adxRbnBtnManage", 200, () =>
         {
             cSettings objOther = Load(objSettings.objCBFolderInfo.NetworkPath);
@@ -292,17 +296,17 @@ public class CBClientToolTests
     public void ManageOverview_StartNetworkPrograms(string strButton, string strProgram)
     {
         cSettings objSettings = NewGroup(out OL.MAPIFolder objRoot);
-        string strExe = NetworkProgram(objSettings, strProgram);
+        string strExe = NetworkProgram(objSettings, strProgram + (Environment.Is64BitProcess ? "64" : "") + ".exe");   // 64-bit name in a 64-bit Outlook
         Host("--folder", Folder(Calendar(objSettings, "Room 1")), "--wait", "800", "--click", strButton);
         Assert.Equal(1, Started(strExe));
     }
 
-    /// <summary>A program of the network folder (64-bit name in a 64-bit Outlook) that counts its starts.</summary>
-    static string NetworkProgram(cSettings objSettings, string strProgram)
+    /// <summary>A program of the network folder (of this version) that counts its starts.</summary>
+    static string NetworkProgram(cSettings objSettings, string strFile, string strVersion = "0.0.0.0")
     {
-        string strExe = Path.Combine(objSettings.objCBFolderInfo.NetworkPath, strProgram + (Environment.Is64BitProcess ? "64" : "") + ".exe");
+        string strExe = Path.Combine(objSettings.objCBFolderInfo.NetworkPath, strFile);
         CompilerResults objResult = new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(new CompilerParameters { GenerateExecutable = true, OutputAssembly = strExe },
-            "class P { static void Main() { System.IO.File.AppendAllText(System.Reflection.Assembly.GetEntryAssembly().Location + \".started\", \"1\"); } }");
+            "[assembly: System.Reflection.AssemblyVersion(\"" + strVersion + "\")] class P { static void Main() { System.IO.File.AppendAllText(System.Reflection.Assembly.GetEntryAssembly().Location + \".started\", \"1\"); } }");
         Assert.Empty(objResult.Errors);
         return strExe;
     }
