@@ -107,7 +107,6 @@ public class CBCommonTests
         Assert.Equal("", objCode.FilledOut(objAfter, objSettings, CBStatic.objLang.LNGDOUBLEBOOKING, CBStatic.objLang.LNGREQUIREPROJ, CBStatic.objLang.LNGRECURRINGPREVENTMESSAGE));
     }
 
-    /// <summary>A missing phrase stops the language load and leaves every later text null.</summary>
     /// <summary>The client tool check of 001 and 007 on a network folder without the client tool: before its setup
     /// runs, the old client tool, found among the installed programs, is reported and uninstalled by the updater
     /// the check writes into the network folder.</summary>
@@ -131,6 +130,7 @@ public class CBCommonTests
         Assert.Null(Microsoft.Win32.Registry.LocalMachine.OpenSubKey(strOld));
     }
 
+    /// <summary>A missing phrase stops the language load and leaves every later text null.</summary>
     [Fact]
     public void LanguageTable_HasEveryPhrase()
     {

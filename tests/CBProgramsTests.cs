@@ -80,15 +80,11 @@ public class CBProgramsTests
         cCommonFunctions.ErrorStateProperty = 0;  // as in a new process: no error yet
         // as in the program's own thread: its background work (bgExampleData) reports back on the form's thread. Mono's
         // WindowsFormsSynchronizationContext posts through one control for the whole process, made on the thread of the
-        // first test that made a form; tests of other classes may run on other threads, where no one pumps its messages
-        FieldInfo objInvoke = typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static);
-        Control objControl = (Control)objInvoke.GetValue(null);
-        if (objControl == null || objControl.IsDisposed || objControl.InvokeRequired)
-        {
-            objControl = new Control();
-            objControl.CreateControl();
-            objInvoke.SetValue(null, objControl);
-        }
+        // first test that made a form; tests of other classes may run on other threads, where no one pumps its messages,
+        // so the control is made anew on this thread
+        Control objInvoke = new Control();
+        objInvoke.CreateControl();
+        typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, objInvoke);
         SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
         frmExampleProgress frm = new frmExampleProgress();
         frm.Show();

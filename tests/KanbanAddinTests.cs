@@ -131,13 +131,38 @@ public class KanbanAddinTests
         return frmBoard;
     }
 
-    /// <summary>What 015 writes after a sync: the store's tasks (RENTERASyncCallBack.txt).</summary>
-    /// <summary>The add-in handles it on its next callback tick and deletes it.</summary>
+    /// <summary>What 015 writes after a sync: the store's tasks (RENTERASyncCallBack.txt). The add-in handles it on its
+    /// next callback tick and deletes it.</summary>
     void WriteSyncCallBack()
     {
         cSynchCallBack objCallBack = new cSynchCallBack { objTaskProp = RENTERAStatic.ObjDataLayer.GetLatestTasks(0, 0, 0, DateTime.MinValue, true).Values.ToArray() };
         File.WriteAllText(CallBackFile("RENTERASyncCallBack.txt"), new JavaScriptSerializer().Serialize(objCallBack));
         Assert.True(PumpUntil(() => !File.Exists(CallBackFile("RENTERASyncCallBack.txt"))));
+    }
+
+    /// <summary>A registered user in the Kanban folder, the syncs of the start and of the first refresh answered (the sync
+    /// program runs one command at a time).</summary>
+    void StartSynced()
+    {
+        Start(cCommonFunctions.RegStatus.Registered);
+        SwitchTo(objKanban);
+        Assert.True(PumpUntil(() => SyncQueue.Count == 2));
+        WriteSyncCallBack();
+        WriteSyncCallBack();
+    }
+
+    /// <summary>What the add-in hands the sync program with a command (its JSON temp file).</summary>
+    static cSynchCallBack Sent(string strCommand)
+    {
+        return new JavaScriptSerializer().Deserialize<cSynchCallBack>(File.ReadAllText(strCommand.Split(new[] { SEP }, StringSplitOptions.None)[2]));
+    }
+
+    /// <summary>015's answer to a single edit (<6 digits>RENTERAAddEditCallBack.txt), handled and deleted by the add-in.</summary>
+    void WriteAddEditCallBack(cSynchCallBack objCallBack)
+    {
+        string strCallBack = CallBackFile(cCommonFunctions.GetNew6DigitRandom() + "RENTERAAddEditCallBack.txt");
+        File.WriteAllText(strCallBack, new JavaScriptSerializer().Serialize(objCallBack));
+        Assert.True(PumpUntil(() => !File.Exists(strCallBack)));
     }
 
     [Fact]
@@ -152,7 +177,7 @@ public class KanbanAddinTests
             Assert.Equal(RENTERAStatic.objLang.LNGSYNCALLTASKS, Field<ADXCommandBarButton>("cmdbarbtnKanbanSyncTasks").Caption);
             string strCommand = SyncQueue.Single();
             Assert.StartsWith(cCommonFunctions.CurrentUser + SEP + "SyncItems" + SEP, strCommand);
-            Assert.Null(new JavaScriptSerializer().Deserialize<cSynchCallBack>(File.ReadAllText(strCommand.Split(new[] { SEP }, StringSplitOptions.None)[2])).objTaskProp);
+            Assert.Null(Sent(strCommand).objTaskProp);
             // quitting Outlook drops the add-in's globals
             module.RaiseQuit();
             Assert.Null(RENTERAStatic.objDicTasks);
@@ -242,12 +267,7 @@ public class KanbanAddinTests
         OL._Inspector objInspector = null;
         try
         {
-            Start(cCommonFunctions.RegStatus.Registered);
-            SwitchTo(objKanban);
-            // the syncs of the start and of the first refresh answer first: the sync program runs one command at a time
-            Assert.True(PumpUntil(() => SyncQueue.Count == 2));
-            WriteSyncCallBack();
-            WriteSyncCallBack();
+            StartSynced();
             Assert.Empty(SyncQueue);
             Field<ADXRibbonButton>("btnNewRENTERATask").Act(objExplorer, null);
             objInspector = objApp.ActiveInspector();
@@ -268,17 +288,15 @@ public class KanbanAddinTests
             objTask.Save();
             string strCommand = SyncQueue.Last();
             Assert.StartsWith(cCommonFunctions.CurrentUser + SEP + "AddEditDeleteItem" + SEP, strCommand);
-            cSynchCallBack objSync = new JavaScriptSerializer().Deserialize<cSynchCallBack>(File.ReadAllText(strCommand.Split(new[] { SEP }, StringSplitOptions.None)[2]));
+            cSynchCallBack objSync = Sent(strCommand);
             cTaskProperties objSent = objSync.objTaskProp.Single();
             Assert.Equal(new object[] { 0, "Order images", intProject, intDoing, intResponsible, true }, new object[] { objSent.TaskId, objSent.Task_Name, objSent.ProjectID, objSent.PhaseId, objSent.ResponsibleID, objSync.IsSingleEdit });
             Assert.True(int.Parse(objSync.Uniqevalue) < 0);
             Assert.Equal(objSync.Uniqevalue, objTask.UserProperties.Find(RENTERAConst.KanbanTaskID).Value);
 
-            // 015: stores the task and answers in <6 digits>RENTERAAddEditCallBack.txt
+            // 015: stores the task and answers
             cTaskProperties objStored = RENTERAStatic.ObjDataLayer.AddEditTask(objSent);
-            string strCallBack = CallBackFile(cCommonFunctions.GetNew6DigitRandom() + "RENTERAAddEditCallBack.txt");
-            File.WriteAllText(strCallBack, new JavaScriptSerializer().Serialize(new cSynchCallBack { objTaskProp = new[] { objStored }, Uniqevalue = objSync.Uniqevalue, IsSingleEdit = true }));
-            Assert.True(PumpUntil(() => !File.Exists(strCallBack)));
+            WriteAddEditCallBack(new cSynchCallBack { objTaskProp = new[] { objStored }, Uniqevalue = objSync.Uniqevalue, IsSingleEdit = true });
             Assert.Empty(SyncQueue);
             Assert.Equal(intDoing, RENTERAStatic.objDicTasks[objStored.TaskId].PhaseId);
             Assert.False(RENTERAStatic.objDicTasks.ContainsKey(int.Parse(objSync.Uniqevalue)));
@@ -297,27 +315,21 @@ public class KanbanAddinTests
     {
         try
         {
-            Start(cCommonFunctions.RegStatus.Registered);
-            SwitchTo(objKanban);
+            StartSynced();
             string strBoard;
             frmHtml frmBoard = Board(out strBoard);
-            Assert.True(PumpUntil(() => SyncQueue.Count == 2));
-            WriteSyncCallBack();
-            WriteSyncCallBack();
             int intTask = RENTERAStatic.objDicTasks.Keys.Single();
             // the page's drop: the task to the column "Doing", after a task of sequence 2
             frmBoard.MoveTask(intTask, intDoing, 3);
             string strCommand = SyncQueue.Single();
             Assert.StartsWith(cCommonFunctions.CurrentUser + SEP + "AddEditDeleteItem" + SEP, strCommand);
-            cSynchCallBack objSync = new JavaScriptSerializer().Deserialize<cSynchCallBack>(File.ReadAllText(strCommand.Split(new[] { SEP }, StringSplitOptions.None)[2]));
+            cSynchCallBack objSync = Sent(strCommand);
             cTaskProperties objSent = objSync.objTaskProp.Single();
             Assert.Equal(new object[] { intTask, "Write texts", intDoing, 3.0, intTask.ToString() }, new object[] { objSent.TaskId, objSent.Task_Name, objSent.PhaseId, objSent.Sequence, objSync.Uniqevalue });
 
-            // 015: stores the task and answers in <6 digits>RENTERAAddEditCallBack.txt
+            // 015: stores the task and answers
             cTaskProperties objStored = RENTERAStatic.ObjDataLayer.AddEditTask(objSent);
-            string strCallBack = CallBackFile(cCommonFunctions.GetNew6DigitRandom() + "RENTERAAddEditCallBack.txt");
-            File.WriteAllText(strCallBack, new JavaScriptSerializer().Serialize(new cSynchCallBack { objTaskProp = new[] { objStored }, Uniqevalue = objSync.Uniqevalue, IsSingleEdit = true }));
-            Assert.True(PumpUntil(() => !File.Exists(strCallBack)));
+            WriteAddEditCallBack(new cSynchCallBack { objTaskProp = new[] { objStored }, Uniqevalue = objSync.Uniqevalue, IsSingleEdit = true });
             cTaskProperties objInStore = RENTERAStatic.ObjDataLayer.GetLatestTasks(0, 0, 0, DateTime.MinValue, true)[intTask];
             Assert.Equal(new object[] { intDoing, 3.0 }, new object[] { objInStore.PhaseId, objInStore.Sequence });
             OL._TaskItem objItem = (OL._TaskItem)objKanban.Items.Cast<object>().Single();
@@ -332,11 +344,7 @@ public class KanbanAddinTests
     {
         try
         {
-            Start(cCommonFunctions.RegStatus.Registered);
-            SwitchTo(objKanban);
-            Assert.True(PumpUntil(() => SyncQueue.Count == 2));
-            WriteSyncCallBack();
-            WriteSyncCallBack();
+            StartSynced();
             OL._TaskItem objTask = (OL._TaskItem)objKanban.Items.GetFirst();
             int intTask = int.Parse(objTask.UserProperties.Find(RENTERAConst.KanbanTaskID).Value);
             objTask.Display();
@@ -348,14 +356,12 @@ public class KanbanAddinTests
             objTask.Delete();
             module.RaiseInspectorClose(objInspector, objKanban.Name);
             objInspector.Close(OL.OlInspectorClose.olDiscard);
-            cSynchCallBack objSync = new JavaScriptSerializer().Deserialize<cSynchCallBack>(File.ReadAllText(SyncQueue.Single().Split(new[] { SEP }, StringSplitOptions.None)[2]));
+            cSynchCallBack objSync = Sent(SyncQueue.Single());
             Assert.Equal(new object[] { intTask, true, intTask.ToString() }, new object[] { objSync.objTaskProp.Single().TaskId, objSync.objTaskProp.Single().IsDeleted, objSync.Uniqevalue });
 
             // 015: deletes it in the store and answers
             RENTERAStatic.ObjDataLayer.DeleteTask(objSync.objTaskProp.Single());
-            string strCallBack = CallBackFile(cCommonFunctions.GetNew6DigitRandom() + "RENTERAAddEditCallBack.txt");
-            File.WriteAllText(strCallBack, new JavaScriptSerializer().Serialize(objSync));
-            Assert.True(PumpUntil(() => !File.Exists(strCallBack)));
+            WriteAddEditCallBack(objSync);
             Assert.Empty(SyncQueue);
             Assert.Empty(RENTERAStatic.objDicTasks);
             string strBoard;

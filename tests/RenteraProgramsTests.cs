@@ -430,7 +430,7 @@ public class RenteraProgramsTests
     [Fact]
     public void ExcelReport_SharePointStore()
     {
-        NewAccessStore(false, (string)typeof(SyvaNiaTests).GetMethod("NewSharePointSite", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null));
+        NewAccessStore(false, SyvaNiaTests.NewSharePointSite());
         foreach (string strFile in Directory.GetFiles(RENTERAStatic.GetRENTERAMyDocumentsFolder(), "*.xlsx")) File.Delete(strFile);
         Assert.Subset(new HashSet<string>(Cells(ExcelReport(), "D1")), new HashSet<string> { "Write texts", "Check links", "Website", "Doing", "Anna", "1.5" });
     }

@@ -173,7 +173,7 @@ public class SyvaNiaTests
     }
 
     /// <summary>A new site of the stand-in SharePoint server (the server makes the site's store when it starts).</summary>
-    static string NewSharePointSite()
+    internal static string NewSharePointSite()
     {
         TcpListener objFree = new TcpListener(IPAddress.Loopback, 0);
         objFree.Start();
