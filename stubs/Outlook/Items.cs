@@ -87,9 +87,19 @@ namespace Microsoft.Office.Interop.Outlook
         public void Save()
         {
             if (master != null) { master.SaveOccurrence(this); return; }
-            if (!d.Props.ContainsKey("CreationTime")) Set("CreationTime", DateTime.Now);
+            if (!d.Props.ContainsKey("CreationTime")) Set("CreationTime", NewCreationTime());
             Set("LastModificationTime", DateTime.Now);
             ItemsClass.Raise(d.FolderID, this, FileStore.SaveItem(d));
+        }
+
+        static DateTime lastCreated;
+
+        /// <summary>Now, to the millisecond the store keeps, and later than the item saved before, so a folder's items keep the order they were made in.</summary>
+        static DateTime NewCreationTime()
+        {
+            DateTime t = DateTime.Now;
+            t = t.AddTicks(-(t.Ticks % TimeSpan.TicksPerMillisecond));
+            return lastCreated = t > lastCreated ? t : lastCreated.AddMilliseconds(1);
         }
 
         public void Delete()
