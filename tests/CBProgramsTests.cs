@@ -147,12 +147,20 @@ public class CBProgramsTests
         RunExampleData();
         // the installer puts the program into the network folder, where it reads the settings
         File.Copy(Path.Combine(strBin, "CBCreateExampleData.exe"), Path.Combine(strNW, "CBCreateExampleData.exe"));
-        Process objProcess = Start(Path.Combine(strNW, "CBCreateExampleData.exe"), "");
         // it tells that calendars are present (a message box titled "Calendar Browser"), then ends
-        int intAnswered = 0;
-        for (DateTime dteEnd = DateTime.Now.AddMinutes(1); !objProcess.WaitForExit(500) && DateTime.Now < dteEnd; ) intAnswered += CloseWindows("Calendar Browser");
-        bool blnEnded = objProcess.HasExited;
-        if (!blnEnded) objProcess.Kill();
+        Process objProcess;
+        int intAnswered = 0, intTries = 0;
+        bool blnEnded;
+        do
+        {
+            objProcess = Start(Path.Combine(strNW, "CBCreateExampleData.exe"), "");
+            for (DateTime dteEnd = DateTime.Now.AddMinutes(1); !objProcess.WaitForExit(500) && DateTime.Now < dteEnd; ) intAnswered += CloseWindows("Calendar Browser");
+            blnEnded = objProcess.HasExited;
+            if (!blnEnded) objProcess.Kill();
+        }
+        // late in a long run, Mono's WinForms now and then ends a program by a native crash (SIGSEGV) before its
+        // first window: such a start is tried once more
+        while (blnEnded && intAnswered == 0 && objProcess.ExitCode > 128 && ++intTries < 2);
         Assert.True(blnEnded);
         Assert.NotEqual(0, intAnswered);
         Assert.Equal(0, objProcess.ExitCode);
