@@ -192,7 +192,7 @@ public class CBClientToolTests
     {
         cSettings objSettings = NewGroup(out OL.MAPIFolder objRoot);
         string strExe = NetworkProgram(objSettings, "CBMonitoring.exe", System.Diagnostics.FileVersionInfo.GetVersionInfo(
-            Path.Combine(Path.GetDirectoryName(typeof(AddinModule).Assembly.Location), "..", "..", "bin", "CBMonitoring.exe")).ProductVersion);
+            Path.Combine(Path.GetDirectoryName(typeof(CBClientToolTests).Assembly.Location), "..", "..", "bin", "CBMonitoring.exe")).ProductVersion);
         Answer<frmSearch>(f => f.Close());
         string strOut = Host("--click", "adxRbnBtnSearch");
         Assert.Contains("host: click adxRbnBtnSearch", strOut);
