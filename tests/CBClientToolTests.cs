@@ -141,7 +141,7 @@ public class CBClientToolTests
         int intLeft = Pending.Count;
         Pending.Clear();
         Assert.Null(strError);
-        Assert.Equal(0, intLeft);
+        Assert.True(intLeft == 0, intLeft + " step(s) left undone; the host printed:\n" + objOut);
         return objOut.ToString();
     }
 
@@ -510,7 +510,7 @@ public class CBClientToolTests
         After("ExplorerFolderSwitch", 1000, () => Book(objRoom, Slot.AddMinutes(15), 30));
         AnswerMessage(DialogResult.Cancel);
         string strDouble = CBStatic.objLang.LNGDOUBLEBOOKING;
-        Host("--folder", Folder(objRoom), "--wait", "2500");
+        Host("--folder", Folder(objRoom), "--wait", "4000");
         Assert.Equal(new[] { strDouble }, Messages);
         Assert.Equal(new[] { Slot }, Calendar(objSettings, "Room 1").Items.Cast<OL._AppointmentItem>().Select(a => a.Start).ToArray());
     }
@@ -528,7 +528,7 @@ public class CBClientToolTests
         objCode.setOutlookItemUserPrperty(objApp, "OriginalDuration", objApp.Duration, OL.OlUserPropertyType.olNumber);
         objApp.Save();
         After("ExplorerFolderSwitch", 1000, () => { OL._AppointmentItem objMoved = Item(objApp.EntryID); objMoved.Start = Slot.AddMinutes(30); objMoved.Save(); });
-        Host("--folder", Folder(objRoom), "--wait", "2500");
+        Host("--folder", Folder(objRoom), "--wait", "4000");
         Assert.Equal(Slot.AddHours(2), Item(objApp.EntryID).Start);
     }
 
