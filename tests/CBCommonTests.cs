@@ -2,7 +2,7 @@
 // CB root folder in the Outlook stand-in (002/005/009 load them, 009 saves them), a calendar added
 // with frmAddResource (009), the double-booking check (003), the licence state the add-in reads (003),
 // project codes in an Access database (009), the booking data of an appointment (002/003/005), and the client tool
-// check (001/007) removing the old client tool.
+// check (001/007) removing the old client tool and reading the installed one.
 using System;
 using System.IO;
 using System.Linq;
@@ -128,6 +128,42 @@ public class CBCommonTests
         finally { Environment.SetEnvironmentVariable("MONO_PATH", null); }
         Assert.True(File.Exists(Path.Combine(strNW, "CBClientToolUpdater.exe")));
         Assert.Null(Microsoft.Win32.Registry.LocalMachine.OpenSubKey(strOld));
+    }
+
+    /// <summary>The client tool check with the client tool installed in the program files folder and none beside the
+    /// network folder's CBMonitoring.exe: the current version starts no setup (which would be logged as failed here);
+    /// an older one (made here) brings the question whether to install the new version.</summary>
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void ClientToolCheck_ReadsInstalledClientTool(bool blnOlder)
+    {
+        string strNW = Path.Combine(Path.GetTempPath(), "cb-" + Guid.NewGuid().ToString("N")), strBin = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "bin");
+        string strInstalled = Path.Combine(cCommonFunctions.getProgramFilesx86(), "taltadex.com", "Calendar Browser Client Tool", "CBClientTool.dll");
+        Directory.CreateDirectory(strNW);
+        Directory.CreateDirectory(Path.GetDirectoryName(strInstalled));
+        File.Copy(Path.Combine(strBin, "CBMonitoring.exe"), Path.Combine(strNW, "CBMonitoring.exe"));
+        File.WriteAllText(Path.Combine(strNW, "CBClientSetup.msi"), "");
+        if (blnOlder)
+            Assert.Empty(new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(new System.CodeDom.Compiler.CompilerParameters { OutputAssembly = strInstalled },
+                "[assembly: System.Reflection.AssemblyVersion(\"9.0.0.55\")] namespace CBClientTool { public class Version { public string GetVersion() { return \"900055\"; } } }").Errors);
+        else File.Copy(Path.Combine(strBin, "CBClientTool.dll"), strInstalled, true);
+        string strLog = Tests.TaltadexTests.NewErrorLog();
+        Environment.SetEnvironmentVariable("MONO_PATH", strBin);
+        try
+        {
+            using (Tests.cAnswers objAnswers = new Tests.cAnswers())
+            {
+                if (blnOlder) objAnswers.OnMessageBox("No");
+                new cClientTool(strNW, "").CheckClientTools();
+            }
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("MONO_PATH", null);
+            File.Delete(strInstalled);
+        }
+        Tests.TaltadexTests.AssertNoErrorLogged(strLog);
     }
 
     /// <summary>A missing phrase stops the language load and leaves every later text null.</summary>
