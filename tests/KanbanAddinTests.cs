@@ -339,6 +339,33 @@ public class KanbanAddinTests
         finally { Stop(); }
     }
 
+    /// <summary>The page's drop, its script run in a JavaScript engine with a plain document (Mono's WebBrowser has no
+    /// engine): a card dropped on a card of the same sequence lands before it, and each card moved is saved.</summary>
+    [Fact]
+    public void BoardPage_CardDroppedOnACardOfTheSameSequence_LandsBeforeIt()
+    {
+        try
+        {
+            StartSynced();
+            foreach (string strName in new[] { "Buy nails", "Paint walls" }) RENTERAStatic.ObjDataLayer.AddEditTask(NewTask(strName, intTodo));
+            WriteSyncCallBack();
+            string strPage = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "011_KanbanTaskManager", "RENTERAPages", "Views", "KanbanTaskManager.html"));
+            Jint.Engine objPage = new Jint.Engine().SetValue("external", Board(out string strBoard));
+            objPage.Execute(@"function node() { return { style: {}, children: [], appendChild: function (n) { this.children.push(n); return n; }, insertCell: function () { return this.appendChild(node()); } }; }
+                var row = node(), window = { external: external };
+                Object.defineProperty(row, 'innerHTML', { set: function () { row.children = []; } });
+                var document = { getElementById: function (id) { return id == 'phases' ? row : node(); }, createElement: node, createTextNode: function (s) { return { text: s }; } };
+                function column() { return row.children.filter(function (c) { return c.children[0].children[0].text == 'Todo'; })[0]; }
+                function names() { return column().children.slice(1).map(function (c) { return c.children[0].text; }).join(); }");
+            objPage.Execute(strPage.Substring(strPage.IndexOf("<script>") + 8, strPage.IndexOf("</script>") - strPage.IndexOf("<script>") - 8));
+            Assert.Equal("Write texts,Buy nails,Paint walls", objPage.Evaluate("load(); names()").ToString());
+            objPage.Execute(@"var cards = column().children; column().ondrop({ preventDefault: function () {}, target: cards[2], dataTransfer: { getData: function () { return String(cards[3].taskId); } } });");
+            Assert.Equal("Write texts,Paint walls,Buy nails", objPage.Evaluate("names()").ToString());
+            Assert.Equal(new[] { "Paint walls 2", "Buy nails 3" }, SyncQueue.Select(c => Sent(c).objTaskProp.Single()).Select(t => t.Task_Name + " " + t.Sequence));
+        }
+        finally { Stop(); }
+    }
+
     [Fact]
     public void StoredTask_DeletedInItsInspector_LeavesTheStoreAndTheBoard()
     {

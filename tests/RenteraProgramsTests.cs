@@ -72,10 +72,11 @@ public class RenteraProgramsTests
     }
 
     /// <summary>Starts a program with a command line as the add-in does and waits for its end.</summary>
-    static void Run(string strExe, string strCommand)
+    static void Run(string strExe, string strCommand, string strTimeZone = null)
     {
         ProcessStartInfo objInfo = new ProcessStartInfo("mono", "\"" + Path.Combine(strBin, strExe) + "\" " + strCommand) { UseShellExecute = false };
         objInfo.EnvironmentVariables["MONO_IOMAP"] = "all";
+        if (strTimeZone != null) objInfo.EnvironmentVariables["TZ"] = strTimeZone;
         using (Process objProcess = Process.Start(objInfo))
         {
             if (!objProcess.WaitForExit(120000)) objProcess.Kill();
@@ -84,11 +85,11 @@ public class RenteraProgramsTests
     }
 
     /// <summary>RENTERASynch with a command and the temp file of a cSynchCallBack, as the add-in's CallSyncApp starts it.</summary>
-    static void Synch(string strCommand, cSynchCallBack objCall)
+    static void Synch(string strCommand, cSynchCallBack objCall, string strTimeZone = null)
     {
         string strTemp = cCommonFunctions.GetTempFile();
         File.WriteAllText(strTemp, objJson.Serialize(objCall));
-        Run("RENTERASynch.exe", "tester" + SEP + strCommand + SEP + strTemp);
+        Run("RENTERASynch.exe", "tester" + SEP + strCommand + SEP + strTemp, strTimeZone);
     }
 
     /// <summary>Runs this test again in a child test run (see Drive); returns the forms the child saw.</summary>
@@ -363,6 +364,8 @@ public class RenteraProgramsTests
         Assert.Equal("Website", RENTERAStatic.objCommonSettings.objProjectProp.Single().ProjectName);
     }
 
+    /// <summary>An open task (no completion date) added, edited and deleted by 015 running east of UTC: the unset date
+    /// reaches the store as Outlook's none date.</summary>
     [Fact]
     public void Synch_AddEditDeleteItem()
     {
@@ -370,20 +373,20 @@ public class RenteraProgramsTests
         cTaskProperties objTask = new cTaskProperties
         {
             Task_Name = "Order paper", ProjectID = RENTERAStatic.objDicProject.Keys.Single(), PhaseId = RENTERAStatic.objDicPhases.Keys.Single(),
-            ResponsibleID = RENTERAStatic.objDicResponsibles.Keys.Single(), StartDate = DateTime.Today, DueDate = DateTime.Today.AddDays(2), DateCompleted = DateTime.Today, Createdby = "tester"
+            ResponsibleID = RENTERAStatic.objDicResponsibles.Keys.Single(), StartDate = DateTime.Today, DueDate = DateTime.Today.AddDays(2), Createdby = "tester"
         };
         foreach (string strStep in new[] { "add", "edit", "delete" })
         {
             if (strStep == "edit") objTask.Task_Name = "Order more paper";
             objTask.IsDeleted = strStep == "delete";
-            Synch("AddEditDeleteItem", new cSynchCallBack { objTaskProp = new[] { objTask }, Uniqevalue = "7", IsSingleEdit = true });
+            Synch("AddEditDeleteItem", new cSynchCallBack { objTaskProp = new[] { objTask }, Uniqevalue = "7", IsSingleEdit = true }, "Europe/Berlin");
             string strCallBack = CallBacks("*RENTERAAddEditCallBack.txt").Single();
             cSynchCallBack objCall = objJson.Deserialize<cSynchCallBack>(File.ReadAllText(strCallBack));
             File.Delete(strCallBack);
             Assert.Equal("7", objCall.Uniqevalue);
             objTask = objCall.objTaskProp.Single();
             Assert.True(objTask.TaskId > 0);
-            Assert.Equal(new object[] { objTask.Task_Name, strStep == "delete" }, new cDataBaseCommands(strConn).GetDataTable("select Subject, IsDeleted from tblTasks where ID = " + objTask.TaskId).Rows[0].ItemArray);
+            Assert.Equal(new object[] { objTask.Task_Name, strStep == "delete", new DateTime(4501, 1, 1) }, new cDataBaseCommands(strConn).GetDataTable("select Subject, IsDeleted, DateCompleted from tblTasks where ID = " + objTask.TaskId).Rows[0].ItemArray);
         }
         Assert.Equal("Order more paper", objTask.Task_Name);
     }

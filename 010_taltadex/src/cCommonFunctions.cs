@@ -790,11 +790,13 @@ namespace taltadex
         }
 
         /// <summary>The date for a data row; for an unset (minimum) date Outlook's "none" date, 1 January 4501, which Access and
-        /// SQL Server keep (neither keeps the minimum date) and which a task read back gives Outlook as no date.</summary>
+        /// SQL Server keep (neither keeps the minimum date) and which a task read back gives Outlook as no date. Access keeps no
+        /// date before the year 100, and Mono's JavaScriptSerializer writes any earlier date as 1 January 100: a date before
+        /// 2 January 100 is unset, also when a time zone has moved it by some hours (ChangeToLocalTime).</summary>
         public static object GetValidDate(DateTime dtDate)
         {
             if (!LogAndCheck("GetValidDate", "taltadex.cCommonFunctions", "", "")) return dtDate;
-            return dtDate == DateTime.MinValue ? new DateTime(4501, 1, 1) : dtDate;
+            return dtDate < new DateTime(100, 1, 2) ? new DateTime(4501, 1, 1) : dtDate;
         }
 
         public static string TrimtoFirst255(string strText)
