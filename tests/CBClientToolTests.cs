@@ -124,6 +124,7 @@ public class CBClientToolTests
         HostMain.DeclaringType.GetField("lastError", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);   // as in a new host process
         HostStart = DateTime.Now;
         Messages.Clear();
+        Application.DoEvents();   // Mono starts a timer only on a thread that has a message queue (a pump or a control makes it)
         objTimer.Start();
         try
         {

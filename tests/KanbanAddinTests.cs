@@ -68,6 +68,7 @@ public class KanbanAddinTests
             File.Delete(strOld);
 
         // as OutlookAddinHost: connect, start-up complete, first explorer activation, then the start-up timer runs
+        Application.DoEvents();   // Mono starts the add-in's timers only on a thread that has a message queue
         module = new AddinModule();
         objExplorer = objApp.ActiveExplorer();
         objExplorer.CurrentFolder = objApp.GetNamespace("MAPI").GetDefaultFolder(OL.OlDefaultFolders.olFolderInbox);

@@ -355,6 +355,7 @@ namespace Tests
         public cAnswers()
         {
             objTimer.Tick += Tick;
+            Application.DoEvents();   // Mono starts a timer only on a thread that has a message queue (a pump or a control makes it)
             objTimer.Start();
         }
 
