@@ -511,7 +511,7 @@ public class CBClientToolTests
         After("ExplorerFolderSwitch", 1000, () => Book(objRoom, Slot.AddMinutes(15), 30));
         AnswerMessage(DialogResult.Cancel);
         string strDouble = CBStatic.objLang.LNGDOUBLEBOOKING;
-        Host("--folder", Folder(objRoom), "--wait", "4000");
+        Host("--folder", Folder(objRoom), "--wait", "2500");
         Assert.Equal(new[] { strDouble }, Messages);
         Assert.Equal(new[] { Slot }, Calendar(objSettings, "Room 1").Items.Cast<OL._AppointmentItem>().Select(a => a.Start).ToArray());
     }
@@ -529,7 +529,7 @@ public class CBClientToolTests
         objCode.setOutlookItemUserPrperty(objApp, "OriginalDuration", objApp.Duration, OL.OlUserPropertyType.olNumber);
         objApp.Save();
         After("ExplorerFolderSwitch", 1000, () => { OL._AppointmentItem objMoved = Item(objApp.EntryID); objMoved.Start = Slot.AddMinutes(30); objMoved.Save(); });
-        Host("--folder", Folder(objRoom), "--wait", "4000");
+        Host("--folder", Folder(objRoom), "--wait", "2500");
         Assert.Equal(Slot.AddHours(2), Item(objApp.EntryID).Start);
     }
 

@@ -107,62 +107,59 @@ public class CBCommonTests
         Assert.Equal("", objCode.FilledOut(objAfter, objSettings, CBStatic.objLang.LNGDOUBLEBOOKING, CBStatic.objLang.LNGREQUIREPROJ, CBStatic.objLang.LNGRECURRINGPREVENTMESSAGE));
     }
 
-    /// <summary>The client tool check of 001 and 007 on a network folder without the client tool: before its setup
-    /// runs, the old client tool, found among the installed programs, is reported and uninstalled by the updater
-    /// the check writes into the network folder.</summary>
-    [Fact]
-    public void ClientToolCheck_UninstallsOldClientTool()
-    {
-        string strNW = Path.Combine(Path.GetTempPath(), "cb-" + Guid.NewGuid().ToString("N")), strBin = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "bin");
-        string strOld = @"Software\Microsoft\Windows\CurrentVersion\Uninstall\{C005569F-756A-46E9-A762-8191B2C06CA2}";
-        Directory.CreateDirectory(strNW);
-        File.Copy(Path.Combine(strBin, "CBMonitoring.exe"), Path.Combine(strNW, "CBMonitoring.exe"));
-        File.WriteAllText(Path.Combine(strNW, "CBClientSetup.msi"), "");
-        using (Microsoft.Win32.RegistryKey objKey = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(strOld)) objKey.SetValue("DisplayName", "Calendar Browser Client");
-        Environment.SetEnvironmentVariable("MONO_PATH", strBin);   // the programs it starts there find their libraries
-        try
-        {
-            using (new Tests.cAnswers().OnMessageBox("OK"))
-                new cClientTool(strNW, "").CheckClientTools();
-        }
-        finally { Environment.SetEnvironmentVariable("MONO_PATH", null); }
-        Assert.True(File.Exists(Path.Combine(strNW, "CBClientToolUpdater.exe")));
-        Assert.Null(Microsoft.Win32.Registry.LocalMachine.OpenSubKey(strOld));
-    }
+    static readonly string strBin = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "bin");
 
-    /// <summary>The client tool check with the client tool installed in the program files folder and none beside the
-    /// network folder's CBMonitoring.exe: the current version starts no setup (which would be logged as failed here);
-    /// an older one (made here) brings the question whether to install the new version.</summary>
-    [Theory]
-    [InlineData(false)]
-    [InlineData(true)]
-    public void ClientToolCheck_ReadsInstalledClientTool(bool blnOlder)
+    /// <summary>The client tool check of 001 and 007 on a new network folder holding CBMonitoring.exe and the client tool
+    /// setup, as the installer leaves it (the programs it starts there find their libraries through MONO_PATH); answer
+    /// takes its windows. Returns the folder.</summary>
+    static string CheckClientTools(Action<Tests.cAnswers> answer)
     {
-        string strNW = Path.Combine(Path.GetTempPath(), "cb-" + Guid.NewGuid().ToString("N")), strBin = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "bin");
-        string strInstalled = Path.Combine(cCommonFunctions.getProgramFilesx86(), "taltadex.com", "Calendar Browser Client Tool", "CBClientTool.dll");
+        string strNW = Path.Combine(Path.GetTempPath(), "cb-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(strNW);
-        Directory.CreateDirectory(Path.GetDirectoryName(strInstalled));
         File.Copy(Path.Combine(strBin, "CBMonitoring.exe"), Path.Combine(strNW, "CBMonitoring.exe"));
         File.WriteAllText(Path.Combine(strNW, "CBClientSetup.msi"), "");
-        if (blnOlder)
-            Assert.Empty(new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(new System.CodeDom.Compiler.CompilerParameters { OutputAssembly = strInstalled },
-                "[assembly: System.Reflection.AssemblyVersion(\"9.0.0.55\")] namespace CBClientTool { public class Version { public string GetVersion() { return \"900055\"; } } }").Errors);
-        else File.Copy(Path.Combine(strBin, "CBClientTool.dll"), strInstalled, true);
-        string strLog = Tests.TaltadexTests.NewErrorLog();
         Environment.SetEnvironmentVariable("MONO_PATH", strBin);
         try
         {
             using (Tests.cAnswers objAnswers = new Tests.cAnswers())
             {
-                if (blnOlder) objAnswers.OnMessageBox("No");
+                answer(objAnswers);
                 new cClientTool(strNW, "").CheckClientTools();
             }
         }
-        finally
-        {
-            Environment.SetEnvironmentVariable("MONO_PATH", null);
-            File.Delete(strInstalled);
-        }
+        finally { Environment.SetEnvironmentVariable("MONO_PATH", null); }
+        return strNW;
+    }
+
+    /// <summary>Without the client tool: before its setup runs, the old client tool, found among the installed programs,
+    /// is reported and uninstalled by the updater the check writes into the network folder.</summary>
+    [Fact]
+    public void ClientToolCheck_UninstallsOldClientTool()
+    {
+        string strOld = @"Software\Microsoft\Windows\CurrentVersion\Uninstall\{C005569F-756A-46E9-A762-8191B2C06CA2}";
+        using (Microsoft.Win32.RegistryKey objKey = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(strOld)) objKey.SetValue("DisplayName", "Calendar Browser Client");
+        string strNW = CheckClientTools(a => a.OnMessageBox("OK"));
+        Assert.True(File.Exists(Path.Combine(strNW, "CBClientToolUpdater.exe")));
+        Assert.Null(Microsoft.Win32.Registry.LocalMachine.OpenSubKey(strOld));
+    }
+
+    /// <summary>With the client tool installed in the program files folder and none beside CBMonitoring.exe: the current
+    /// version starts no setup (which would be logged as failed here); an older one (made here) brings the question
+    /// whether to install the new version.</summary>
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void ClientToolCheck_ReadsInstalledClientTool(bool blnOlder)
+    {
+        string strInstalled = Path.Combine(cCommonFunctions.getProgramFilesx86(), "taltadex.com", "Calendar Browser Client Tool", "CBClientTool.dll");
+        Directory.CreateDirectory(Path.GetDirectoryName(strInstalled));
+        if (blnOlder)
+            Assert.Empty(new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(new System.CodeDom.Compiler.CompilerParameters { OutputAssembly = strInstalled },
+                "[assembly: System.Reflection.AssemblyVersion(\"9.0.0.55\")] namespace CBClientTool { public class Version { public string GetVersion() { return \"900055\"; } } }").Errors);
+        else File.Copy(Path.Combine(strBin, "CBClientTool.dll"), strInstalled, true);
+        string strLog = Tests.TaltadexTests.NewErrorLog();
+        try { CheckClientTools(a => { if (blnOlder) a.OnMessageBox("No"); }); }
+        finally { File.Delete(strInstalled); }
         Tests.TaltadexTests.AssertNoErrorLogged(strLog);
     }
 
