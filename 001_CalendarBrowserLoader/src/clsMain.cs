@@ -332,7 +332,7 @@ namespace CalendarBrowserLoader
             {
                 subInitialize();
 
-                if (folderPath.Substring(2).Trim() != "\\")
+                if (folderPath.Substring(folderPath.Length - 1).Trim() != "\\")
                 {
                     folderPath += "\\";
                 }
@@ -896,7 +896,7 @@ namespace CalendarBrowserLoader
                 }
 
                 {
-                    while (!(strTempPath.Contains(HOMEPAGEFILE) && strTempPath.Contains(HOMEPAGEFILEV6) && !String.IsNullOrEmpty(FindNetWorkPathfromClientXML( dicCBFolders, objTempFolder))) || string.IsNullOrEmpty(objCCBHiddenFields.GetNWPathFromHiddenField(objTempFolder)))
+                    while (!(strTempPath.Contains(HOMEPAGEFILE) || strTempPath.Contains(HOMEPAGEFILEV6.ToUpper()) || !String.IsNullOrEmpty(FindNetWorkPathfromClientXML( dicCBFolders, objTempFolder))) && string.IsNullOrEmpty(objCCBHiddenFields.GetNWPathFromHiddenField(objTempFolder)))
                     {
                         objTempFolder = objOLCode.PickOutlookFolder(null);
                         if (objTempFolder == null)
@@ -936,7 +936,7 @@ namespace CalendarBrowserLoader
                                         strTempPath = "";
                                         else                                         
                                         strTempPath = objTempFolder.WebViewURL.ToUpper();
-                                    if (strTempPath.Contains(HOMEPAGEFILE) || strTempPath.Contains(HOMEPAGEFILEV6) || !string.IsNullOrEmpty(FindNetWorkPathfromClientXML(dicCBFolders, objTempFolder))||!string.IsNullOrEmpty(objCCBHiddenFields.GetNWPathFromHiddenField(objTempFolder)))
+                                    if (strTempPath.Contains(HOMEPAGEFILE) || strTempPath.Contains(HOMEPAGEFILEV6.ToUpper()) || !string.IsNullOrEmpty(FindNetWorkPathfromClientXML(dicCBFolders, objTempFolder))||!string.IsNullOrEmpty(objCCBHiddenFields.GetNWPathFromHiddenField(objTempFolder)))
                                             break;
                                 }
                                 else
