@@ -440,11 +440,11 @@ namespace CalendarBrowserLoader
                         objfrmSelectFolder.ShowDialog();
                         if (taltadex.Installer.cManageInstallation.GetSetFormAction == taltadex.Installer.cManageInstallation.FormAction.Next)
                         {
-                            // Next with an empty selection leaves the loop without storing
-                            // anything; the checks after the loop then find Next and do nothing.
+                            // Next with an empty selection reopens the dialog without storing
+                            // anything.
                             if (string.IsNullOrEmpty(objfrmSelectFolder.strSelectedPath))
                             {
-                                break;
+                                continue;
                             }
                             // The entry is trimmed before ClearEndSlash and trimmed again before
                             // validation.
