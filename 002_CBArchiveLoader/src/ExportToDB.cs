@@ -373,18 +373,22 @@ namespace CBArchiveLoader
 							if (objCreate.CreateSQLDB(objCommonSetting.objConInfo.DatabaseName, objDataLayer, "CBDB.sql"))
 							{
 								objCommonSetting.objConInfo.StrConnectionDBPath = cCommonFunctions.ConvertMasterConnectionToDatabaseConnection(objCommonSetting.objConInfo.StrConnectionDBPath, objCommonSetting.objConInfo.DatabaseName);
+								blDBCreate = true;
+							}
+							else
+							{
+								blDBCreate = !objCommonSetting.objConInfo.IsNewDataBase;
 							}
 						}
 						// The connection string is written to DBConnection.txt in the application
 						// folder whether or not creation succeeded; CreateDatabase reads this file
-						// on the next run when no Access file exists. This branch always returns
-						// true.
+						// on the next run when no Access file exists. This branch returns true
+						// when creation succeeded or an existing database was chosen.
 						string strConnection = objCommonSetting.objConInfo.StrConnectionDBPath;
 						//Start Save the Location of the SQL Server
 						StreamWriter objText = new StreamWriter(strApplicationPath + "\\DBConnection.txt");
 						objText.WriteLine(strConnection);
 						objText.Close();
-						blDBCreate = true;
 					}
 					else if (objSharing.objCInfo.ConnectionType == cConnectionInfo.DBConnectionType.AccessMDB)
 					{
@@ -422,8 +426,8 @@ namespace CBArchiveLoader
 			// Looks for an existing archive before asking the user: an Access file in the
 			// application folder takes priority, otherwise DBConnection.txt supplies a SQL Server
 			// connection string. If neither exists, or the connection fails, the sharing dialog
-			// runs. It returns true whenever no exception occurs, whatever the dialog produced, so
-			// ArchiveOk starts the archive worker in that case.
+			// runs. It returns true when an existing archive connects or the dialog set up a
+			// database, so ArchiveOk starts the archive worker only in that case.
 			bool blnResult = false;
 			if (!cCommonFunctions.LogAndCheck("CreateDatabase", "CBArchiveLoader.ExportToDB", "", "")) { return false; }
 			string DBName = "";
@@ -465,14 +469,18 @@ namespace CBArchiveLoader
 					// database or replace the connection.
 					if (!objDataLayer.Connect())
 					{
-						CreateDatabaseUsingSharingOption();
+						blnResult = CreateDatabaseUsingSharingOption();
+					}
+					else
+					{
+						objDataLayer.CloseConnection();
+						blnResult = true;
 					}
 				}
 				else
 				{
-					CreateDatabaseUsingSharingOption();
+					blnResult = CreateDatabaseUsingSharingOption();
 				}
-				blnResult = true;
 			}
 			catch (Exception excErr)
 			{
@@ -600,12 +608,12 @@ namespace CBArchiveLoader
 								break;
 							}
 							lngAppCount = (lngAppCount + 1);
+                            objApp = cOutlookbooking[strItem];
 							SetProgressPerameres(lngNumApps, lngAppCount, CBStatic.objLang.LNGCALENDAR + ":" + strCalendar + " " + lngAppCount + " (" + lngNumApps + ") " + objApp.Subject);
 
                             // Each booking is reopened in Outlook by EntryID and StoreID, because
                             // reading the notes and deleting the item both need a live
                             // AppointmentItem.
-                            objApp = cOutlookbooking[strItem];
 							objOlAppItem = (AppointmentItem)cCommonFunctions.OutlookApp.GetNamespace("MAPI").GetItemFromID(objApp.EntryID, objApp.StoreID);
 							// For a recurring booking the ID opens the series, so the occurrence
 							// at the booking's StartDate is fetched instead. If GetOccurrence
@@ -1174,17 +1182,18 @@ namespace CBArchiveLoader
                 {
                     strDatabaseWrite = objCommonSetting.objConInfo.StrConnectionDBPath;
                 }
-                // If either the workbook or the data load fails, the method returns at once.
-                // FormClosing later calls KillExcelObject on the report still held in
-                // objExcelReport.
+                // If either the workbook or the data load fails, the Excel instance is released
+                // and the method returns at once.
                 if (!objExcelReport.CreateWorkBook(ReportPositions(), SubAddress(), AppointmentsReportNames(), CBStatic.objLang.LNGEXCELOBJECTERROR.Replace("<BR>", System.Environment.NewLine)))
 				{
+					objExcelReport.KillExcelObject(true);
 					return;
 				}
                 // Loads the query result into the Appointments sheet at A1 and formats column D as
                 // dates.
                 if (!objExcelReport.createExcelReport(DatatableAppointments, "A1", strDatabaseWrite, strSQL, AppointmentDateCellRange()))
                 {
+					objExcelReport.KillExcelObject(true);
 					return;
 				}
                 if (cCommonFunctions.ObjOutlookVersion != cCommonFunctions.OutlookVersion.Outlook_2003)
@@ -1506,10 +1515,12 @@ namespace CBArchiveLoader
 				#region Dummy Table
                 if (!objExcelReport.CreateWorkBook(ReportPositionsOrders(), SubAddressOrders(), OrderReportNames(), CBStatic.objLang.LNGEXCELOBJECTERROR.Replace("<BR>", System.Environment.NewLine)))
 				{
+					objExcelReport.KillExcelObject(true);
 					return;
                 }
                 if (!objExcelReport.createExcelReport(DatatableAppointments, "A1", strDatabaseWrite, strSQL, OrederDateCellRange()))
                 {
+					objExcelReport.KillExcelObject(true);
 					return;
 				}
 				#endregion
@@ -1518,6 +1529,7 @@ namespace CBArchiveLoader
 				#region tblOrders
                 if (!objExcelReport.createExcelReport(DatatableOrder, "N1", strDatabaseWrite, strQuery, new List<cExcelDate>()))
 				{
+					objExcelReport.KillExcelObject(true);
 					return;
 				}
 				#endregion
