@@ -14,7 +14,9 @@ namespace CBClientTool {
 
         private void LoadCBGroupSettings(Microsoft.Office.Interop.Outlook.MAPIFolder objCurrentFolder) {
             try {
-                LastExplorerEntryID = objCurrentFolder.EntryID;
+                if (objCurrentFolder != null) {
+                    LastExplorerEntryID = objCurrentFolder.EntryID;
+                }
 
                 // IMPORTANT, this object is used to see if the selected calendar is not a CB Calendar
                 objCBGroupSettings = null;
@@ -77,10 +79,10 @@ namespace CBClientTool {
                         ibtnProject.Caption = objCBGroupSettings.objCurrCommonSettings.ProjectCaption;
                         ibtnProject.SuperTip = objCBGroupSettings.objCurrCommonSettings.ProjectCaption;
                     }
-                    // Calendar did not exist, clear old CB Menu Settings
-
-                    ShowHideMenu();
                 }
+                // Calendar did not exist, clear old CB Menu Settings
+
+                ShowHideMenu();
             } catch (System.Exception exc) {
                 cErrorHandling objErr = new cErrorHandling(new StackTrace(1, true), exc, false);
             }
@@ -593,7 +595,7 @@ namespace CBClientTool {
                 if (dicCBRootFolders.ContainsKey(entryID)) {
                     cPerCBGroupSettings objTempCBGroup = dicCBRootFolders[entryID];
                     if (objTempCBGroup.objCurrCommonSettings != null) {
-                        frmSearch objfrmSearch = new frmSearch(objTempCBGroup.objCurrCommonSettings);
+                        using (frmSearch objfrmSearch = new frmSearch(objTempCBGroup.objCurrCommonSettings)) {
                         objfrmSearch.ShowDialog();
                         if (objfrmSearch.IsOKPressed) {
                             if (objfrmSearch.CreateAppIN != null) {
@@ -619,6 +621,7 @@ namespace CBClientTool {
                                     System.Runtime.InteropServices.Marshal.ReleaseComObject(objfrmSearch.CreateAppIN);
                                 }
                             }
+                        }
                         }
                     }
                 }
