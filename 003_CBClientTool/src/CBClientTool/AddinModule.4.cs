@@ -93,6 +93,7 @@ public partial class AddinModule : ADXAddinModule
         ibtnProject.Tag = frm.iDefaultId;//**** THIS TAG NEED TO BE INT
         ibtnProject.Caption = frm.strDefaultValue + "...";
       }
+      frm.Dispose();
 
       if (!string.IsNullOrEmpty(strSelected))
       {
@@ -362,6 +363,7 @@ public partial class AddinModule : ADXAddinModule
     frmBrowse frm = new frmBrowse(CBStatic.objLang.LNGSELECTNETWORKFOLDER.Replace("[APP]", cCommonFunctions.ProductName), CBStatic.objLang.LNGOK, CBStatic.objLang.LNGCANCEL, CBStatic.objLang.LNGSELECTVALIDFOLDER.Replace("[APP]", cCommonFunctions.ProductName));
     frm.ShowDialog();
     strNetworkPath = frm.strSelectedFolderPath;
+    frm.Dispose();
 
     if (string.IsNullOrEmpty(strNetworkPath))
     {
@@ -388,6 +390,11 @@ public partial class AddinModule : ADXAddinModule
     {
       cOutlookCode ouOutlookCode = new cOutlookCode();
       objFolder = ouOutlookCode.trytoLoadFolderbyIDorPath(entryID, "", "");
+    }
+
+    if (objFolder == null)
+    {
+      return;
     }
 
     if (objFolder != null)
@@ -443,6 +450,8 @@ public partial class AddinModule : ADXAddinModule
 
           if (!strWebViewURL.ToUpper().Contains("CALENDARBROWSER7.HTM") && string.IsNullOrEmpty(strNetworkPath))
           {
+            Marshal.ReleaseComObject(objPickedFolder);
+            objPickedFolder = null;
             if (cCommonFunctions.ShowMessageBox(CBStatic.objLang.LNGINVALIDOUTLOOKFOLDER.Replace("[PRODUCT]", "Calendar Browser"), MessageBoxButtons.OKCancel) == DialogResult.OK)
             {
               blPickAgain = true;
@@ -524,6 +533,7 @@ public partial class AddinModule : ADXAddinModule
         {
           frmBookingInfo frm = new frmBookingInfo(ouSettings);
           frm.ShowDialog();
+          frm.Dispose();
         }
       }
 
@@ -627,7 +637,7 @@ public partial class AddinModule : ADXAddinModule
 
       CheckIsCBFolder(ref _IsCBFolder, ref objCBGroupSettings, selectedItem, ref objCurrentFolder);
 
-      if (_IsCBFolder && objCBGroupSettings != null)
+      if (_IsCBFolder && objCBGroupSettings != null && selectedItem != null)
       {
         if (string.IsNullOrEmpty(selectedItem.EntryID))
         {
