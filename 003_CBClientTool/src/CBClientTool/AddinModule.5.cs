@@ -228,8 +228,9 @@ namespace CBClientTool
 
                  CBCommonCodes.CBStatic.objDicAppointments[objAppProp.EntryID] = objAppProp;
              }
-             catch
+             catch (System.Exception ex)
              {
+                 taltadex.cErrorHandling objErrorHandling = new taltadex.cErrorHandling(new System.Diagnostics.StackTrace(1, true), ex, false);
              }
          }
          #endregion
@@ -603,8 +604,9 @@ namespace CBClientTool
                      LoadSettingsforAllGroup();
                  }
              }
-             catch
+             catch (System.Exception ex)
              {
+                 taltadex.cErrorHandling objErrorHandling = new taltadex.cErrorHandling(new System.Diagnostics.StackTrace(1, true), ex, false);
              }
          }
 
