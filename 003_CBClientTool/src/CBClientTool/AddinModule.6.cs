@@ -103,6 +103,8 @@ namespace CBClientTool
                 }
                 bool IsoutlookFolderMatchSmartFolder = false;
                 CheckIsCBFolder(ref blnIsCBFolder, ref objTempCBGroupSetting, api, ref fldrTemp);
+                if (api != null)
+                    Marshal.ReleaseComObject(api);
                 if (blnIsCBFolder)
                 {
                     if (objTempCBGroupSetting.objCurrCommonSettings.ExtraBookingInformation)
@@ -194,6 +196,8 @@ namespace CBClientTool
                     {
                         try
                         {
+                            if (api != null)
+                                Marshal.ReleaseComObject(api);
                             api = ol.CurrentItem as Outlook._AppointmentItem;
                         }
                         catch
