@@ -33,12 +33,12 @@ namespace CBClientTool
             if (!cCommonFunctions.LogAndCheck("GetDicToReplaceinDOc", this.GetType().FullName)) return dicToReplace;
             try
             {
-                if (string.IsNullOrEmpty(strHost))
+                if (!string.IsNullOrEmpty(strHost))
                 {
                     dicToReplace.Add("CBUPHOST", strHost);
                 }
 
-                if (string.IsNullOrEmpty(strAttendees))
+                if (!string.IsNullOrEmpty(strAttendees))
                 {
                     dicToReplace.Add("CBUPPARTICIPENTS0", strAttendees);
                 }
@@ -233,7 +233,14 @@ namespace CBClientTool
                         }
                     }
                 }
-
+            }
+            catch (System.Exception ex)
+            {
+                IsExporting = false;
+                cErrorHandling objErrorHandling = new cErrorHandling(new System.Diagnostics.StackTrace(1, true), ex);
+            }
+            finally
+            {
                 IsExporting = false;
                 if (objAppToDelete != null)
                 {
@@ -248,7 +255,9 @@ namespace CBClientTool
                     }
                     catch { }
 
-                    Outlook.MAPIFolder objJS1TempFolder = cCommonFunctions.GetSubFolder(cCommonFunctions.OutlookApp.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderDeletedItems), "PDFEXPORT");
+                    Outlook.MAPIFolder objDeletedFolder = cCommonFunctions.OutlookApp.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderDeletedItems);
+                    Outlook.MAPIFolder objJS1TempFolder = cCommonFunctions.GetSubFolder(objDeletedFolder, "PDFEXPORT");
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(objDeletedFolder);
                     if (objJS1TempFolder != null)
                     {
                         try
@@ -268,11 +277,6 @@ namespace CBClientTool
                 }
 
                 GC.Collect();
-            }
-            catch (System.Exception ex)
-            {
-                IsExporting = false;
-                cErrorHandling objErrorHandling = new cErrorHandling(new System.Diagnostics.StackTrace(1, true), ex);
             }
         }
     }
