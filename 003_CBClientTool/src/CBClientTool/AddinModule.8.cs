@@ -115,12 +115,12 @@ namespace CBClientTool
 
 					System.Runtime.InteropServices.Marshal.ReleaseComObject(rpItem);
 					System.Runtime.InteropServices.Marshal.ReleaseComObject(rpExport);
-
-					if (blnIsRDO == true) {
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(objSourceItem);
-					}
 				} else {
 					ouiExportApp.Save();
+				}
+
+				if (blnIsRDO == true) {
+					System.Runtime.InteropServices.Marshal.ReleaseComObject(objSourceItem);
 				}
 				return true;
 			} catch {
@@ -151,7 +151,11 @@ namespace CBClientTool
 		private void timExportToPDF_Tick(System.Object sender, System.EventArgs e)
 		{
 			timExportToPDF.Enabled = false;
-			ExportToPDF();
+			try {
+				ExportToPDF();
+			} catch (Exception ex) {
+				cErrorHandling objErrorHandling = new cErrorHandling(new System.Diagnostics.StackTrace(1, true), ex, false);
+			}
 		}
 
 
