@@ -257,7 +257,7 @@ namespace CBClientTool
                                 ouiItem.Save();
                                 CBStatic.HostWriteEvent = false; 
                             }
-                            catch { } 
+                            catch { CBStatic.HostWriteEvent = false; } 
                         }
     
                 }
@@ -340,6 +340,7 @@ namespace CBClientTool
                                     catch { }
                                     if (!string.IsNullOrEmpty(strTimeBookingInfo) && objSettings.NoDoubles)
                                     {
+                                        Marshal.ReleaseComObject(objChild);
                                         return false;
                                     }
 
@@ -354,7 +355,7 @@ namespace CBClientTool
 
                 return true;
             }
-            catch { return true; }
+            catch { return false; }
         }
 
         void ouisItems_ItemChange(object ChangeItem)
