@@ -116,6 +116,13 @@ namespace CBClientTool
                                 if (objCurrSettings.Calendars.ContainsKey(objRDOfolder.Name))
                                 {
                                     cResourceDescription objCurrRes = objCurrSettings.Calendars[objRDOfolder.Name];
+                                    if (outlookCalendar != null)
+                                        System.Runtime.InteropServices.Marshal.ReleaseComObject(outlookCalendar);
+                                    if (tempOutlookFolder != null)
+                                    {
+                                        System.Runtime.InteropServices.Marshal.ReleaseComObject(tempOutlookFolder);
+                                        tempOutlookFolder = null;
+                                    }
                                     outlookCalendar = objCurrRes.GetOutlookFolder(false);
                                     if (outlookCalendar != null)
                                     {
@@ -123,6 +130,7 @@ namespace CBClientTool
                                         if (outlookCalendar.EntryID == objFolder.EntryID || tempOutlookFolder.EntryID == objFolder.EntryID)
                                         {
                                             blnRetVal = true;
+                                            System.Runtime.InteropServices.Marshal.ReleaseComObject(objRDOfolder);
                                             break;
                                         }
                                     }
@@ -192,7 +200,7 @@ namespace CBClientTool
                 }
                 
                 if (navigationPane == null)
-                    return "";
+                    goto CLEANUP;
 
                 try
                 {
@@ -205,7 +213,7 @@ namespace CBClientTool
                 }
 
                 if (objNavigationModule == null)
-                    return "";
+                    goto CLEANUP;
 
                 objNavigationGroups = objNavigationModule.NavigationGroups;
                 //get naviagtion group
@@ -233,7 +241,7 @@ namespace CBClientTool
                 }
 
                 if (!blnFoundNavgroup)
-                    return "";
+                    goto CLEANUP;
                 // ***************************************************
                 // navigationsgroup found
                 // ***************************************************
@@ -241,7 +249,7 @@ namespace CBClientTool
                 if (objNavigationGroup != null)
                     objCurrNavigationGroup = objNavigationGroup;
                 else
-                    return "";
+                    goto CLEANUP;
 
                 // find the folder
                 for (int i = 1; i <= objCurrNavigationGroup.NavigationFolders.Count; i++)
@@ -270,6 +278,7 @@ namespace CBClientTool
                         }
                     }
                 }
+            CLEANUP:
                 if (mainExplorer != null)
                 {
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(mainExplorer);
@@ -480,6 +489,8 @@ namespace CBClientTool
         {
             if (!cCommonFunctions.LogAndCheck("SendSupplyEmail", "CBCommonCodes.cCommonVariables", ""))
                 return;
+            Explorer objExplorer = null;
+            MAPIFolder curfolder = null;
             try
             {
                 if (CurrCommonSettings.objCurrCommonSettings.KCAutoEmail && ouiAppointmentItem != null)
@@ -492,7 +503,8 @@ namespace CBClientTool
                         string strMailSubject = ouiAppointmentItem.Subject;
                         DateTime strMailStart = ouiAppointmentItem.Start;
                         DateTime strMailEnd = ouiAppointmentItem.End;
-                        MAPIFolder curfolder = cCommonFunctions.OutlookApp.ActiveExplorer().CurrentFolder;
+                        objExplorer = cCommonFunctions.OutlookApp.ActiveExplorer();
+                        curfolder = objExplorer.CurrentFolder;
                         string strResourceName = GetCurrentCalendarName(CurrCommonSettings, curfolder);
                         string strCategories = ouiAppointmentItem.Categories;
                         string strOwnerName = objCodes.getOutlookItemUserPropety(ouiAppointmentItem, "CBUPHOST", "", OlUserPropertyType.olText);
@@ -577,16 +589,23 @@ namespace CBClientTool
                             }
                         }
 
-                        if (curfolder != null)
-                        {
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(curfolder);
-                        }
                     }
                 }
             }
             catch (System.Exception e)
             {
                 cErrorHandling objErrorHandling = new cErrorHandling(new System.Diagnostics.StackTrace(1, true), e, false);
+            }
+            finally
+            {
+                if (curfolder != null)
+                {
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(curfolder);
+                }
+                if (objExplorer != null)
+                {
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(objExplorer);
+                }
             }            
         }
 
