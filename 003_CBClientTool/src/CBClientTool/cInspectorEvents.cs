@@ -58,9 +58,10 @@ namespace CBClientTool
 
                     if (objInspector != null)
                     {
-                        if (objInspector.CurrentItem is _AppointmentItem)
+                        object objItem = objInspector.CurrentItem;
+                        if (objItem is _AppointmentItem)
                         {
-                            _AppointmentItem objCurrAppItem = (_AppointmentItem)objInspector.CurrentItem;
+                            _AppointmentItem objCurrAppItem = (_AppointmentItem)objItem;
 
                             if (objCurrAppItem != null)
                             {
@@ -73,12 +74,20 @@ namespace CBClientTool
                                 {
                                     objGroupSettings = addinmodule.getGroupSettings();
                                     if (objGroupSettings == null)
+                                    {
+                                        Marshal.ReleaseComObject(objCurrAppItem);
+                                        Marshal.ReleaseComObject(objInspector);
                                         return;
+                                    }
 
                                     objSettings = objGroupSettings.objCurrCommonSettings;
 
                                     if (objSettings == null)
+                                    {
+                                        Marshal.ReleaseComObject(objCurrAppItem);
+                                        Marshal.ReleaseComObject(objInspector);
                                         return;
+                                    }
 
                                     string strQuestion;
                                     cCBOutlookCode objCC = new cCBOutlookCode();
@@ -122,6 +131,8 @@ namespace CBClientTool
                                 objCurrAppItem = null;
                             }
                         }
+                        else if (objItem != null)
+                            Marshal.ReleaseComObject(objItem);
                         Marshal.ReleaseComObject(objInspector);
                         objInspector = null;
                     }
@@ -213,9 +224,10 @@ namespace CBClientTool
 
                     if (objInspector != null)
                     {
-                        if (objInspector.CurrentItem is _AppointmentItem)
+                        object objItem = objInspector.CurrentItem;
+                        if (objItem is _AppointmentItem)
                         {
-                            _AppointmentItem objCurrAppItem = (_AppointmentItem)objInspector.CurrentItem;
+                            _AppointmentItem objCurrAppItem = (_AppointmentItem)objItem;
 
                             if (String.IsNullOrEmpty(objCurrAppItem.EntryID))
                             {
@@ -237,12 +249,20 @@ namespace CBClientTool
                             {
                                 objGroupSettings = addinmodule.getGroupSettings();
                                 if (objGroupSettings == null)
+                                {
+                                    Marshal.ReleaseComObject(objCurrAppItem);
+                                    Marshal.ReleaseComObject(objInspector);
                                     return;
+                                }
 
                                 objSettings = objGroupSettings.objCurrCommonSettings;
 
                                 if (objSettings == null)
+                                {
+                                    Marshal.ReleaseComObject(objCurrAppItem);
+                                    Marshal.ReleaseComObject(objInspector);
                                     return;
+                                }
 
                                 objOL = new cCBOutlookCode();
 
@@ -332,6 +352,8 @@ namespace CBClientTool
                                 objCurrAppItem = null;
                             }
                         }
+                        else if (objItem != null)
+                            Marshal.ReleaseComObject(objItem);
                         Marshal.ReleaseComObject(objInspector);
                         objInspector = null;
                     }
@@ -340,8 +362,9 @@ namespace CBClientTool
 
             }
             
-            catch
+            catch (System.Exception ex)
             {
+                cErrorHandling objErrorHandling = new cErrorHandling(new StackTrace(1, true), ex, false);
             }
             finally
             {
