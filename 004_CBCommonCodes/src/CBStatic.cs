@@ -325,7 +325,8 @@ namespace CBCommonCodes
             string strOcId = "";
             try
             {
-                strOcId = System.DateTime.Now.Year.ToString() + "-" + System.DateTime.Now.Month.ToString() + "-" + System.DateTime.Now.Day.ToString() + ":" + System.DateTime.Now.Hour.ToString() + "." + System.DateTime.Now.Minute.ToString() + "." + System.DateTime.Now.Second.ToString() + "_" + bookerName;
+                System.DateTime dteNow = System.DateTime.Now;
+                strOcId = dteNow.Year.ToString() + "-" + dteNow.Month.ToString() + "-" + dteNow.Day.ToString() + ":" + dteNow.Hour.ToString() + "." + dteNow.Minute.ToString() + "." + dteNow.Second.ToString() + "_" + bookerName;
             }
             catch (Exception ex)
             {
@@ -397,8 +398,8 @@ namespace CBCommonCodes
                 switch (dteTTDate.Day)
                 {
                     case 1:
-                        /*Svenska inställningar (YYYY-DD-MM)*/
-                        strDate = dteDate.Year + "-" + dteDate.Day + "-" + dteDate.Month;
+                        /*Svenska inställningar (YYYY-MM-DD)*/
+                        strDate = dteDate.Year + "-" + dteDate.Month + "-" + dteDate.Day;
                         break;
                     case 2: /*Värden som följer webinar standard*/
                         strDate = dteDate.Year + "-" + dteDate.Month + "-" + dteDate.Day;
@@ -682,14 +683,14 @@ namespace CBCommonCodes
         /// <returns></returns>
         public static bool CreateMailbox(string strOutput, CBStatic.cbCalendarType CalendarType, string CalName)
         {
+            FileStream fsWrite = null;
+            StreamWriter swWrite = null;
             /* Escribir el archivo Temporal*/
             try
             {
-                FileStream fsWrite;
-                StreamWriter swWrite;
                 string strTextToWrite = "";
 
-                fsWrite = new FileStream(strOutput, System.IO.FileMode.OpenOrCreate, FileAccess.Write);
+                fsWrite = new FileStream(strOutput, System.IO.FileMode.Create, FileAccess.Write);
                 swWrite = new System.IO.StreamWriter(fsWrite, System.Text.Encoding.Unicode);
 
                 /* Se genera el archivo XML*/
@@ -707,6 +708,12 @@ namespace CBCommonCodes
             }
             catch
             {
+                try
+                {
+                    if (swWrite != null) swWrite.Close();
+                    if (fsWrite != null) fsWrite.Close();
+                }
+                catch { }
                 return false;
             }
         }
