@@ -955,7 +955,7 @@ namespace CalendarBrowserLoader
                 }
 
 
-                if (!string.IsNullOrEmpty(objTempFolder.WebViewURL))
+                if (!string.IsNullOrEmpty(objTempFolder.WebViewURL) && objTempFolder.WebViewURL.ToLower().Contains(@"calendarbrowser"))
                 {
                     cCommonVariables.strSelectedFolderpath = fncGetFolderPathFromHomepage(objTempFolder.WebViewURL);
                     objTempFolder.WebViewURL = "";

@@ -78,7 +78,7 @@ namespace CBCommonCodes
                 strNWPathFromHiddenFiled = GetNWPathFromHiddenField(oufRoot);
                 if ((oufRoot.WebViewURL.ToLower().Contains(@"calendarbrowser") == true || string.IsNullOrEmpty(strNWPathFromHiddenFiled) == false))
                 {
-                    if (!string.IsNullOrEmpty(oufRoot.WebViewURL))
+                    if (!string.IsNullOrEmpty(oufRoot.WebViewURL) && oufRoot.WebViewURL.ToLower().Contains(@"calendarbrowser"))
                     {
                         strNWPath = oufRoot.WebViewURL.ToUpper().Replace(@"CALENDARBROWSER.HTM", "");
                         strNWPath = strNWPath.Replace(@"CALENDARBROWSER7.HTM", "");
