@@ -40,11 +40,12 @@ namespace CBCommonCodes
                 String StrFilePath = Folder + "\\" + strCalendarName +"_"+System.DateTime.Now.Month.ToString()+"_"+System.DateTime.Now.Year.ToString() +".log";
                 if(!String.IsNullOrEmpty(Lines))
                 {
-                    System.IO.StreamWriter f1 = new System.IO.StreamWriter(StrFilePath, true,System.Text.Encoding.Unicode);
-                    f1.Write(Lines);
-                    f1.Flush();
-                    f1.Close();
-                    f1 = null;
+                    using (System.IO.StreamWriter f1 = new System.IO.StreamWriter(StrFilePath, true,System.Text.Encoding.Unicode))
+                    {
+                        f1.Write(Lines);
+                        f1.Flush();
+                        f1.Close();
+                    }
                     Succeeded = true;
                 }               
                 else
@@ -117,6 +118,7 @@ namespace CBCommonCodes
                 if(!String.IsNullOrEmpty(ChangedProperties))
                 {
                     WriteText();
+                    Changes = true;
                 }
                 return Changes;
             }
