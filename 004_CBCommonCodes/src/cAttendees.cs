@@ -38,7 +38,7 @@ namespace CBCommonCodes
                 {
                     string[] Attendees = strAttendees.Split(Environment.NewLine.ToCharArray());
                     cAttendee objAttendee;
-                    for(int i=0;i<=Attendees.GetUpperBound(0)-1;i++)
+                    for(int i=0;i<=Attendees.GetUpperBound(0);i++)
                     {
                         String Participent = Attendees[i];
                         if(Participent != "")
@@ -77,7 +77,7 @@ namespace CBCommonCodes
                 {
                     string[] Attendees = strAttendees.Split(Environment.NewLine.ToCharArray());
                     cAttendee objAttendee;
-                    for (int i = 0; i <= Attendees.GetUpperBound(0) - 1; i++)
+                    for (int i = 0; i <= Attendees.GetUpperBound(0); i++)
                     {
                         String Participent = Attendees[i];
                         if (Participent != "")
