@@ -31,7 +31,7 @@ namespace CBCommonCodes
                 _netwotkFolderpath = cCommonFunctions.ClearEndSlash(_netwotkFolderpath);
                 FileInfo sqlscript = new FileInfo(_netwotkFolderpath + @"\" + SQLScriptName);
                 string[] lines;
-                string query= sqlscript.OpenText().ReadToEnd();
+                string query= File.ReadAllText(sqlscript.FullName);
 
                 if (query.Contains("CBProjectSQL"))
                 {
@@ -41,7 +41,7 @@ namespace CBCommonCodes
                 {
                     query = query.Replace("CBSQL", _databaseName);
                 }
-                lines = Regex.Split(query, "GO");
+                lines = Regex.Split(query, @"^\s*GO\s*$", RegexOptions.Multiline);
 
                 if (_objDataLayer.excuteSQLCommands(lines))
                     return true;
