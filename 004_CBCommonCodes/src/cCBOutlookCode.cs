@@ -135,11 +135,12 @@ namespace CBCommonCodes
         public void ShowCalendarDescription(string strFolderName, Outlook.MAPIFolder objRootFolder, string strNetwrokPath)
         {
             if (!cCommonFunctions.LogAndCheck("ShowCalendarDescription", "CBCommonCodes.cCBOutlookCode", "", "")) return;
+            StreamWriter objFSw = null;
                 try
                 {
                     string strxmlfile = cCommonFunctions.GetTempFile();
                     string strToLocate = CBStatic.objLang.LNGNOTABLETOLOCATOUTLOOKFOLDER.Replace("[PRODUCT]", "Calendar Browser");
-                    StreamWriter objFSw = new System.IO.StreamWriter(strxmlfile,
+                    objFSw = new System.IO.StreamWriter(strxmlfile,
                           false, System.Text.Encoding.Unicode);
 
                     string strDescType = "";
@@ -251,7 +252,7 @@ namespace CBCommonCodes
                     objFSw.WriteLine("<Calendar>");
                     objFSw.WriteLine("<Format>" + objXMLHelper.XMLEncode(strDescType) + "</Format>");
                     objFSw.WriteLine("<Description>" + objXMLHelper.XMLEncode(strDescription.Replace("../UploadFiles",
-                         strNetwrokPath.Replace("\\", "/") + "/CBPages/UploadFiles")) + "</Description>");
+                         cCommonFunctions.ClearEndSlash(strNetwrokPath).Replace("\\", "/") + "/CBPages/UploadFiles")) + "</Description>");
                     objFSw.WriteLine("</Calendar>");
                     objFSw.WriteLine("</CalendarBrowser>");
                     objFSw.Flush();
@@ -263,6 +264,11 @@ namespace CBCommonCodes
                 catch (System.Exception ex)
                 {
                     cErrorHandling objErrorHandler = new cErrorHandling(new System.Diagnostics.StackTrace(1, true), ex, false);
+                }
+                finally
+                {
+                    if (objFSw != null)
+                        objFSw.Dispose();
                 }
         }
         public void CreateCB7View(Outlook.MAPIFolder oufCBRootFolder)
@@ -461,7 +467,6 @@ namespace CBCommonCodes
                             }
                             catch
                             {
-                                break;
                             }
                         }
                         if (objFavorite != null)
@@ -488,8 +493,9 @@ namespace CBCommonCodes
                         Marshal.ReleaseComObject(objGroup);
                     }
                 }
-                catch
+                catch (System.Exception ex)
                 {
+                    cErrorHandling objError = new cErrorHandling(new StackTrace(1, true), ex, false);
                 }
         }
         public void AddNewCalendarinNavigationGroup(Outlook.MAPIFolder newCalendar, string CBGroupName)
