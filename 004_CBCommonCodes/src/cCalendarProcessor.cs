@@ -157,6 +157,7 @@ namespace CBCommonCodes
                                                 if (objCommonSettings.Calendars.ContainsKey(outlookcreatedFolder.Name))
                                                 {
                                                     cCommonFunctions.ShowMessageBox(CBStatic.objLang.LNGCALENDARNAMEEXISTS.Replace("[CALENDARNAME]", outlookcreatedFolder.Name), MessageBoxButtons.OK);
+                                                    blnStop = true;
                                                 }
                                                 else
                                                 {
@@ -221,7 +222,7 @@ namespace CBCommonCodes
                             Marshal.ReleaseComObject(outlookcreatedFolder);
                         }
 
-                        CBStatic.SetResultStatus(CBStatic.ResultState.rsOk);
+                        CBStatic.SetResultStatus((blnStop || outlookcreatedFolder == null) ? CBStatic.ResultState.rsError : CBStatic.ResultState.rsOk);
                     }
                 }
             }
@@ -332,9 +333,7 @@ namespace CBCommonCodes
                                     cOutlookCode objOLCom = new cOutlookCode();
                                     OLFolders = objOLCom.GetOLLongProperty(resultSettings, "Folders");
 
-                                    OLFolders = OLFolders.Replace("\r\n" + strCalendarName, "");
-                                    OLFolders = OLFolders.Replace(strCalendarName + "\r\n", "");
-                                    OLFolders = OLFolders.Replace(strCalendarName, "");
+                                    OLFolders = string.Join(Environment.NewLine, OLFolders.Split(new[] { Environment.NewLine }, StringSplitOptions.None).Where(s => s != strCalendarName).ToArray());
 
                                     objOLCom.SetOLLongProperty(resultSettings, "Folders", OLFolders);
                                     resultSettings.Save();
@@ -354,13 +353,17 @@ namespace CBCommonCodes
                             }
                         }
                     }
-                    catch
-                    { }
+                    catch (System.Exception ex)
+                    {
+                        cErrorHandling objError = new cErrorHandling(new StackTrace(1, true), ex, false);
+                        CBStatic.SetResultStatus(CBStatic.ResultState.rsError);
+                        return;
+                    }
                     finally
                     {
-                        CBStatic.WriteSettingCallBack(folderTemp.EntryID, "CBSettingReload.txt");
                         if (folderTemp != null)
                         {
+                            CBStatic.WriteSettingCallBack(folderTemp.EntryID, "CBSettingReload.txt");
                             Marshal.ReleaseComObject(folderTemp);
                         }
                         if (result != null)
@@ -467,7 +470,7 @@ namespace CBCommonCodes
                             {
                                 string FoldersProperty="";
                                 cOutlookCode objOLCom = new cOutlookCode();
-                                FoldersProperty = objOLCom.GetOLLongProperty(result, "Folders").Replace(strOldName, strNewName);
+                                FoldersProperty = string.Join(Environment.NewLine, objOLCom.GetOLLongProperty(result, "Folders").Split(new[] { Environment.NewLine }, StringSplitOptions.None).Select(s => s == strOldName ? strNewName : s).ToArray());
                                 objOLCom.SetOLLongProperty(result, "Folders", FoldersProperty);
                                 result.Close(OlInspectorClose.olSave);
                                 result = null;
@@ -477,8 +480,12 @@ namespace CBCommonCodes
                         {
                         }
                     }
-                    catch
-                    { }
+                    catch (System.Exception ex)
+                    {
+                        cErrorHandling objError = new cErrorHandling(new StackTrace(1, true), ex, false);
+                        CBStatic.SetResultStatus(CBStatic.ResultState.rsError);
+                        return;
+                    }
                     finally
                     {
                         CBStatic.WriteSettingCallBack(folder.EntryID, "CBSettingReload.txt");
@@ -554,6 +561,7 @@ namespace CBCommonCodes
 
                 if (blnTempBool == false)
                 {
+                    ReleaseComObjects(objNavigationPane, objCalendarMod, objNavigationGroup, objRemoveFolder, objNavigationGroups);
                     return "";
                 }
 
@@ -606,10 +614,22 @@ namespace CBCommonCodes
             catch (System.Exception ex)
             {
                 cErrorHandling objError = new cErrorHandling(new StackTrace(1, true), ex, false);
+                ReleaseComObjects(objNavigationPane, objCalendarMod, objNavigationGroup, objRemoveFolder, objNavigationGroups);
 
                 return "";
             }
 
+        }
+
+        private static void ReleaseComObjects(params object[] comObjects)
+        {
+            foreach (object comObject in comObjects)
+            {
+                if (comObject != null)
+                {
+                    Marshal.ReleaseComObject(comObject);
+                }
+            }
         }
 
         #endregion
