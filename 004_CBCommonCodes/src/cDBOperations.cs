@@ -144,7 +144,7 @@ namespace CBCommonCodes
                 // get command
                 string strCommand = "";
                 // check id
-                if (Convert.ToInt16(objProject.ID) != 0)
+                if (Convert.ToInt32(objProject.ID) != 0)
                 {
                     // do update
                     strCommand = ProjectUpdateCommand(objProject, objConType);
@@ -297,6 +297,10 @@ namespace CBCommonCodes
             {
                 return false;
             }
+            finally
+            {
+                con.Dispose();
+            }
             return isVarified;
         }
 
@@ -336,9 +340,9 @@ namespace CBCommonCodes
                     IsExecutionSuccess = true;
                 }
 
-                if (IsAppointment)
+                if (IsAppointment && IsExecutionSuccess)
                 {
-                    string strSelect = "SELECT top 1  intAppID from tblAppointments order by intAppID desc";
+                    string strSelect = "SELECT @@IDENTITY";
 
                     DataTable dt = GetDataTable(strSelect);
                     if (dt != null)
@@ -374,7 +378,7 @@ namespace CBCommonCodes
                     con.Open();
                 }
             }
-            catch { }
+            catch { throw; }
         }
 
         //close connection
