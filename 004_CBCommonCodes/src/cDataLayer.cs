@@ -27,6 +27,7 @@ namespace CBCommonCodes
                 {
                     objDatabase = new cDBOperations(_objConnetionInfo.ConnectionType, _objConnetionInfo.StrConnectionDBPath);
                     IsSucess = objDatabase.Connect();
+                    if (!IsSucess) objDatabase = null;
                 }
                 else if (_objConnetionInfo.ConnectionType == taltadex.cConnectionInfo.DBConnectionType.WebServices)
                 {
@@ -37,6 +38,7 @@ namespace CBCommonCodes
             }
             catch(Exception ex)
             {
+                objDatabase = null;
                 taltadex.cErrorHandling objErrorHandling = new taltadex.cErrorHandling(new StackTrace(1, true), ex, false);
                 return false;
             }
@@ -140,6 +142,7 @@ namespace CBCommonCodes
             catch (Exception ex)
             {
                 taltadex.cErrorHandling objErrorHandling = new taltadex.cErrorHandling(new System.Diagnostics.StackTrace(1, true), ex, false);
+                throw;
             }
         }
 
