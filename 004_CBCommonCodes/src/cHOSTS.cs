@@ -57,7 +57,7 @@ namespace CBCommonCodes
                 {
                     
                     string[] cRow = strHosts.Split(Environment.NewLine.ToCharArray());
-                    for (int i = 0; i <= cRow.GetUpperBound(0) - 1; i++)
+                    for (int i = 0; i <= cRow.GetUpperBound(0); i++)
                     {
 
                         string[] strColValue2 = new string[2];
