@@ -24,6 +24,7 @@ namespace CBCommonCodes
             Dictionary<string, cCBFolders> objCBFolders2 = null;
 
             bool pathFound = false;
+            _PostItem objSettingsItem = null;
 
             try
             {
@@ -74,7 +75,6 @@ namespace CBCommonCodes
                                         }
 
                                     }
-                                    pathFound = true;
                                     if (!pathFound)
                                         objTempCBFolder = null;
                                     else
@@ -120,7 +120,7 @@ namespace CBCommonCodes
                 objCommon.strAppPath = ApplicationStatupPath;
                 objCommon.SetRootFolder(ObjTempRoot);
                 objCommon.objCBFolderInfo = objTempCBFolder;
-                _PostItem objSettingsItem = objCommon.GetSettingsItem();
+                objSettingsItem = objCommon.GetSettingsItem();
                 objCommon.GetSettings(NagRegistration, PromptForNewCalendar, AddinModule);
 
                 if (LoadCalendars)
@@ -129,6 +129,7 @@ namespace CBCommonCodes
                 }
 
                 Marshal.ReleaseComObject(objSettingsItem);
+                objSettingsItem = null;
                 GC.Collect();
 
                 return objCommon;
@@ -136,6 +137,8 @@ namespace CBCommonCodes
             catch (System.Exception ex)
             {
                 cErrorHandling objError = new cErrorHandling(new StackTrace(1, true), ex);
+                if (objSettingsItem != null)
+                    Marshal.ReleaseComObject(objSettingsItem);
                 return null;
                 
             }
