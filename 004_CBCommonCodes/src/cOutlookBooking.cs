@@ -225,8 +225,9 @@ namespace CBCommonCodes
 
                     }
 
-                    catch
+                    catch (System.Exception exAdd)
                     { 
+                        cErrorHandling objAddError = new cErrorHandling(new StackTrace(1, true), exAdd);
                     }
 
 
