@@ -82,7 +82,7 @@ namespace CBCommonCodes
                 //first parse it to objects
                 string[] strArray = StringToParse.Split(Environment.NewLine.ToCharArray());
 
-                for(int i =0;i<=strArray.GetUpperBound(0)-1;i++)
+                for(int i =0;i<=strArray.GetUpperBound(0);i++)
                 {
                     if(!string.IsNullOrEmpty(strArray[i]))
                     {
@@ -242,16 +242,18 @@ namespace CBCommonCodes
                     {
                         System.IO.File.Delete(NetWorkPath);
                     }
-                    oWriter = System.IO.File.CreateText(NetWorkPath);
-                    oWriter.Write(sJSON);
-                    oWriter.Close();
-                    oWriter.Flush();
+                    using (oWriter = System.IO.File.CreateText(NetWorkPath))
+                    {
+                        oWriter.Write(sJSON);
+                        oWriter.Flush();
+                        oWriter.Close();
+                    }
                     oWriter = null;
                 }
             }
-            catch
+            catch (System.Exception exc)
             {
-
+                cErrorHandling objErr=new cErrorHandling(new StackTrace(1,true),exc,false);
             }
         }
         /// <summary>
