@@ -30,6 +30,8 @@ namespace CBCommonCodes
                         {
 
                         
+                            try
+                            {
                             this.EntryID = objAppItem.EntryID;
                             String strTimaString = objAppItem.Subject;
                             if (String.IsNullOrEmpty(strTimaString))
@@ -100,7 +102,11 @@ namespace CBCommonCodes
                                 strBooking = strOrders;
                             }
                             this.Booking = strBooking;
-                            Marshal.ReleaseComObject(objAppItem);
+                            }
+                            finally
+                            {
+                                Marshal.ReleaseComObject(objAppItem);
+                            }
                         }
                            
                     }
