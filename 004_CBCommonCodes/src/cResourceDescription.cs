@@ -224,12 +224,14 @@ namespace CBCommonCodes
                             oufFolder = taltadex.cCommonFunctions.OutlookApp.GetNamespace("MAPI").GetSharedDefaultFolder(currRecipient, Outlook.OlDefaultFolders.olFolderCalendar);
                             // Release the recipient
                             if (currRecipient != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(currRecipient);
+                            currRecipient = null;
                         }
                         catch
                         {
                             if (ShowNoCalendarMessageforRoomMailbox) CBStatic.ShowMessageBox(CBStatic.objLang.LNGUNABLEOPENMAILBOX + " " + ResourceName + Environment.NewLine + CBStatic.objLang.LNGCHECKPERM, MessageBoxButtons.OK);
                             // Release the recipient
                             if (currRecipient != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(currRecipient);
+                            currRecipient = null;
                         }
                         break;
                     case CBStatic.cbCalendarType.ExistingCalendar:
