@@ -431,8 +431,14 @@ namespace CBCommonCodes
                     Marshal.ReleaseComObject(objSettings);
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                var er = new cErrorHandling(new StackTrace(1, true), ex);
+                if (objSettings != null)
+                {
+                    objSettings.Close(OlInspectorClose.olDiscard);
+                    Marshal.ReleaseComObject(objSettings);
+                }
             }
         }
 
@@ -590,6 +596,8 @@ namespace CBCommonCodes
                            OlUserPropertyType.olText);
                 ShowCalendarImagesInOverviewHeader = co.getOutlookItemUserPropety(ouiSettings, "blnShowCalendarImagesInOverviewHeader", (bool)false,
                            OlUserPropertyType.olYesNo);
+                LoadOnlyFutureAppointment = co.getOutlookItemUserPropety(ouiSettings, "blnLoadOnlyFutureAppointments", (bool)true,
+                           OlUserPropertyType.olYesNo);
                 ViewTimeLine = co.getOutlookItemUserPropety(ouiSettings, "blnViewTimeLine", (bool)true, OlUserPropertyType.olYesNo);
                 ViewDay = co.getOutlookItemUserPropety(ouiSettings, "blnViewDay", (bool)true, OlUserPropertyType.olYesNo);
                 ViewWorkWeek = co.getOutlookItemUserPropety(ouiSettings, "blnViewWorkWeek", (bool)true, OlUserPropertyType.olYesNo);
@@ -693,7 +701,7 @@ namespace CBCommonCodes
                                 frm.TopMost = true;
                                 frm.ShowDialog();
 
-                                GetCalendars(ouiSettings, blnAddinMode);
+                                GetCalendars(GetSettingsItem(), blnAddinMode);
                             }
                             else
                             {
@@ -1015,7 +1023,7 @@ namespace CBCommonCodes
                     string[] temp;
 
                     strItems = strAutobooking.Split(Environment.NewLine.ToCharArray());
-                    for (int i = 0; i <= strItems.GetUpperBound(0) - 1; i++)
+                    for (int i = 0; i <= strItems.GetUpperBound(0); i++)
                     {
                         string element = strItems[i];
                         
@@ -1054,7 +1062,7 @@ namespace CBCommonCodes
                     string[] temp;
                     string[] strItems;
                     strItems = strSupplyList.Split(Environment.NewLine.ToCharArray());
-                    for (i = 0; i <= strItems.GetUpperBound(0) - 1; i++)
+                    for (i = 0; i <= strItems.GetUpperBound(0); i++)
                     {
                         string element1 = strItems[i];
 
@@ -1105,7 +1113,7 @@ namespace CBCommonCodes
                     string[] temp;
                     string[] strItems;
                     strItems = strSupplyList.Split(Environment.NewLine.ToCharArray());
-                    for (i = 0; i <= strItems.GetUpperBound(0) - 1; i++)
+                    for (i = 0; i <= strItems.GetUpperBound(0); i++)
                     {
                         string element1 = strItems[i];
 
