@@ -131,6 +131,28 @@ public class CBCommonTests
         return strNW;
     }
 
+    /// <summary>The groups list the add-in and 006 read: a group whose network folder can't be reached now stays
+    /// in the list when the list is written again, and is a group again once the folder is back.</summary>
+    [Fact]
+    public void GroupsList_KeepsGroupWhoseNetworkFolderIsAway()
+    {
+        System.Collections.Generic.Dictionary<string, cCBFolders> dicFolders = new System.Collections.Generic.Dictionary<string, cCBFolders>(), dicMissing = null;
+        string strAway = null;
+        foreach (int i in new[] { 0, 1 })
+        {
+            strAway = NewCBFolder(out OL.MAPIFolder objRoot);
+            dicFolders[objRoot.EntryID] = new cCBFolders { OLFolderName = objRoot.Name, NetworkPath = strAway, OLFolderPath = objRoot.FolderPath, OlFolderEntryID = objRoot.EntryID, OLFolderStoreID = objRoot.StoreID };
+        }
+        string strAwayID = dicFolders.Keys.Last();
+        new cXMLSettings().SaveXMLSettings(dicFolders);
+        Directory.Move(strAway, strAway + "-away");
+        new cXMLSettings().ReadXMLSettings(ref dicFolders, ref dicMissing);
+        Assert.Contains(strAwayID, dicMissing.Keys);
+        Directory.Move(strAway + "-away", strAway);
+        new cXMLSettings().ReadXMLSettings(ref dicFolders, ref dicMissing);
+        Assert.Contains(strAwayID, dicFolders.Keys);
+    }
+
     /// <summary>Without the client tool: before its setup runs, the old client tool, found among the installed programs,
     /// is reported and uninstalled by the updater the check writes into the network folder.</summary>
     [Fact]

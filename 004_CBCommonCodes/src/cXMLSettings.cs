@@ -185,10 +185,29 @@ namespace CBCommonCodes
                     objXMLDoc = null;
                 }
             }
-            catch
+            catch(System.Exception exc)
             {
+                cErrorHandling objErr=new cErrorHandling(new StackTrace(1,true),exc,false);
                 return;
             }
+        }
+        /// <summary>
+        /// save the xml for the CB Folders and the ones whose network folder can't be reached now
+        /// </summary>
+        public void SaveXMLSettings(Dictionary<string,cCBFolders> dicCBFolders,Dictionary<string,cCBFolders> dicCBMissingNW)
+        {
+            Dictionary<string,cCBFolders> dicAllCBFolders = new Dictionary<string,cCBFolders>(dicCBFolders);
+            if(dicCBMissingNW != null)
+            {
+                foreach(KeyValuePair<string,cCBFolders> kvpMissing in dicCBMissingNW)
+                {
+                    if(!dicAllCBFolders.ContainsKey(kvpMissing.Key))
+                    {
+                        dicAllCBFolders.Add(kvpMissing.Key,kvpMissing.Value);
+                    }
+                }
+            }
+            SaveXMLSettings(dicAllCBFolders);
         }
         /// <summary>
         /// save the xml for all the CB Folder
@@ -270,8 +289,9 @@ namespace CBCommonCodes
                     GC.Collect();
                 }
             }
-            catch
+            catch(System.Exception exc)
             {
+                cErrorHandling objErr=new cErrorHandling(new StackTrace(1,true),exc,false);
                 
             }
         }
@@ -435,7 +455,7 @@ namespace CBCommonCodes
                 //------------------------
                 if(dicCBFolders.Count>0)
                 {
-                    SaveXMLSettings(dicCBFolders);
+                    SaveXMLSettings(dicCBFolders,dicCBMissingNW);
                 }
                 return success;
             }

@@ -533,7 +533,7 @@ public partial class AddinModule : ADXAddinModule
             if (blnUpdateNeeded)
             {
                 cXMLSettings objXMLSettings = new cXMLSettings();
-                objXMLSettings.SaveXMLSettings(dicCBFolders);
+                objXMLSettings.SaveXMLSettings(dicCBFolders, dicCBMissingNW);
             }
 		
             blaFolder = OutlookApp.ActiveExplorer().CurrentFolder;

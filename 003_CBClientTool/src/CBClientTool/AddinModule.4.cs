@@ -474,7 +474,7 @@ public partial class AddinModule : ADXAddinModule
             {
               dicCBFolders.Add(ouCBFolder.OlFolderEntryID, ouCBFolder);
               cXMLSettings ouXMLSettings = new cXMLSettings();
-              ouXMLSettings.SaveXMLSettings(dicCBFolders);
+              ouXMLSettings.SaveXMLSettings(dicCBFolders, dicCBMissingNW);
               cCommonFunctions.ShowMessageBox(CBStatic.objLang.LNGCBADDFINISHED.Replace("[PRODUCT]", cCommonFunctions.ProductName), MessageBoxButtons.OK);
             }
             else
