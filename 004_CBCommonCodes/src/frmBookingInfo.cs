@@ -185,10 +185,11 @@ namespace CBCommonCodes
                         this.Close();
                     }
                     cOutlookBooking outlookBook = new cOutlookBooking(objCommonSetting);
-                    // The as cast gives null when the open item is not an appointment; the final
-                    // branch checks for null before releasing.
+                    // The as cast gives null when the open item is not an appointment; then no
+                    // item is read and the orders stay empty.
                     Microsoft.Office.Interop.Outlook._AppointmentItem olItem = cCommonFunctions.OutlookApp.ActiveInspector().CurrentItem as                   Microsoft.Office.Interop.Outlook._AppointmentItem;
-                    outlookBook.GetAppData(olItem);
+                    outlookBook.Orders = new cOrders(objCommonSetting);
+                    if (olItem != null) outlookBook.GetAppData(olItem);
 
 
                     string message_ = "";
@@ -220,14 +221,17 @@ namespace CBCommonCodes
                         // Outlook reports an unset date as 1 January 4501, as with the
                         // CreationTime of an unsaved item; in that case the current time is used
                         // as the created date.
-                        if (olItem.CreationTime.Year != 4501)
+                        if (olItem != null && olItem.CreationTime.Year != 4501)
                         {
                             txtCreatedDate = olItem.CreationTime.ToString();
                         }
                         else txtCreatedDate = DateTime.Now.ToString();
                         // Releasing the COM reference and forcing a collection stops this form
                         // from holding Outlook's item after the call.
-                        Marshal.ReleaseComObject(olItem);
+                        if (olItem != null)
+                        {
+                            Marshal.ReleaseComObject(olItem);
+                        }
                         GC.Collect();
                         return message_ + "@TALTADEXSEPERATOR@" + strOrder;
                     }
