@@ -389,6 +389,10 @@ namespace CBCreateExampleData
             if (!cCommonFunctions.LogAndCheck("bgOk_RunWorkerCompleted", "CBCreateExampleData.Forms.frmExampleProgress", "", "")) { return; }
             try
             {
+                if (e.Error != null)
+                {
+                    cErrorHandling ehWorker = new cErrorHandling(new System.Diagnostics.StackTrace(1, true), e.Error, false);
+                }
                 Close();
             }
             catch (Exception ex)
