@@ -77,7 +77,8 @@ namespace CBMonitoring
                     rk = Registry.CurrentUser.CreateSubKey(strRegPath, RegistryKeyPermissionCheck.ReadWriteSubTree);
                 }
 
-                objRet = rk.GetValue(RegKey);
+                try { objRet = rk.GetValue(RegKey); }
+                finally { rk.Close(); }
                 if (objRet != null) {  strReturn = objRet.ToString(); }
 
                 return strReturn;
