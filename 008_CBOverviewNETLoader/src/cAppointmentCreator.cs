@@ -31,6 +31,8 @@ namespace CBOverviewNETLoader
                 }
                 catch
                 {
+                    taltadex.cCommonFunctions.ShowMessageBox(CBCommonCodes.CBStatic.objLang.LNGFAILEDCREATEAPPOINTMENT, MessageBoxButtons.OK);
+                    CBCommonCodes.CBStatic.SetResultStatus(CBCommonCodes.CBStatic.ResultState.Process_Completed);
                     return;
                 }
                 
