@@ -31,7 +31,7 @@ namespace CBOverviewNETLoader
                         oProj = taltadex.cCommonFunctions.OutlookApp.GetNamespace("MAPI").GetItemFromID(strSplit[0], strSplit[1]);
                     }
                 }
-                catch { };
+                catch { throw; };
                 if (oProj != null)
                 {
                     try
