@@ -41,9 +41,9 @@ namespace CBOverviewNETLoader
 	    public cMixedAppointmentExporter(string Host)
 	    {
             dtFrom = DateTime.Now.Date;
-            // Default range runs from midnight today to one month later plus 23.59 hours, which is
-            // 23 h 35 m 24 s, so the default end is 23:35:24 on that day.
-            dtTo = dtFrom.AddMonths(1).Date.AddHours(23.59);
+            // Default range runs from midnight today to the last second of the day one month later,
+            // so the default end is 23:59:59 on that day.
+            dtTo = dtFrom.AddMonths(1).Date.AddDays(1).AddSeconds(-1);
             BookerName = taltadex.cCommonFunctions.CurrentUser;
             _Host = Host;
             // Process adds one entry per resource name here.
@@ -162,15 +162,15 @@ namespace CBOverviewNETLoader
                         // ignored.
                         if(File.Exists(Filename))
                         { try { File.Delete(Filename); } catch (Exception) { ; } }
+                        // Clearing here keeps a repeated Process call from adding the same
+                        // bookings to a room twice.
+                        objRoom.Appointments.Clear();
                         try
                         {
                             using (StreamWriter outfile = new StreamWriter(Filename, false, Encoding.Unicode))
                             {
                                 outfile.WriteLine(objRoom.ResourceName);
                             }
-                            // Clearing here keeps a repeated Process call from adding the same
-                            // bookings to a room twice.
-                            objRoom.Appointments.Clear();
                         }
                         catch (Exception) { ; }
 
