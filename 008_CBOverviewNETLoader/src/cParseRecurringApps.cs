@@ -135,8 +135,6 @@ namespace CBOverviewNETLoader
                             }
                             oApp.BookedBy = strBookedBy;
 
-                            oApp.BookedBy = "unspecified user";
-
                             bool blnIsShortDuration = objOutlookCode.getOutlookItemUserPropety(objApp, "IsShortDuration", false, Outlook.OlUserPropertyType.olYesNo);
                             oApp.IsShortDuration = blnIsShortDuration;
 
@@ -163,7 +161,7 @@ namespace CBOverviewNETLoader
                         GC.Collect();
                     }
 
-                    objApp = objRows.FindNext();
+                    objApp = objRows.GetNext();
                 } while (objApp != null);
 
                 if (objOutlookItems != null)
