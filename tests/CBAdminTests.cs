@@ -262,12 +262,15 @@ static class Driver { [STAThread] static void Main(string[] a) {
     {
         string strNW = NewGroup(out OL.MAPIFolder objRoot);
         string strName = objType == CBStatic.cbCalendarType.CALENDAR ? "Room 1" : AddCalendar(strNW, objType, objType == CBStatic.cbCalendarType.SHARE ? NewCalendarFolder() : "room2");
+        // a calendar whose name starts with the removed one's stays
+        if (objType == CBStatic.cbCalendarType.PUBLIC) AddCalendar(strNW, objType, "room22");
         File.Delete(Path.Combine(CBStatic.GetAppFolder(), "CBSettingReload.txt"));
         frmMain frm = Start();
         try { Assert.Equal("", Send(frm, "RemoveCalendar", strName)); }
         finally { Close(frm); }
         Assert.DoesNotContain(strName, Load(strNW).Calendars.Keys);
         Assert.Equal(objType != CBStatic.cbCalendarType.CALENDAR, Load(strNW).Calendars.ContainsKey("Room 1"));
+        if (objType == CBStatic.cbCalendarType.PUBLIC) Assert.Equal(new[] { "Room 1", "room22" }, Load(strNW).Calendars.Keys.OrderBy(k => k));
         Assert.Equal(objRoot.EntryID, File.ReadAllText(Path.Combine(CBStatic.GetAppFolder(), "CBSettingReload.txt")));
     }
 
@@ -278,6 +281,8 @@ static class Driver { [STAThread] static void Main(string[] a) {
     {
         string strNW = NewGroup(out OL.MAPIFolder objRoot);
         string strName = objType == CBStatic.cbCalendarType.CALENDAR ? "Room 1" : AddCalendar(strNW, objType, "room2");
+        // a calendar whose name starts with the renamed one's keeps its name
+        if (objType == CBStatic.cbCalendarType.PUBLIC) AddCalendar(strNW, objType, "room22");
         frmMain frm = Start();
         try
         {
@@ -288,6 +293,7 @@ static class Driver { [STAThread] static void Main(string[] a) {
         cSettings objSettings = Load(strNW);
         Assert.DoesNotContain(strName, objSettings.Calendars.Keys);
         Assert.Equal(objType, objSettings.Calendars["room9"].cbCalendarType);
+        if (objType == CBStatic.cbCalendarType.PUBLIC) Assert.Equal(new[] { "Room 1", "room22", "room9" }, objSettings.Calendars.Keys.OrderBy(k => k));
     }
 
     [Fact]

@@ -363,17 +363,14 @@ namespace CBAdminNETLoader.Forms
                     else if (objCalendar.cbCalendarType == CBStatic.cbCalendarType.PUBLIC)
                     {
                         // A PUBLIC calendar is a path line in the settings item's Folders
-                        // property. The three Replace calls remove it with the line break before
-                        // it, then with the line break after it, then on its own, so no empty line
-                        // is left behind. For example, removing B from A, B, C on three lines
+                        // property. Only the line equal to it is removed, together with its line
+                        // break, so no empty line is left behind. For example, removing B from A, B, C on three lines
                         // leaves A and C on two lines.
                         pItem = (_PostItem)ObjCommonSettings.GetSettingsItem();
                         if (pItem != null)
                         {
                             string strPublicPaths = objOLCode.GetOLLongProperty(pItem, "Folders");
-                            strPublicPaths = strPublicPaths.Replace("\r\n" + parameters, "");
-                            strPublicPaths = strPublicPaths.Replace(parameters + "\r\n", "");
-                            strPublicPaths = strPublicPaths.Replace(parameters, "");
+                            strPublicPaths = string.Join(Environment.NewLine, strPublicPaths.Split(new string[] { Environment.NewLine }, StringSplitOptions.None).Where(p => p != parameters).ToArray());
                             objOLCode.SetOLLongProperty(pItem, "Folders", strPublicPaths);
                             pItem.Save();
                             pItem.Close(OlInspectorClose.olSave);
@@ -620,9 +617,9 @@ namespace CBAdminNETLoader.Forms
                         if (pItem != null)
                         {
                             cOutlookCode objOLCode = new cOutlookCode();
-                            // Every occurrence of the old name inside the Folders text is replaced
+                            // The line of the Folders text equal to the old name is replaced
                             // with the new one, and Close with olSave writes the item back.
-                            string strPublicPaths = objOLCode.GetOLLongProperty(pItem, "Folders").Replace(strOldName, strNewFolderName);
+                            string strPublicPaths = string.Join(Environment.NewLine, objOLCode.GetOLLongProperty(pItem, "Folders").Split(new string[] { Environment.NewLine }, StringSplitOptions.None).Select(p => p == strOldName ? strNewFolderName : p).ToArray());
                             objOLCode.SetOLLongProperty(pItem, "Folders", strPublicPaths);
                             pItem.Close(OlInspectorClose.olSave);
                             pItem = null;
