@@ -33,7 +33,7 @@ namespace taltadex
            
             try
             {
-                using (objCopy)
+                using (objCopy = new Copy())
                 {
                     Connect(objSPConInfo);
                     FieldInformation objField1 = new FieldInformation();
@@ -44,7 +44,7 @@ namespace taltadex
 
                     FieldInformation objField = objField1;
 
-                    FieldInformation[] Informationvar = { objField };
+                    FieldInformation[] Informationvar = { };
                     CopyResult[] objcopyresult;
                     objCopy.Timeout = 600000;
                     uint result = objCopy.CopyIntoItems(FileName, destinationUrls, Informationvar, data, out objcopyresult);
@@ -114,6 +114,7 @@ namespace taltadex
                         objAuth.CookieContainer = new CookieContainer();
                         objAuth.Login(_SPUserName, _SPPassword);
                         objCopy.CookieContainer = objAuth.CookieContainer;
+                        objCopy.Url = _SPURL + "_vti_bin/copy.asmx";
                     }
                     else if (_SPAuthType == cCommonFunctions.enmSPAuthType.ClaimsBased)
                     {
