@@ -110,6 +110,7 @@ namespace taltadex.Installer
 			catch(Exception ex)
 			{
 				cErrorHandling ErrorObj = new cErrorHandling(new StackTrace(1, true), ex, false);
+				SetProgressBar(false);
 			}
 		}
 
