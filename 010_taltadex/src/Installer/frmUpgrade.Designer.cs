@@ -91,6 +91,9 @@ namespace taltadex.Installer
 			}
 			catch(Exception ex)
 			{
+				cmdCancel.Enabled		= true;
+				cmdPrevious.Enabled		= true;
+				cmdNext.Enabled			= true;
 				cErrorHandling ErrorObj = new cErrorHandling(new StackTrace(1, true), ex, false);
 			}
 		}
