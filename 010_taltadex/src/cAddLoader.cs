@@ -65,7 +65,7 @@ namespace taltadex
                 // add label
                 if (!string.IsNullOrEmpty(strMessage))
                 {
-                    this.lblMessage = new System.Windows.Forms.Label();
+                    if (this.lblMessage == null) { this.lblMessage = new System.Windows.Forms.Label(); }
                     this.objForm.Controls.Add(this.lblMessage);
                     this.lblMessage.Text = strMessage;
                     this.lblMessage.Font = new System.Drawing.Font(
@@ -121,6 +121,7 @@ namespace taltadex
         /// </param>
         public void ChangeLbl(string lblMsg)
         {
+            if (this.lblMessage == null) { return; }
             this.lblMessage.Text = lblMsg;
             this.lblMessage.Location = new System.Drawing.Point(
             Convert.ToInt32(this.objForm.Width / 2) - (this.lblMessage.Width / 2),
