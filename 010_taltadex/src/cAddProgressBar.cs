@@ -47,7 +47,7 @@ namespace taltadex
                 objProBar.Maximum = MaxValue;
                 objProBar.Value = CurrentValue;
                 objProBar.Refresh();
-                objProBar.BackColor = Color.Transparent;
+                objProBar.BackColor = objForm.BackColor;
                 if (X != 0 && Y != 0)
                 {
                     objProBar.Location = new Point(X, Y);
@@ -61,8 +61,8 @@ namespace taltadex
 
                 if (!String.IsNullOrEmpty(strMessage))
                 {
-                    lblMessage = new Label();
-                    objForm.Controls.Add(lblMessage);
+                    if (lblMessage == null) lblMessage = new Label();
+                    if (!objForm.Controls.Contains(lblMessage)) objForm.Controls.Add(lblMessage);
                     lblMessage.Text = strMessage;
                     lblMessage.Font = new System.Drawing.Font("Microsoft Sans Serif", FontSize, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, (byte)0);
                     lblMessage.BackColor = System.Drawing.Color.Transparent;
