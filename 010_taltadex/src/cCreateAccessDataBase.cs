@@ -277,7 +277,7 @@ namespace taltadex
                 dtdNewTable.Fields.Append(dfFieldTest);
                 dbdCurrDb.TableDefs.Append(dtdNewTable);
 
-                if (!String.IsNullOrEmpty(KeyName))
+                if (!String.IsNullOrEmpty(FieldCaption))
                 {
                     Microsoft.Office.Interop.Access.Dao.Property prpCaption;
                     prpCaption = dfFieldTest.CreateProperty("Caption", Microsoft.Office.Interop.Access.Dao.DataTypeEnum.dbText, FieldCaption, Type.Missing);
@@ -389,7 +389,7 @@ namespace taltadex
 
                 if (ColumnDataType == ADOX.DataTypeEnum.adVarWChar)
                 {
-                    objADOXColumn.DefinedSize = 255;
+                    objADOXColumn.DefinedSize = intLength;
                 }
                 objADOXColumn.ParentCatalog      = cat;
                 if (AllowNull)
@@ -435,6 +435,7 @@ namespace taltadex
                 }
                 catch
                 {
+                    throw;
                 }
 
                 if (!String.IsNullOrEmpty(strFieldCaption))
