@@ -31,8 +31,14 @@ namespace taltadex
                 Conn.Open();
                 System.Data.OleDb.OleDbDataAdapter da1 = new System.Data.OleDb.OleDbDataAdapter(Query, Conn);
                 DataTable DT = new DataTable();
-                da1.Fill(DT);
-                Conn.Close();
+                try
+                {
+                    da1.Fill(DT);
+                }
+                finally
+                {
+                    Conn.Close();
+                }
                 Conn = null;
                 return DT;
             }
@@ -121,7 +127,7 @@ namespace taltadex
                    objSQLCon.Open();
                }
            }
-           catch (System.Data.OleDb.OleDbException ex)
+           catch (SqlException ex)
            {
                cErrorHandling EH = new cErrorHandling(new StackTrace(1, true), ex, false);
 
@@ -154,9 +160,9 @@ namespace taltadex
            if (!cCommonFunctions.LogAndCheck("InsertBinaryDatainSQLServer", "taltadex.cDataBaseCommands", "", ""))
                return 0;
 
+           SqlConnection objConn = new SqlConnection(_connectionString.Replace("Provider=SQLOLEDB.1;", "").Replace("Provider=SQLOLEDB", ""));
            try
            {
-               SqlConnection objConn = new SqlConnection(_connectionString.Replace("Provider=SQLOLEDB.1;", "").Replace("Provider=SQLOLEDB", ""));
              
                objConn.Open();
 
@@ -171,8 +177,9 @@ namespace taltadex
                objConn.Close();
                return 0;
            }
-           catch (System.Data.OleDb.OleDbException ex)
+           catch (SqlException ex)
            {
+               objConn.Close();
                cErrorHandling EH = new cErrorHandling(new StackTrace(1, true), ex, false);
                return ex.ErrorCode;
            }
@@ -198,8 +205,15 @@ namespace taltadex
                 objCom.CommandText = Command;
                 objCom.Connection = Conn;
 
-                int records = objCom.ExecuteNonQuery();
-                Conn.Close();
+                int records = 0;
+                try
+                {
+                    records = objCom.ExecuteNonQuery();
+                }
+                finally
+                {
+                    Conn.Close();
+                }
 
                 return 0;
 
@@ -270,6 +284,7 @@ namespace taltadex
             }
             catch
             {
+                throw;
 
             }
         }
@@ -315,8 +330,14 @@ namespace taltadex
                 objCom.CommandText = Command;
                 objCom.Connection = Conn;
 
-                int records = objCom.ExecuteNonQuery();
-                Conn.Close();
+                try
+                {
+                    int records = objCom.ExecuteNonQuery();
+                }
+                finally
+                {
+                    Conn.Close();
+                }
 
                 sucessfull = true;
 
@@ -341,13 +362,13 @@ namespace taltadex
                return false;
 
            bool Success = true;
+           System.Data.OleDb.OleDbConnection objConn = new System.Data.OleDb.OleDbConnection();
+           System.Data.OleDb.OleDbCommand cmd = new System.Data.OleDb.OleDbCommand();
            try
            {
-               System.Data.OleDb.OleDbConnection objConn = new System.Data.OleDb.OleDbConnection();
                objConn.ConnectionString = _connectionString;
                objConn.Open();
 
-               System.Data.OleDb.OleDbCommand cmd = new System.Data.OleDb.OleDbCommand();
                cmd.Connection = objConn;
                foreach (string sqlComm in SQLCommand)
                {
@@ -361,8 +382,11 @@ namespace taltadex
                objConn.Close();
                return Success;
            }
-           catch
+           catch (Exception ex)
            {
+               cmd.Dispose();
+               objConn.Close();
+               cErrorHandling EH = new cErrorHandling(new StackTrace(1, true), ex, false);
                return false;
            }
        
@@ -397,6 +421,7 @@ namespace taltadex
                    }
                    catch
                    {
+                       Conn.Close();
                        return false;
                    }
                }
@@ -615,7 +640,12 @@ namespace taltadex
 
                if (DT.Rows.Count > 0)
                {
-                   string tmpPK = DT.Rows[0]["Primary Key"].ToString();
+                   string tmpPK = "";
+                   foreach (DataRow row in DT.Rows)
+                   {
+                       if (!string.IsNullOrEmpty(row["Primary Key"].ToString()))
+                           tmpPK = row["Primary Key"].ToString();
+                   }
                    if (!string.IsNullOrEmpty(tmpPK))
                    {
                        returnVal = true;
