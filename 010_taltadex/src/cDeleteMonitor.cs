@@ -40,6 +40,7 @@ namespace taltadex
                                                             System.Reflection.BindingFlags.GetProperty, null,
                                                             Item, null));
                         
+                        if (objDragGropItem != null) objDragGropItem.Dispose();
                         objDragGropItem = null;
                         objDragGropItem = new Timer();
                         objDragGropItem.Interval = 500;
