@@ -382,6 +382,12 @@ namespace taltadex
 
                 if (app != null)
                 {
+                    try
+                    {
+                        app.DisplayAlerts = false;
+                        app.Quit();
+                    }
+                    catch { }
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(app);
                     app = null;
                 }
@@ -406,6 +412,8 @@ namespace taltadex
                 if (!IsReportCreated)
                 {
                     app.Visible = false;
+                    app.DisplayAlerts = false;
+                    app.Quit();
                 }
                 else
                 {
@@ -1216,7 +1224,7 @@ namespace taltadex
         private string getNumberFormate()
         {
             string ChildNoFormat = "";
-            ChildNoFormat = Application.CurrentCulture.DateTimeFormat.DateSeparator;
+            ChildNoFormat = Application.CurrentCulture.NumberFormat.NumberDecimalSeparator;
 
             return ChildNoFormat;
         }
