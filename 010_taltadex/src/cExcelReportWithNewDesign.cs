@@ -415,7 +415,7 @@ namespace taltadex
                 {
                     qtblEmp.ListObject.TableStyle = "TableStyleMedium1";
                 }
-                else
+                else if (qtblEmp.ListObject != null)
                 {
                     qtblEmp.ListObject.TableStyle = "TableStyleMedium4";
                 }
@@ -449,6 +449,12 @@ namespace taltadex
                 cErrorHandling objErrorHandling = new cErrorHandling(new StackTrace(1, true), ex, false, Query);
                 if (app != null)
                 {
+                    try
+                    {
+                        app.DisplayAlerts = false;
+                        app.Quit();
+                    }
+                    catch { }
                     Marshal.ReleaseComObject(app);
                     app = null;
                 }
@@ -474,6 +480,8 @@ namespace taltadex
                 if (IsReportCreated == false)
                 {
                     app.Visible = false;
+                    app.DisplayAlerts = false;
+                    app.Quit();
 
                 }
                 else
@@ -557,7 +565,10 @@ namespace taltadex
                 {
                     this.workbook.Save();
                 }
-                catch { }
+                catch (Exception EX)
+                {
+                    cErrorHandling objErrorHandling = new cErrorHandling(new StackTrace(1, true), EX, false);
+                }
             }
             catch (Exception EX)
             {

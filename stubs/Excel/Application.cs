@@ -16,6 +16,7 @@ namespace Microsoft.Office.Interop.Excel
     {
         Workbooks Workbooks { get; }
         bool Visible { get; set; }
+        bool DisplayAlerts { get; set; }
         dynamic Selection { get; }
         void Goto(object Reference = null, object Scroll = null);
         void Quit();
@@ -26,6 +27,7 @@ namespace Microsoft.Office.Interop.Excel
         private readonly Workbooks objWorkbooks = new Workbooks();
         public Workbooks Workbooks { get { return objWorkbooks; } }
         public bool Visible { get; set; }
+        public bool DisplayAlerts { get; set; }
         public dynamic Selection { get; private set; }
 
         /// <summary>Selects the range given, or the query table of that name.</summary>
