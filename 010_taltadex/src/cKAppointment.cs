@@ -451,6 +451,7 @@ namespace taltadex
                     this.Occurrences = rp.Occurrences;
                     this.PatternEndDate = rp.PatternEndDate;
                     this.PatternStartDate = rp.PatternStartDate;
+                    Marshal.ReleaseComObject(rp);
                 }
             }
             catch (Exception ex)
@@ -571,6 +572,10 @@ namespace taltadex
                 // untouched.
                 if (!IsrecurrinPatternChanged(ouApp,pattern))
                 {
+                    if (pattern != null)
+                    {
+                        Marshal.ReleaseComObject(pattern);
+                    }
                     return;
                 }
                 if (pattern != null)
@@ -670,8 +675,7 @@ namespace taltadex
                         pattern.EndTime = PatternEndDate;
                     }
 
-                    // Releases the pattern object only on this path; the early return above leaves
-                    // it unreleased.
+                    // Releases the pattern object once all properties have been written.
                     Marshal.ReleaseComObject(pattern);
                 }
             }
@@ -703,7 +707,7 @@ namespace taltadex
             retVal += "  Start  = " + this.Start.ToString();
             retVal += "  EndDate  = " + this.EndDate.ToString();
             retVal += "  ModifiedDate = " + this.ModifiedDate.ToString();
-            retVal += " Duration = " + this._Duration.ToString();
+            retVal += " Duration = " + this._Duration;
             return retVal;
         }
     }
