@@ -853,9 +853,9 @@ namespace taltadex
             }
             catch (Exception ex)
             {
-                switch (ex.GetHashCode())
+                switch (FolderExists(objPStore, FolderName))
                 {
-                    case 38496415:
+                    case false:
                         {
                             cCommonFunctions.ShowMessageBox(NotabletoCreateFolder, MessageBoxButtons.OK);
                             break;
@@ -1377,6 +1377,7 @@ namespace taltadex
 
                             }
                             Marshal.ReleaseComObject(objNameSpace);
+                            objNameSpace = null;
                         }
                         if (objNameSpace != null)
                         {
