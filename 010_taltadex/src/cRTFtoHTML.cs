@@ -92,7 +92,7 @@ namespace taltadex
                 sExtractFolderPath = sExtractFolderPath + "\\" + uniqueValue;
                 if (System.IO.Directory.Exists(sExtractFolderPath))
                 {
-                    System.IO.Directory.Delete(sExtractFolderPath);
+                    System.IO.Directory.Delete(sExtractFolderPath, true);
                 }
                 System.IO.Directory.CreateDirectory(sExtractFolderPath);
                 sExtractFolderPath += @"\";
@@ -188,14 +188,20 @@ namespace taltadex
                     return false;
                 }
 
-                objWord.Visible = false;
-                if (System.IO.File.Exists(strRTFPath))
+                try
                 {
-                    dynamic objDocument = objWord.Documents.Open(strRTFPath, false);
-                    objDocument.SaveAs(strHTMLPath, 10);
-                    objDocument.Close(0);
+                    objWord.Visible = false;
+                    if (System.IO.File.Exists(strRTFPath))
+                    {
+                        dynamic objDocument = objWord.Documents.Open(strRTFPath, false);
+                        objDocument.SaveAs(strHTMLPath, 10);
+                        objDocument.Close(0);
+                        bSucsessfullConvert = true;
+                    }
+                }
+                finally
+                {
                     objWord.Quit();
-                    bSucsessfullConvert = true;
                 }
             }
             catch(Exception ex)
@@ -236,7 +242,7 @@ namespace taltadex
                 }
                 cRedemption oRedemption = new cRedemption();
                 var safeItem = oRedemption.GetSafeItem(objItem);
-                if (oRedemption == null)
+                if (safeItem == null)
                 {
                     return bRetval;
                 }
@@ -262,7 +268,7 @@ namespace taltadex
                             {
                                 int intPos4 = sHTMLBodyOriginalLcase.IndexOf('"', intPos3 + 5);
                                 int intPos5 = sHTMLBodyOriginalLcase.IndexOf(">", intPos3 + 5);
-                                if (intPos4 == 0) intPos4 = intPos5;
+                                if (intPos4 < 0) intPos4 = intPos5;
                                 if (intPos4 > intPos5) intPos4 = intPos5;
                                 if (intPos4 > 0 && intPos4 > intPos3)
                                 {
@@ -384,7 +390,7 @@ namespace taltadex
                             {
                                 int intPos4 = HTMLBodyOrgLCase.IndexOf('"', intPos3 + 5);
                                 int intPos5 = HTMLBodyOrgLCase.IndexOf(">", intPos3 + 5);
-                                if (intPos4 == 0) intPos4 = intPos5;
+                                if (intPos4 < 0) intPos4 = intPos5;
                                 if (intPos4 > intPos5) intPos4 = intPos5;
                                 if (intPos4 > 0 && intPos4 > intPos3)
                                 {
@@ -413,7 +419,7 @@ namespace taltadex
                                                 HTMLBodyNew = HTMLBodyNew.Replace(sOldImageTag, sInlineImageTag);
                                             }
                                             dicInlineImagesAdded[sPictureFilePath] = sInlineImageTag;
-                                            dicInline[attToAdd.AttachmentName] = attToAdd;
+                                            dicInline[dicInline.ContainsKey(attToAdd.AttachmentName) ? sInlineImageId : attToAdd.AttachmentName] = attToAdd;
                                         }
                                         else
                                         {
