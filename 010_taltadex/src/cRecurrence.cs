@@ -79,6 +79,7 @@ namespace taltadex
                                 {
                                     theApp =
                                         ex.AppointmentItem;
+                                    Marshal.ReleaseComObject(ex);
                                     break;
                                 }
                             }
@@ -90,12 +91,17 @@ namespace taltadex
                 // Falls back to the pattern's own occurrence lookup when no exception matched or
                 // none was requested; for the mail client this lookup throws when no occurrence
                 // starts at that date and time, which ends in the catch below.
-                if (theApp == null)
+                try
                 {
-                    theApp = pattern.GetOccurrence(OccuranceDate);
+                    if (theApp == null)
+                    {
+                        theApp = pattern.GetOccurrence(OccuranceDate);
+                    }
                 }
-
-                Marshal.ReleaseComObject(pattern);
+                finally
+                {
+                    Marshal.ReleaseComObject(pattern);
+                }
                 return theApp;
             }
             catch (Exception ex)
