@@ -54,6 +54,8 @@ namespace taltadex
                     catch 
                     {
                         if (File.Exists(Filepath) == true) { File.Delete(Filepath); }
+                        if (File.Exists(docpath) == true) { File.Delete(docpath); }
+                        if (frmCommonSplash != null) { frmCommonSplash.Close(); }
                         return false;
                     }
                     oWord.Visible = false;
