@@ -62,8 +62,8 @@ namespace taltadex
                 Outlook.MAPIFolder objparent = ((Outlook.MAPIFolder)(olNS.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderCalendar).Parent));
                 string sRetval = "";
                 string tempS = objparent.Name;
-                int n = tempS.IndexOf("-") + 3;
-                if (n > 3)
+                int n = tempS.IndexOf("-") + 2;
+                if (n > 2)
                 {
                     sRetval = tempS.Substring(n);
                 }
@@ -170,6 +170,7 @@ namespace taltadex
                     {
                         objFavFolder = objFolder.FindPFFavoritesCopy();
                         Marshal.ReleaseComObject(objFolder);
+                        objFolder = null;
                     }
                     if (objFavFolder == null)
                     {
@@ -340,10 +341,12 @@ namespace taltadex
                     if (objRedFolder != null)
                     {
                         Marshal.ReleaseComObject(objRedFolder);
+                        objRedFolder = null;
                     }
                     if (objSession != null)
                     {
                         Marshal.ReleaseComObject(objSession);
+                        objSession = null;
                     }
                     return objItems;
                 }
@@ -690,7 +693,7 @@ namespace taltadex
                 if (objAddr != null)
                 {
                     sRetval = objAddr.Address;
-                    if (sRetval.IndexOf("@") == 0 || objAddr.Type == "EX")
+                    if (sRetval.IndexOf("@") < 0 || objAddr.Type == "EX")
                     {
                         try
                         {
