@@ -40,8 +40,10 @@ namespace taltadex
                 {
                     strGAL = strGAL.Substring(48);
                 }
-                for (lngFolder = 0; lngFolder <= olAddrLists.Count; lngFolder++)
+                for (lngFolder = 1; lngFolder <= olAddrLists.Count; lngFolder++)
                 {
+                    if (olAddrList != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(olAddrList); olAddrList = null; }
+                    if (fldCalled != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(fldCalled); fldCalled = null; }
                     olAddrList = olAddrLists.Item(lngFolder);
                     strID = olAddrList.ID.Substring(olAddrList.ID.Length - 48);
                     fldCalled = objOutlookCode.trytoLoadFolderbyIDorPath(strID);
@@ -72,6 +74,7 @@ namespace taltadex
                         objCalledContact = fldCalled.Items.Find("[Email1Address] ='" + (objCaller.Address ?? "").Replace("'", "''") + "'");
                     }
                     strID = olAddrList.ID.Substring(olAddrList.ID.Length - 92);
+                    if (fldCalled != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(fldCalled); fldCalled = null; }
                     fldCalled = objOutlookCode.trytoLoadFolderbyIDorPath(strID);
                     if (fldCalled != null)
                     {
@@ -96,10 +99,22 @@ namespace taltadex
                         {
                             strGAL = objCaller.ID.Substring(objCaller.ID.Length - 146);
                             strGAL = strGAL.Substring(140);
-                            objCalledContact = cCommonFunctions.OutlookApp.Session.GetItemFromID(strGAL, fldCalled.StoreID);
+                            try
+                            {
+                                objCalledContact = cCommonFunctions.OutlookApp.Session.GetItemFromID(strGAL, fldCalled.StoreID);
+                            }
+                            catch
+                            {
+                            }
                             if (objCalledContact == null)
                             {
-                                objCalledContact = cCommonFunctions.OutlookApp.Session.GetItemFromID(strGAL);
+                                try
+                                {
+                                    objCalledContact = cCommonFunctions.OutlookApp.Session.GetItemFromID(strGAL);
+                                }
+                                catch
+                                {
+                                }
                             }
                             if (objCalledContact != null) { break; }
 
@@ -123,7 +138,7 @@ namespace taltadex
         public cUser PickUser()
         {if (!cCommonFunctions.LogAndCheck("PickUser", "taltadex.OutlookCode.cRedemption")) { return null; }
             cUser objUser = new cUser();
-            Redemption.MAPIUtils recUtil;
+            Redemption.MAPIUtils recUtil = null;
             try
             {
                 SafeRecipients rec;
@@ -149,12 +164,16 @@ namespace taltadex
                         System.Runtime.InteropServices.Marshal.ReleaseComObject(objAddressEntry);
                     }
                     if (rec != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(rec); }
-                    if (recUtil != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(recUtil); }
+                    if (recUtil != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(recUtil); recUtil = null; }
                 }
             }
             catch (System.Exception er)
             {
                 cErrorHandling objErrorHandling = new cErrorHandling(new StackTrace(1, true), er, false);
+            }
+            finally
+            {
+                if (recUtil != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(recUtil); recUtil = null; }
             }
             return objUser;
         }
@@ -213,6 +232,7 @@ namespace taltadex
                 }
                 if (fldPublic == null)
                 {
+                    if (objRDOSession != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(objRDOSession); objRDOSession = null; }
                     return strPath;
                 }
                 if (strPath.IndexOf(fldPublic.Name, 1) > -1)
@@ -225,6 +245,7 @@ namespace taltadex
                             if (strPath.IndexOf(" - " + objAccount.Session.CurrentUser.SMTPAddress + "\\" + fldPublic.Name, 1) > -1)
                             {
                                 strPath = strPath.Replace(" - " + objAccount.Session.CurrentUser.SMTPAddress, "");
+                                System.Runtime.InteropServices.Marshal.ReleaseComObject(objAccount);
                                 break;
                             }
                         }
@@ -358,6 +379,7 @@ namespace taltadex
                 }
                 if (dtmRedemption.Year > 1900)
                 {
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(objMAPIFolder); objMAPIFolder = null;
                     return dtmRedemption;
                 }
                 if (!String.IsNullOrEmpty(strFileToCheck))
