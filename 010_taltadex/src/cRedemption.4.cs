@@ -38,15 +38,18 @@ namespace taltadex
 
         public void ImportEmail(string MSGPath, Microsoft.Office.Interop.Outlook.MAPIFolder FoldertoImport)
         {
+            Redemption.RDOSession RDOSession = null;
+            Redemption.RDOFolder DestinationFolder = null;
+            Redemption.RDOMail MSGDestination = null;
             try
             {
-                Redemption.RDOSession RDOSession = GetRDOSession(true);
+                RDOSession = GetRDOSession(true);
                 if (RDOSession != null)
                 {
-                    Redemption.RDOFolder DestinationFolder = ((Redemption.IRDOSession)RDOSession).GetFolderFromID(FoldertoImport.EntryID, FoldertoImport.StoreID, Type.Missing);
+                    DestinationFolder = ((Redemption.IRDOSession)RDOSession).GetFolderFromID(FoldertoImport.EntryID, FoldertoImport.StoreID, Type.Missing);
                     if (DestinationFolder != null)
                     {
-                        Redemption.RDOMail MSGDestination = ((Redemption.IRDOItems)DestinationFolder.Items).Add(Type.Missing);
+                        MSGDestination = ((Redemption.IRDOItems)DestinationFolder.Items).Add(Type.Missing);
                         if (MSGDestination != null)
                         {
                             ((Redemption.IRDOMail)MSGDestination).Import(MSGPath, Type.Missing);
@@ -62,6 +65,9 @@ namespace taltadex
             catch (Exception SendExc)
             {
                 new cErrorHandling(new System.Diagnostics.StackTrace(1, true), SendExc, false);
+                if (MSGDestination != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(MSGDestination);
+                if (DestinationFolder != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(DestinationFolder);
+                if (RDOSession != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(RDOSession);
             }
         }
 
@@ -92,6 +98,7 @@ namespace taltadex
             }
             catch (Exception ExportExc)
             {
+                tempEntryID = "";
                 new cErrorHandling(new System.Diagnostics.StackTrace(1, true), ExportExc, false);
             }
             return tempEntryID;
