@@ -18,7 +18,7 @@ namespace taltadex
                 {
                     string _ext = Path.GetExtension(targetFileName);
                     targetFileName = targetFileName.Substring(0, targetFileName.Length - _ext.Length);
-                    targetFileName = targetFileName.Substring(0, 115) + _ext;
+                    targetFileName = targetFileName.Substring(0, Math.Min(115, targetFileName.Length)) + _ext;
                 }
                 string inlineAttachmentID = attchment.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x3712001E");
                 string result = "";
@@ -105,7 +105,7 @@ namespace taltadex
                                 int indxofOleobj = olehtmlbody.IndexOf("&lt;&lt;...&gt;&gt;");
                                 if (indxofOleobj > 0)
                                 {
-                                    olehtmlbody.Remove(indxofOleobj, "&lt;&lt;...&gt;&gt;".Length);
+                                    olehtmlbody = olehtmlbody.Remove(indxofOleobj, "&lt;&lt;...&gt;&gt;".Length);
                                 }
                                 _newAttchment = DestinationItem.Attachments.Add(attachmentFile);
                             }
