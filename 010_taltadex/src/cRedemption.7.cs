@@ -61,7 +61,14 @@ namespace taltadex
                             // check if it is needed
                             string FileName = cCommonFunctions.getSafeFileName(attachment.FileName);
 
-                            string contentId = attachment.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x3712001E");
+                            string contentId = "";
+                            try
+                            {
+                                contentId = attachment.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x3712001E");
+                            }
+                            catch
+                            {
+                            }
                             Boolean okToSave = false;
                             if (String.IsNullOrEmpty(contentId) && !onlyInline)
                             {
@@ -87,7 +94,7 @@ namespace taltadex
                                     if (!string.IsNullOrEmpty(contentId) && !string.IsNullOrEmpty(HTML_Body) && HTML_Body.Contains(contentId))
                                     {
 
-                                        AttachmentDestination = ((dynamic)DestinationItem).Attachments.Add(filePath, Outlook.OlAttachmentType.olEmbeddeditem, null, attachment.DisplayName);
+                                        AttachmentDestination = ((dynamic)DestinationItem).Attachments.Add(filePath, Outlook.OlAttachmentType.olByValue, null, attachment.DisplayName);
                                         AttachmentDestination.PropertyAccessor.SetProperty("http://schemas.microsoft.com/mapi/proptag/0x3712001E", contentId);
 
 
