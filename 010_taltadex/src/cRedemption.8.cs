@@ -78,6 +78,7 @@ namespace taltadex
                             catch { }
                             if (destcid == sourcecid)
                             {
+                                System.Runtime.InteropServices.Marshal.ReleaseComObject(attachment);
                                 bFound = true;
                                 break;
                             }
@@ -96,6 +97,7 @@ namespace taltadex
                             destFilename = cCommonFunctions.getSafeFileName(destFilename);
                             if (sourceFilename == destFilename)
                             {
+                                System.Runtime.InteropServices.Marshal.ReleaseComObject(attachment);
                                 bFound = true;
                                 break;
                             }
@@ -128,7 +130,7 @@ namespace taltadex
                                     Outlook.Attachment newAttachment = null;
                                     if ((!(string.IsNullOrEmpty(sourcecid))) && (!(string.IsNullOrEmpty(sourceHTML))) && (sourceHTML.Contains(sourcecid)))
                                     {
-                                        newAttachment = DestinationItem.Attachments.Add(savedFile, Outlook.OlAttachmentType.olEmbeddeditem, null, sourceFilename);
+                                        newAttachment = DestinationItem.Attachments.Add(savedFile, Outlook.OlAttachmentType.olByValue, null, sourceFilename);
                                         newAttachment.PropertyAccessor.SetProperty("http://schemas.microsoft.com/mapi/proptag/0x3712001E", sourcecid);
                                     }
                                     else
@@ -149,6 +151,7 @@ namespace taltadex
                         {
                             if (!(onlyInline))
                             {
+                                System.Runtime.InteropServices.Marshal.ReleaseComObject(sourceAttachment);
                                 continue;
                             }
                         }
@@ -174,6 +177,7 @@ namespace taltadex
                             }
                         }
                     }
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(sourceAttachment);
                 }
             }
             catch (System.Exception ex)
