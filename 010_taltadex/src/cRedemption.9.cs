@@ -82,6 +82,7 @@ namespace taltadex
 				return;
 			}
 			SecurityManager manager = null;
+			Microsoft.Office.Interop.Word._Application application = null;
 			try
 			{
 				try
@@ -93,7 +94,6 @@ namespace taltadex
 				{
 				}
 				NetworkPath = cCommonFunctions.ClearEndSlash(NetworkPath);
-				Microsoft.Office.Interop.Word._Application application;
 				string FilePath = NetworkPath + @"\" + FileName;
 				if (File.Exists(FilePath))
 				{
@@ -187,6 +187,7 @@ namespace taltadex
 					object QuitRouteDocument = Missing.Value;
 					application.Quit(ref QuitSaveChanges, ref QuitOriginalFormat, ref QuitRouteDocument);
 					Marshal.ReleaseComObject(application);
+					application = null;
 				}
 			}
 			catch (System.Exception exception)
@@ -195,6 +196,27 @@ namespace taltadex
 			}
 			finally
 			{
+				if (application != null)
+				{
+					try
+					{
+						object CleanupSaveChanges = Microsoft.Office.Interop.Word.WdSaveOptions.wdDoNotSaveChanges;
+						object CleanupOriginalFormat = Missing.Value;
+						object CleanupRouteDocument = Missing.Value;
+						application.Quit(ref CleanupSaveChanges, ref CleanupOriginalFormat, ref CleanupRouteDocument);
+					}
+					catch
+					{
+					}
+					try
+					{
+						Marshal.ReleaseComObject(application);
+					}
+					catch
+					{
+					}
+					application = null;
+				}
 				try
 				{
 					cCommonFunctions.ReleaseSecurityObject(ref manager);

@@ -167,6 +167,7 @@ namespace Microsoft.Office.Interop.Word
         public void ClearFormatting() { }
     }
 
+    public enum WdSaveOptions { wdDoNotSaveChanges = 0 }
     public enum WdFindWrap { wdFindStop = 0, wdFindContinue = 1, wdFindAsk = 2 }
     public enum WdReplace { wdReplaceNone = 0, wdReplaceOne = 1, wdReplaceAll = 2 }
     public enum WdExportFormat { wdExportFormatPDF = 17, wdExportFormatXPS = 18 }
