@@ -69,6 +69,7 @@ namespace taltadex
                         objAuth.CookieContainer = new CookieContainer();
                         objAuth.Login(_SPUserName, _SPPassword);
                         objSPSoap.CookieContainer = objAuth.CookieContainer;
+                        objSPSoap.Url = _SPURL + "_vti_bin/lists.asmx";
                     } else if (_SPAuthType == cCommonFunctions.enmSPAuthType.ClaimsBased)
                     {
                         MsOnlineClaimsHelper objHelper = new MsOnlineClaimsHelper(_SPURL, _SPUserName, _SPPassword);
@@ -160,8 +161,8 @@ namespace taltadex
                         objAtt.AttachmentPath = curFile.ServerRelativeUrl;
                         if (downloadAttachment)
                         {
-                            DownloadSharePointFile(clientContext, curFile.ServerRelativeUrl, DownloadPath, curFile.Name);
-                            objAtt.AttachmentPath = Path.Combine(DownloadPath, curFile.Name);
+                            if (DownloadSharePointFile(clientContext, curFile.ServerRelativeUrl, DownloadPath, curFile.Name))
+                                objAtt.AttachmentPath = Path.Combine(DownloadPath, curFile.Name);
                         }
                         retObjAttachments.Add(objAtt.AttachmentName, objAtt);
                     }
@@ -210,9 +211,10 @@ namespace taltadex
                 if (IsDocumentLibrary)
                 {
                     SPFileURL = cCommonFunctions.ClearEndSlash(
+                        clientContext.Web.ServerRelativeUrl.Length > 1 ?
                         clientContext.Url.ToUpper().Replace(
                         clientContext.Web.ServerRelativeUrl.ToString().ToUpper(),
-                        "")) + spListItem.FieldValues["FileRef"].ToString();
+                        "") : clientContext.Url.ToUpper()) + spListItem.FieldValues["FileRef"].ToString();
                     listFolderServerRelativeUrl = SPFileURL;
                 }
                 else
@@ -276,8 +278,8 @@ namespace taltadex
                         objAtt.AttachmentPath = curFile.ServerRelativeUrl;
                         if (downloadAttachment)
                         {
-                            DownloadSharePointFile(clientContext, curFile.ServerRelativeUrl, DownloadPath, curFile.Name);
-                            objAtt.AttachmentPath = Path.Combine(DownloadPath, curFile.Name);
+                            if (DownloadSharePointFile(clientContext, curFile.ServerRelativeUrl, DownloadPath, curFile.Name))
+                                objAtt.AttachmentPath = Path.Combine(DownloadPath, curFile.Name);
                         }
                         retObjAttachments.Add(objAtt.AttachmentName, objAtt);
                     }
@@ -309,7 +311,7 @@ namespace taltadex
                 clientContext.ExecuteQuery();
 
                 //Get the location of the current file to be deleted
-                string strFileURL = Path.Combine(
+                string strFileURL = string.Join("/",
                 new string[]{
                     cCommonFunctions.ClearEndSlash(currentWeb.ServerRelativeUrl),
                     "Lists",
@@ -328,9 +330,10 @@ namespace taltadex
 
                 clientContext.ExecuteQuery();
             }
-            catch
+            catch (Exception ex)
             {
                 //Exception if there is some problem with the current item being deleted
+                cErrorHandling objErr = new cErrorHandling(new System.Diagnostics.StackTrace(1, true), ex);
             }
         }
 
