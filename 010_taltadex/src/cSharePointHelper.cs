@@ -540,9 +540,10 @@ namespace taltadex
                     }
 
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
-
+                    new cErrorHandling(new StackTrace(1, true), e, false);
+                    lstReturn = null;
                 }
                 return lstReturn;
 
@@ -830,7 +831,7 @@ namespace taltadex
                             bool idxFound = false;
                             bool EnforceUniqueFound = false;
                             bool IsRequiredfound = false;
-                            foreach (XmlAttribute atr in fldElem.Attributes)
+                            foreach (XmlAttribute atr in fldElem.Attributes.Cast<XmlAttribute>().ToList())
                             {
                                 if (onlyUniqueValues)
                                 {
@@ -1279,17 +1280,18 @@ namespace taltadex
                     FieldType = FieldType + " Name='" + FieldName + "' DisplayName='" + DisplayName + "'>";
                     if (!string.IsNullOrEmpty(DefaultValue))
                     {
-                        FieldType = FieldType + "<Default>" + DefaultValue + "</Default>";
+                        FieldType = FieldType + "<Default>" + System.Security.SecurityElement.Escape(DefaultValue) + "</Default>";
                     }
                     if (ChoicesArr != null)
                     {
                         FieldType = FieldType + "<CHOICES>";
                         foreach (string c in ChoicesArr)
                         {
-                            FieldType = FieldType + "<CHOICE>" + c + "</CHOICE>";
+                            FieldType = FieldType + "<CHOICE>" + System.Security.SecurityElement.Escape(c) + "</CHOICE>";
                         }
-                        FieldType = FieldType + "</CHOICES></Field>";
+                        FieldType = FieldType + "</CHOICES>";
                     }
+                    FieldType = FieldType + "</Field>";
                     fld = SPList.Fields.AddFieldAsXml(FieldType, AddtoDefaultView, AddOption);
                     return fld;
                 }
@@ -1941,7 +1943,7 @@ namespace taltadex
                     {
                         try
                         {
-                            for (int i = 0; i < lst.ContentTypes.Count; i++)
+                            for (int i = lst.ContentTypes.Count - 1; i >= 0; i--)
                             {
                                 if (lst.ContentTypes[i].Name != contenttype.Name)
                                 {
