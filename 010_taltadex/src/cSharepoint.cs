@@ -439,7 +439,7 @@ namespace taltadex
                     {
                         remander = OLDaysofWeek % arr[i];
                         OLDaysofWeek -= arr[i];
-                        sb.Append(arr[i] + "='TRUE' ");
+                        sb.Append(SPDaysofWeeek(arr[i]) + "='TRUE' ");
                     }
                 }
                 retval = sb.ToString();
