@@ -132,7 +132,7 @@ namespace taltadex
                     for (int iCounter = 0; iCounter <= objControl.Items.Count - 1; iCounter++)
                     {
                         strContent = objControl.Items[iCounter];
-                        if (!DicList.ContainsValue(strContent))
+                        if (!DicList.ContainsValue(strContent) && !DicList.ContainsKey(strContent))
                         {
                             DicList.Add(strContent, strContent);
                         }
