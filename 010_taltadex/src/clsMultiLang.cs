@@ -333,10 +333,12 @@ namespace taltadex
             {
                 string LangID = "";
                 RegistryKey registryKey = Registry.LocalMachine.OpenSubKey("Software\\Taltadex.nu", false);
+                if (registryKey != null) registryKey.Close();
                 // Read Registry
                 registryKey = Registry.CurrentUser.OpenSubKey("Software\\Taltadex.nu", true);
                 if (registryKey != null)
                 {
+                    registryKey.Close();
                     registryKey = Registry.CurrentUser.OpenSubKey("Software\\Taltadex.nu", true);
                     LangID = Convert.ToString(registryKey.GetValue("LangID"));
                     registryKey.Close();
@@ -444,7 +446,7 @@ namespace taltadex
             try
             {
                 strValidString = strCube;
-                if (strValidString.IndexOf("'") != 0)
+                if (strValidString.IndexOf("'") != -1)
                 {
                     strValidString = strValidString.Replace("'", "");
                 }
