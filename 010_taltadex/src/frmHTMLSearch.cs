@@ -141,15 +141,22 @@ namespace taltadex
                 webSearchItems.Visible = true; CheckStarSearch(txtSearch.Text);
                 string strSearch = txtSearch.Text;
                 // Escapes these regex metacharacters so they match literally, for example a.b
-                // becomes a\.b. The star is left as is so performSeach can recognize leading and
-                // trailing wildcards; characters not listed here reach the regex unchanged.
+                // becomes a\.b. A leading or trailing star is kept so performSeach can recognize
+                // it as a wildcard; any other star matches literally.
+                strSearch = strSearch.Replace("\\", "\\\\");
                 strSearch = strSearch.Replace("$", "\\$"); strSearch = strSearch.Replace("^", "\\^");
                 strSearch = strSearch.Replace("|", "\\|"); strSearch = strSearch.Replace(".", "\\.");
                 strSearch = strSearch.Replace("?", "\\?"); strSearch = strSearch.Replace("+", "\\+");
                 strSearch = strSearch.Replace("(", "\\("); strSearch = strSearch.Replace(")", "\\)");
+                strSearch = strSearch.Replace("[", "\\["); strSearch = strSearch.Replace("]", "\\]");
+                strSearch = strSearch.Replace("{", "\\{"); strSearch = strSearch.Replace("}", "\\}");
+                strSearch = strSearch.Replace("*", "\\*");
+                if (LeftStar) { strSearch = "*" + strSearch.Substring(2); }
+                if (RightStar && strSearch.Length > 1) { strSearch = strSearch.Substring(0, strSearch.Length - 2) + "*"; }
                 // The escaped text is the pattern; the unescaped txtSearch.Text is what the
                 // no-results message shows.
                 Dictionary<string, cHTMLFoundItem> dicFoundItems = performSeach(strSearch);
+                if (dicFoundItems == null) { SearchProgress(false); btnSearch.Enabled = true; return; }
                 // Reset before GenerateHTML so a failed generation leaves no count from an earlier
                 // search.
                 FindItemsCount = 0;
@@ -173,8 +180,8 @@ namespace taltadex
                     cCommonFunctions.ShowMessageBox(NoItemfound.Replace("[PARAMETER]", "'" + txtSearch.Text + "'"),
                         MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 }
-                // Any exception in this method, including reading Count on a null result from
-                // performSeach, goes to the catch below, which only re-enables the button.
+                // Any exception in this method goes to the catch below, which only re-enables
+                // the button.
                 btnSearch.Enabled = true;
             }
             catch {btnSearch.Enabled = true; }
@@ -186,8 +193,12 @@ namespace taltadex
         /// </summary>
         private Dictionary<string, cHTMLFoundItem> performSeach(string Search)
         {
-            // Null is returned here and from the catch; the caller reads Count on the result.
+            // Null is returned here and from the catch; the caller checks for it before reading
+            // Count.
             if (!cCommonFunctions.LogAndCheck("performSeach", "taltadex.HTMLSearch.frmHTMLSearch", "", "")) return null;
+            Microsoft.Office.Interop.Outlook.MAPIFolder folder = null;
+            MAPITable objOutTable = null;
+            RDOMail mail = null;
             try
             {
                 cRedemption objRedemption = new cRedemption();
@@ -216,10 +227,10 @@ namespace taltadex
 
                 // The folder is whichever one the active explorer shows when the button is
                 // clicked.
-                var folder = cCommonFunctions.OutlookApp.ActiveExplorer().CurrentFolder;
+                folder = cCommonFunctions.OutlookApp.ActiveExplorer().CurrentFolder;
 
                 // Create a MAPITable from this folder
-                var objOutTable = RedemptionLoader.new_MAPITable();
+                objOutTable = RedemptionLoader.new_MAPITable();
                 // Binds the table to that folder's item collection, so the query covers every item
                 // in it.
                 objOutTable.Item = folder.Items;
@@ -271,10 +282,10 @@ namespace taltadex
 
                         Match theMatch;
                         // A pattern that fails to parse, such as one with an unescaped unbalanced
-                        // bracket, throws here and the items found so far are returned.
+                        // bracket, throws here and the search ends through the outer catch.
                         try { theMatch = Regex.Match(strValue, Search, RegexOptions.IgnoreCase);
                         }catch { 
-                            return objDicFoundItems; }
+                            throw; }
                         if (theMatch.Success)
                         {
                             IsFound = true;
@@ -296,7 +307,7 @@ namespace taltadex
 
                     // Opens the full message by EntryID to read its body and attachments, which
                     // the table query did not select.
-                    RDOMail mail = mySession.GetMessageFromID(objRows.fields(0).Value);
+                    mail = mySession.GetMessageFromID(objRows.fields(0).Value);
 
                     if (mail != null)
                     {
@@ -308,7 +319,7 @@ namespace taltadex
                             { theMatch = Regex.Match(objPropertyBag1.PropertyValue, Search, RegexOptions.IgnoreCase); }
                             catch
                             {
-                                return objDicFoundItems;
+                                throw;
                             }
                             if (theMatch.Success)
                             {
@@ -375,7 +386,12 @@ namespace taltadex
                 return objDicFoundItems;
             }
             catch (Exception ex)
-            { cErrorHandling objError = new cErrorHandling(new StackTrace(1, true), ex, false); return null; }
+            {
+                if (mail != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(mail); }
+                if (folder != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(folder); }
+                if (objOutTable != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(objOutTable); }
+                cErrorHandling objError = new cErrorHandling(new StackTrace(1, true), ex, false); return null;
+            }
         }
         /// <summary>
         /// Shows the loader with the Searching text or hides it, depending on show.
