@@ -1141,9 +1141,9 @@ namespace taltadex
                                 this.txtSQLPassword.Text = temp[1];
                                 break;
                             case "User ID":
-                                if (temp.GetUpperBound(0) > 1)
+                                if (temp.GetUpperBound(0) > 0)
                                 {
-                                    this.txtSQLUserName.Text = temp[2];
+                                    this.txtSQLUserName.Text = temp[1];
                                 }
                                 break;
                         }
@@ -1241,6 +1241,7 @@ namespace taltadex
 
                             if (!IsAuthenticated)
                             {
+                                this.GBSharePointProcess.Visible = false;
                                 cCommonFunctions.ShowMessageBox("[PRODUCT] cannot connect to SharePoint. Please check your login details and try again.".Replace("[PRODUCT]", cCommonFunctions.ProductName), MessageBoxButtons.OK);
                                 return;
                             }
@@ -1254,6 +1255,7 @@ namespace taltadex
                         }
                         catch
                         {
+                            this.GBSharePointProcess.Visible = false;
                             cCommonFunctions.ShowMessageBox("One of your entries is not correct. Please check your login details and try again.", MessageBoxButtons.OK);
                         }
                     }
