@@ -741,9 +741,8 @@ namespace KanbanTaskManager
 
         /// <summary>
         /// Pads every inspector label and dropdown caption to the longest caption, so the ribbon
-        /// boxes line up. The assign-to length is counted twice when an extra field exists, so the
-        /// extra field name's own length is not part of the maximum. The phase label gets one extra
-        /// leading space.
+        /// boxes line up. When an extra field exists, the extra field name's length is also part of
+        /// the maximum. The phase label gets one extra leading space.
         /// </summary>
         private void SetInspectorLabelsCaptions()
         {
@@ -759,7 +758,7 @@ namespace KanbanTaskManager
                 {
                     if (string.IsNullOrEmpty(RENTERAStatic.objOtherSettings.ExtraField) == false)
                     {
-                        lstCaptionLengths.Add(RENTERAStatic.objLang.LNGASSIGNTO.Length);
+                        lstCaptionLengths.Add(RENTERAStatic.objOtherSettings.ExtraField.Length);
                     }
                 }
                 int MaxCaptionLength = lstCaptionLengths.Max();
@@ -2404,10 +2403,10 @@ namespace KanbanTaskManager
             {
                 StreamReader sr = fi.OpenText();
                 string Description = sr.ReadToEnd();
-                JavaScriptSerializer serializer = new JavaScriptSerializer();
-                cSynchCallBack ObjCallback = serializer.Deserialize<cSynchCallBack>(Description);
                 sr.Close();
                 sr = null;
+                JavaScriptSerializer serializer = new JavaScriptSerializer();
+                cSynchCallBack ObjCallback = serializer.Deserialize<cSynchCallBack>(Description);
                 MergerDicTasks(ObjCallback.objTaskProp, ObjCallback.Uniqevalue, false);
                 if (string.IsNullOrEmpty(ObjCallback.Uniqevalue) == false)
                 {
@@ -2493,10 +2492,10 @@ namespace KanbanTaskManager
             {
                 StreamReader sr = fi.OpenText();
                 string Description = sr.ReadToEnd();
-                JavaScriptSerializer serializer = new JavaScriptSerializer();
-                cSynchCallBack ObjCallback = serializer.Deserialize<cSynchCallBack>(Description);
                 sr.Close();
                 sr = null;
+                JavaScriptSerializer serializer = new JavaScriptSerializer();
+                cSynchCallBack ObjCallback = serializer.Deserialize<cSynchCallBack>(Description);
                 CallBackFromExampleData = ObjCallback.CallFromExampledata;
                 // IsSynchButtonClicked is still true here on purpose. It is cleared only after the
                 // merge, a few lines below.
