@@ -495,6 +495,7 @@ namespace SyvaNia
                 }
 
                 obj = ourKey.GetValue("LastModifiedTime", null);
+                ourKey.Close();
                 if (obj != null)
                     StringValue = obj.ToString();
 
@@ -539,6 +540,7 @@ namespace SyvaNia
                     ourKey = Registry.CurrentUser.CreateSubKey(@"Software\Taltadex.nu\KanbanTaskManager", RegistryKeyPermissionCheck.ReadWriteSubTree);
                 }
                 oregvalue = ourKey.GetValue(RegKey, null);
+                ourKey.Close();
                 if (oregvalue != null)
                     strregvalue = oregvalue.ToString();
                 return strregvalue;
@@ -652,8 +654,9 @@ namespace SyvaNia
                 }
 
             }
-            catch
+            catch (Exception ex)
             {
+                cErrorHandling objErrorHandling = new cErrorHandling(new StackTrace(1, true), ex, false);
             }
 
 
