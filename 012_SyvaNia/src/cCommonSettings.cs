@@ -380,6 +380,8 @@ namespace SyvaNia
             if (!cCommonFunctions.LogAndCheck(System.Reflection.MethodInfo.GetCurrentMethod().Name, MethodBase.GetCurrentMethod().DeclaringType.ToString()))
                 return "";
 
+            string strPlainPassword = null;
+            bool blnPasswordEncrypted = false;
             try
             {
                 // Built from RENTERAConst.ToolbarName(), the same value GetSettings passes to
@@ -389,7 +391,9 @@ namespace SyvaNia
                 {
                     // Encrypted in place so the serialized text holds the encrypted password; the
                     // lines after the write turn it back into plain text for the running program.
+                    strPlainPassword = objConnectionInfo.DBPassword;
                     objConnectionInfo.DBPassword = objcry.Encrypt(objConnectionInfo.DBPassword);
+                    blnPasswordEncrypted = true;
                 }
                 string strPath = cCommonFunctions.GetFilePath("RENTERA", "KanbanTaskManagerSettings.txt");
 
@@ -434,6 +438,7 @@ namespace SyvaNia
                 if (objConnectionInfo != null)
                 {
                     objConnectionInfo.DBPassword = objcry.Decrypt(objConnectionInfo.DBPassword);
+                    blnPasswordEncrypted = false;
                 }
               
                 // The returned text is the same as the file, so it holds the encrypted password
@@ -443,6 +448,10 @@ namespace SyvaNia
             catch (Exception ex)
             {
                 cErrorHandling objErr = new cErrorHandling(new StackTrace(1, true), ex, false);
+                if (blnPasswordEncrypted && objConnectionInfo != null)
+                {
+                    objConnectionInfo.DBPassword = strPlainPassword;
+                }
                 // Any failure while building or writing returns an empty string.
                 return "";
             }
