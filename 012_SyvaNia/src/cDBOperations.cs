@@ -396,7 +396,7 @@ namespace SyvaNia
                 {
                     int result = objDatabase.ExecuteCommand(SQL);
                     {
-                        blnSuccess = true;
+                        blnSuccess = false;
                     }
                     if (result == 0)
                     {
@@ -558,7 +558,7 @@ namespace SyvaNia
                 try
                 {
                     int result = objDatabase.ExecuteCommand(SQL);
-                    blnSuccess = true;
+                    blnSuccess = false;
                     if (result == 0)
                     {
                         blnSuccess = true;
@@ -609,8 +609,8 @@ namespace SyvaNia
                     strSQL += "  and IsDeleted = 'False'";
                 else
                     strSQL += "  and IsDeleted = False";
-                // If the query throws, the catch reports false ("no task"), so the caller carries
-                // on with the delete.
+                // If the query throws, the catch reports true ("task exists"), so the caller does
+                // not delete.
                 DataTable dt = objDatabase.GetDataTable(strSQL);
                 if (dt != null)
                 {
@@ -624,7 +624,7 @@ namespace SyvaNia
             catch (Exception ex)
             {
                 taltadex.cErrorHandling objErr = new taltadex.cErrorHandling(new StackTrace(1, true), ex, false);
-                return false;
+                return true;
             }
         }
 
@@ -661,7 +661,7 @@ namespace SyvaNia
             catch (Exception ex)
             {
                 taltadex.cErrorHandling objErr = new taltadex.cErrorHandling(new StackTrace(1, true), ex, false);
-                return false;
+                return true;
             }
         }
 
@@ -697,7 +697,7 @@ namespace SyvaNia
             catch (Exception ex)
             {
                 taltadex.cErrorHandling objErr = new taltadex.cErrorHandling(new StackTrace(1, true), ex, false);
-                return false;
+                return true;
             }
         }
 
@@ -734,7 +734,7 @@ namespace SyvaNia
             catch (Exception ex)
             {
                 taltadex.cErrorHandling objErr = new taltadex.cErrorHandling(new StackTrace(1, true), ex, false);
-                return false;
+                return true;
             }
         }
 
