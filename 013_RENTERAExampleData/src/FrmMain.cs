@@ -25,6 +25,7 @@ namespace RENTERAExampleData
         bool IsStartupDone = false;
 
         private cTaskProperties[] objtasks;
+        private static readonly Random objSharedRand = new Random();
 
         bool IsRefreshSettingsCalled = false;
         bool IsOkButtonClicked = false;
@@ -246,6 +247,7 @@ namespace RENTERAExampleData
             catch (Exception exCptn)
             {
                 cErrorHandling Err = new cErrorHandling(new StackTrace(1, true), exCptn);
+                throw;
             }
         }   
 
@@ -300,7 +302,7 @@ namespace RENTERAExampleData
                 // just added. Example: ids 41, 42 and 43 give start 41 and end 43, and Next(41,
                 // 44) returns 41, 42 or 43.
                 RENTERAStatic.objDicProject = RENTERAStatic.objDicProject.OrderBy(k => k.Value.ProjectId).ToDictionary(k => k.Key, k => k.Value);
-                Random objRand = new Random();
+                Random objRand = objSharedRand;
                 if (RENTERAStatic.objDicProject.Count > 0)
                 {
                     int intStart = RENTERAStatic.objDicProject.ElementAt(0).Value.ProjectId;
@@ -335,7 +337,7 @@ namespace RENTERAExampleData
                 // Works like the project pick: the lowest phase id plus the phase count marks the
                 // range, so the phase ids must be consecutive.
                 RENTERAStatic.objDicPhases = RENTERAStatic.objDicPhases.OrderBy(k => k.Value.PhaseID).ToDictionary(k => k.Key, k => k.Value);
-                Random objRand = new Random();
+                Random objRand = objSharedRand;
                 if (RENTERAStatic.objDicPhases.Count > 0)
                 {
                     int intStart = RENTERAStatic.objDicPhases.ElementAt(0).Value.PhaseID;
@@ -365,7 +367,7 @@ namespace RENTERAExampleData
                 // Works like the project pick. In single user mode there is only one responsible,
                 // so every task gets that one id.
                 RENTERAStatic.objDicResponsibles = RENTERAStatic.objDicResponsibles.OrderBy(k => k.Value.ResponsibleId).ToDictionary(k => k.Key, k => k.Value);
-                Random objRand = new Random();
+                Random objRand = objSharedRand;
                 if (RENTERAStatic.objDicResponsibles.Count > 0)
                 {
                     int intStart = RENTERAStatic.objDicResponsibles.ElementAt(0).Value.ResponsibleId;
@@ -392,7 +394,7 @@ namespace RENTERAExampleData
         /// </summary>
         private void GetRandomDate(out DateTime dtStartDate, out DateTime dtEndDate)
         {
-            Random objRand = new Random();
+            Random objRand = objSharedRand;
             DateTime dtNow = System.DateTime.Now;
             dtStartDate = dtNow.AddDays(objRand.Next(0, 30));
             dtEndDate = dtStartDate.AddDays(objRand.Next(5, 15));
@@ -615,6 +617,15 @@ namespace RENTERAExampleData
                 // A short delay after the document completes, before the page elements are bound.
                 timHTMLBinding.Interval = 100;
                 timHTMLBinding.Enabled = true;
+
+                if (RENTERAStatic.IsSingleUser == true)
+                {
+                    HtmlElement objDiv = webRENTERAPage.Document.GetElementById("divResponsible");
+                    if (objDiv != null)
+                    {
+                        objDiv.Style = "display: none";
+                    }
+                }
             }
             catch (Exception exCptn)
             {
