@@ -205,7 +205,7 @@ public class RenteraProgramsTests
     [Fact]
     public void DisplaySettings_NewSqlServerStore()
     {
-        string strDatabase = "Kanban" + Path.GetFileName(strDir).Substring(8);
+        string strDatabase = "KanbanGO" + Path.GetFileName(strDir).Substring(8);   // GO inside a word doesn't cut the script
         cCommonSettings objSettings = DisplaySettingsOnNewStore(nameof(DisplaySettings_NewSqlServerStore), f =>
         {
             Find<RadioButton>(f, "rbSQL").Checked = true;

@@ -477,8 +477,9 @@ namespace RENTERASettings
                     RENTERAStatic.objCommonSettings.objConnectionInfo = objConnectionInfo;
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                cErrorHandling objError = new cErrorHandling(new StackTrace(1, true), ex, false);
             }
             return blnStatus;
         }
@@ -543,7 +544,10 @@ namespace RENTERASettings
                     RENTERAStatic.objCommonSettings.objConnectionInfo = null;
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                cErrorHandling objError = new cErrorHandling(new StackTrace(1, true), ex, false);
+            }
             return blnStatus;
         }
 
@@ -568,9 +572,9 @@ namespace RENTERASettings
                     {
                         FinalSQL = FinalSQL.Replace("KanbanSQL", objConnectionInfo.DatabaseName);
                     }
-                    // The script is cut at each "GO" into separate commands, for example "A GO B"
-                    // gives "A " and " B". Each piece is run on its own.
-                    string[] strCommands = Regex.Split(FinalSQL, "GO");
+                    // The script is cut at each line that holds only "GO" into separate commands.
+                    // Each piece is run on its own.
+                    string[] strCommands = Regex.Split(FinalSQL, @"^\s*GO\s*$", RegexOptions.Multiline);
                     bool success = RENTERAStatic.ObjDataLayer.excuteSQLCommands(strCommands);
                     if (success)
                     {
@@ -603,8 +607,9 @@ namespace RENTERASettings
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                cErrorHandling objError = new cErrorHandling(new StackTrace(1, true), ex, false);
             }
             return blnStatus;
         }
