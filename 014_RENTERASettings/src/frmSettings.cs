@@ -562,6 +562,16 @@ namespace RENTERASettings
             catch (Exception exc)
             {
                 cErrorHandling objErrorHandling = new cErrorHandling(new StackTrace(1, true), exc, false);
+                if (objLoader != null)
+                {
+                    objLoader.HideLoader();
+                }
+                Cursor = Cursors.Default;
+                tabSettings.Enabled = true;
+                tabSettings.Visible = true;
+                btnOK.Enabled = true;
+                btnCancel.Enabled = true;
+                btnRegister.Enabled = true;
             }
         }
 
@@ -886,7 +896,7 @@ namespace RENTERASettings
             try
             {
                 objPhase = RENTERAStatic.ObjDataLayer.AddEditPhase(_objIncomingPhases);
-                if (_objIncomingPhases.PhasetoDelete == true)
+                if (_objIncomingPhases.PhasetoDelete == true && objPhase != null)
                 {
                     // The last saved row with PhasetoDelete ticked wins. btnOK_Click stores this
                     // ID afterwards.
