@@ -1065,7 +1065,7 @@ namespace RENTERASettings
                 objExcelReport.PivotTablePageField(SyvaNia.RENTERAStatic.objLang.LNGPROJECTS, "");
                 objExcelReport.PivotTableDataField(SyvaNia.RENTERAStatic.objLang.LNGTASKID);
                 objExcelReport.DataFieldCountFunction();
-                objExcelReport.DataFieldCaption(SyvaNia.RENTERAStatic.objLang.LNGTOTALTASKSPERRESPONSIBLE);
+                objExcelReport.DataFieldCaption(SyvaNia.RENTERAStatic.objLang.LNGOVERDUESTATUS);
                 objExcelReport.ShowDetail(SyvaNia.RENTERAStatic.objLang.LNGPHASES);
                 objExcelReport.PivotChart(sheetname1, sheetname2);
             }
@@ -1100,7 +1100,7 @@ namespace RENTERASettings
                 objExcelReport.PivotTableDataField(SyvaNia.RENTERAStatic.objLang.LNGTASKID);
                 objExcelReport.DataFieldCaption(SyvaNia.RENTERAStatic.objLang.LNGTOTALTASKSPEREXTRA.Replace("[EXTRA]", SyvaNia.RENTERAStatic.objOtherSettings.ExtraField));
                 objExcelReport.DataFieldCountFunction();
-                objExcelReport.ShowDetail(SyvaNia.RENTERAStatic.objLang.LNGPROJECTS);
+                objExcelReport.ShowDetail(SyvaNia.RENTERAStatic.objOtherSettings.ExtraField);
                 objExcelReport.PivotChart(sheetname1, sheetname2);
             }
             catch (Exception ex)
@@ -1128,7 +1128,10 @@ namespace RENTERASettings
         private void frmStatistics_Paint(System.Object sender, System.Windows.Forms.PaintEventArgs e)
         {
             // The form has no border, so a 2 pixel black frame is drawn around it.
-            e.Graphics.DrawRectangle(new System.Drawing.Pen(System.Drawing.Color.Black, 2), this.DisplayRectangle);
+            using (System.Drawing.Pen objPen = new System.Drawing.Pen(System.Drawing.Color.Black, 2))
+            {
+                e.Graphics.DrawRectangle(objPen, this.DisplayRectangle);
+            }
 
         }
 
