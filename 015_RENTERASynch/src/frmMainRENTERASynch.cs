@@ -104,6 +104,8 @@ namespace RENTERASynch
             catch (Exception ex)
             {
                 cErrorHandling objError = new cErrorHandling(new StackTrace(1, true), ex);
+                if (!IsCallBackWritten) CreateCallBackSyncJson(false);
+                Environment.Exit(0);
             }
         }
 
@@ -400,8 +402,8 @@ namespace RENTERASynch
                         else
                         {
                             RefershUpdatedProject(LatestProjects);
-                            IsSettingsChanged = true;
                         }
+                        IsSettingsChanged = true;
                     }
                 }
                 if (LatestResponsibles != null)
