@@ -49,6 +49,8 @@ namespace SetupActions
         {
             if (_form != null && _form.Visible == true)
                 _form.Close();
+            if (_form != null)
+                _form.Dispose();
         }
     }
 
