@@ -61,6 +61,9 @@ namespace Tests
             string strFolder = NewFolder(strAppData, strName);
             File.WriteAllText(Path.Combine(strFolder, "Settings.xml"), "<settings/>");
             Registry.CurrentUser.CreateSubKey(@"SOFTWARE\taltadex.nu\" + strName + @"\Sub").SetValue("Lang", "sv");
+            // an empty folder name leaves the other products' settings in taltadex.com alone
+            Run(CustomActions.DeleteAppSettingFile, "FolderName=;FileName=Settings.xml;RegistryAppFolderName=" + strName + "Other");
+            Assert.True(File.Exists(Path.Combine(strFolder, "Settings.xml")));
             Run(CustomActions.DeleteAppSettingFile, "FolderName=" + strName + ";FileName=Settings.xml;RegistryAppFolderName=" + strName);
             Assert.False(Directory.Exists(strFolder));
             Assert.Null(Registry.CurrentUser.OpenSubKey(@"SOFTWARE\taltadex.nu\" + strName));
@@ -70,6 +73,9 @@ namespace Tests
         public void DeleteMyDocumentsFolder_RemovesIt()
         {
             string strFolder = NewFolder(strDocuments, TaltadexTests.NewName("Docs"));
+            // an empty folder name leaves the whole Documents folder alone
+            Run(CustomActions.DeleteMyDocumentsFolder, "MyDocFolderName=");
+            Assert.True(File.Exists(Path.Combine(strFolder, "Sub", "note.txt")));
             Run(CustomActions.DeleteMyDocumentsFolder, "MyDocFolderName=" + Path.GetFileName(strFolder));
             Assert.False(Directory.Exists(strFolder));
         }

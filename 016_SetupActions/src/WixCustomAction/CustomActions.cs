@@ -67,7 +67,7 @@ namespace WixCustomAction
                 {
                 }
                 string strFolderPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "taltadex.com");
-                if (Directory.Exists(strFolderPath))
+                if (!string.IsNullOrEmpty(FolderName) && Directory.Exists(strFolderPath))
                 {
 
                     strFolderPath = Path.Combine(strFolderPath, FolderName);
@@ -113,7 +113,7 @@ namespace WixCustomAction
 
                 string MyDocFolderName = session.CustomActionData["MyDocFolderName"];
                 string strMyDocumentFolderPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), MyDocFolderName);
-                if (Directory.Exists(strMyDocumentFolderPath))
+                if (!string.IsNullOrEmpty(MyDocFolderName) && Directory.Exists(strMyDocumentFolderPath))
                 {
 
                     EmptyFolder(new DirectoryInfo(strMyDocumentFolderPath));
@@ -451,6 +451,7 @@ namespace WixCustomAction
             {
                 strVersion = str_svcUpdateVersion;
             }
+            regIEKey.Close();
             int intVersion = 8;
             string[] strVerArray = strVersion.Split(".".ToCharArray());
             try
