@@ -212,7 +212,7 @@ static class Driver { [STAThread] static void Main(string[] a) {
             new object[] { objRoom.HourlyRate, objRoom.HourlyRateII, objRoom.Seats, objRoom.ResourceDescHTML, objSettings.ShortNoticeDays });
     }
 
-    /// <summary>J26: with a 64-bit Outlook, CBAdminNET.exe (the 32-bit build) starts CBAdminNET64.exe of its folder (here a
+    /// <summary>With a 64-bit Outlook, CBAdminNET.exe (the 32-bit build) starts CBAdminNET64.exe of its folder (here a
     /// program saying it was started) and ends.</summary>
     [Fact]
     public void Start_OtherBitnessOutlook_HandsOverToSibling()

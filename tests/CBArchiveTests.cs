@@ -201,7 +201,7 @@ static class Page
         return objFolder.Items.Cast<object>().Count();
     }
 
-    /// <summary>J7 and J8: the first archive run asks for the database (Access in the network folder), writes the
+    /// <summary>The first archive run asks for the database (Access in the network folder), writes the
     /// bookings of the window with their orders, deletes them from Outlook and writes both workbooks.</summary>
     [Fact]
     public void Archive_NewAccessDatabase_RemovesFromOutlook_WritesWorkbooks()
@@ -227,7 +227,7 @@ static class Page
         Assert.Equal(new[] { CBStatic.objLang.LNGITEM, "Coffee" }, Column(Path.Combine(strNW, "CBCostsReports.xlsx"), "B"));
     }
 
-    /// <summary>J7 and J8 with SQL Server: the sharing dialog's new database is made by CBDB.sql and kept in
+    /// <summary>With SQL Server: the sharing dialog's new database is made by CBDB.sql and kept in
     /// DBConnection.txt; the bookings stay in Outlook. A second run of the window finds the database without asking
     /// and counts the bookings as already archived.</summary>
     [Fact]
@@ -255,7 +255,7 @@ static class Page
         Assert.Equal(0, Count(objCalendar));
     }
 
-    /// <summary>J8 with a window without bookings: nothing is archived or removed, and the program stays open.</summary>
+    /// <summary>With a window without bookings: nothing is archived or removed, and the program stays open.</summary>
     [Fact]
     public void Archive_EmptyWindow_ArchivesNothing()
     {
@@ -270,7 +270,7 @@ static class Page
         Assert.False(File.Exists(Path.Combine(strNW, "CBAppointmentsReports.xlsx")));
     }
 
-    /// <summary>J6: the page gets the calendars and the options of the last completed run.</summary>
+    /// <summary>The page gets the calendars and the options of the last completed run.</summary>
     [Fact]
     public void Page_GetsCalendarsAndOptionsOfLastRun()
     {
@@ -299,7 +299,7 @@ static class Page
         Assert.Equal(new[] { CBStatic.objLang.LNGSUBJECT, "Board meeting", "Training" }, Column(Path.Combine(strNW, "CBAppointmentsReports.xlsx"), "C"));
     }
 
-    /// <summary>J9: with Outlook of the other bitness the program (CBArchive.exe the 32-bit build, CBArchive64.exe the
+    /// <summary>With Outlook of the other bitness the program (CBArchive.exe the 32-bit build, CBArchive64.exe the
     /// 64-bit one) starts its sibling in its folder and ends. The page program stands in for the sibling (which would
     /// wait for its page) and says it was started.</summary>
     [Theory]

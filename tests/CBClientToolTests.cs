@@ -186,7 +186,7 @@ public class CBClientToolTests
 
     static string Folder(OL.MAPIFolder objFolder) { return objFolder.FolderPath; }
 
-    /// <summary>J1: at start-up the add-in loads the user's CB group (a trial group), offers its Search and starts the
+    /// <summary>At start-up the add-in loads the user's CB group (a trial group), offers its Search and starts the
     /// group's monitoring program (here one of the version the build gives CBMonitoring.exe) from its network folder.</summary>
     [Fact]
     public void Startup_LoadsGroupAndOffersSearch()
@@ -213,7 +213,7 @@ public class CBClientToolTests
         Assert.Contains("adxRbnBtnDiscription: not offered", strOut);
     }
 
-    /// <summary>J2: Add CB group: the folder picked in Outlook's Select Folder dialog becomes one of the user's groups.</summary>
+    /// <summary>Add CB group: the folder picked in Outlook's Select Folder dialog becomes one of the user's groups.</summary>
     [Fact]
     public void AddGroup_PickedFolderRegistered()
     {
@@ -237,7 +237,7 @@ public class CBClientToolTests
         return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
     }
 
-    /// <summary>J3: the CB buttons follow the current folder: Description in a CB calendar, not in the Inbox.</summary>
+    /// <summary>The CB buttons follow the current folder: Description in a CB calendar, not in the Inbox.</summary>
     [Fact]
     public void FolderSwitch_FollowsCurrentFolder()
     {
@@ -249,7 +249,7 @@ public class CBClientToolTests
         Assert.Contains("adxRbnBtnDiscription: not offered", strOut);
     }
 
-    /// <summary>J4: a settings change saved by another CB program (009 saves and leaves CBSettingReload.txt) is
+    /// <summary>A settings change saved by another CB program (009 saves and leaves CBSettingReload.txt) is
     /// reloaded: Manage, switched off, is no longer offered.</summary>
     [Fact]
     public void SettingsCallback_ReloadsGroup()
@@ -268,7 +268,7 @@ public class CBClientToolTests
         Assert.Equal(1, Started(strExe));
     }
 
-    /// <summary>J5 and J12: Search lists the calendars free at the chosen time; OK opens a new booking in the one
+    /// <summary>Search lists the calendars free at the chosen time; OK opens a new booking in the one
     /// chosen, with the group's template as its body.</summary>
     [Fact]
     public void Search_BooksFreeCalendar()
@@ -290,7 +290,7 @@ public class CBClientToolTests
         Assert.Equal(new object[] { Slot, Slot.AddHours(1), "Agenda:", "Alpha" }, new object[] { objNew.Start, objNew.End, objNew.Body, objNew.Categories });
     }
 
-    /// <summary>J6 and J7: Manage and Overview start the group's programs from its network folder.</summary>
+    /// <summary>Manage and Overview start the group's programs from its network folder.</summary>
     [Theory]
     [InlineData("adxRbnBtnManage", "CBAdminNET")]
     [InlineData("adxRbnBtnOverview", "CBOverviewNET")]
@@ -318,7 +318,7 @@ public class CBClientToolTests
         return File.Exists(strExe + ".started") ? File.ReadAllText(strExe + ".started").Length : 0;
     }
 
-    /// <summary>J8: Description shows the current calendar's description.</summary>
+    /// <summary>Description shows the current calendar's description.</summary>
     [Fact]
     public void Description_ShowsCalendarDescription()
     {
@@ -333,7 +333,7 @@ public class CBClientToolTests
         Assert.Equal("<p>Projector, 12 seats</p>", strDescription);
     }
 
-    /// <summary>J9: a group whose network folder is missing is pointed at the folder the user browses to.</summary>
+    /// <summary>A group whose network folder is missing is pointed at the folder the user browses to.</summary>
     [Fact]
     public void MissingNetworkFolder_PointedAtNewFolder()
     {
@@ -348,7 +348,7 @@ public class CBClientToolTests
         Assert.Contains("<NetworkPath>" + strNW + "</NetworkPath>", File.ReadAllText(strXml));
     }
 
-    /// <summary>J10 and J18: supplies booked on the open appointment (frmBookingInfo's calls, as its page makes
+    /// <summary>Supplies booked on the open appointment (frmBookingInfo's calls, as its page makes
     /// them); saving it mails the supplier once.</summary>
     [Fact]
     public void Supplies_BookedAndSupplierMailed()
@@ -379,7 +379,7 @@ public class CBClientToolTests
         Assert.Contains("Coffee", objMail.HTMLBody);
     }
 
-    /// <summary>J11 with 100 projects or more: the project button opens the list; the one picked becomes the project.</summary>
+    /// <summary>With 100 projects or more: the project button opens the list; the one picked becomes the project.</summary>
     [Fact]
     public void Project_PickedFromLongList()
     {
@@ -398,7 +398,7 @@ public class CBClientToolTests
         Assert.Equal("Project 42", Item(objApp.EntryID).Categories);
     }
 
-    /// <summary>J11, J12 and J14: a booking made without the add-in, opened, given another project in the ribbon and
+    /// <summary>A booking made without the add-in, opened, given another project in the ribbon and
     /// saved: stamped (organizer, original time, booking id) and its change written to the calendar's change log.</summary>
     [Fact]
     public void Save_StampsBookingAndWritesChangeLog()
@@ -415,7 +415,7 @@ public class CBClientToolTests
         Assert.Contains("Changed properties: Project;", strLog);
     }
 
-    /// <summary>J13: Export to PDF of the open booking writes the PDF where the user saves it, with the booking's
+    /// <summary>Export to PDF of the open booking writes the PDF where the user saves it, with the booking's
     /// times and its resource line (the user property ResourceName, its label put in by Word).</summary>
     [Fact]
     public void ExportToPdf_WritesFile()
@@ -437,7 +437,7 @@ public class CBClientToolTests
         Assert.Contains("(" + strResource + ": Room 1)", strText);
     }
 
-    /// <summary>J14: a double booking is refused on save (Retry keeps it open, unsaved); on close Cancel discards it.</summary>
+    /// <summary>A double booking is refused on save (Retry keeps it open, unsaved); on close Cancel discards it.</summary>
     [Fact]
     public void Save_DoubleBookingRefused()
     {
@@ -453,7 +453,7 @@ public class CBClientToolTests
         Assert.Null(Prop(Item(objApp.EntryID), "OCID"));
     }
 
-    /// <summary>J14: a booking that starts when another ends is no double booking.</summary>
+    /// <summary>A booking that starts when another ends is no double booking.</summary>
     [Fact]
     public void Save_AdjacentBookingAccepted()
     {
@@ -466,7 +466,7 @@ public class CBClientToolTests
         Assert.NotNull(Prop(Item(objApp.EntryID), "OCID"));
     }
 
-    /// <summary>J14: with the project required, a booking without a project of the list is refused on save.</summary>
+    /// <summary>With the project required, a booking without a project of the list is refused on save.</summary>
     [Theory]
     [InlineData("")]
     [InlineData("Gamma")]
@@ -482,7 +482,7 @@ public class CBClientToolTests
         Assert.Equal(strRequired, Messages[0]);
     }
 
-    /// <summary>J14: where recurring bookings are not allowed, a recurring one is refused on save.</summary>
+    /// <summary>Where recurring bookings are not allowed, a recurring one is refused on save.</summary>
     [Fact]
     public void Save_RecurringRefused()
     {
@@ -500,7 +500,7 @@ public class CBClientToolTests
         Assert.Equal(strRecurring, Messages[0]);
     }
 
-    /// <summary>J15: an item added to the CB calendar without an inspector (pasted, dragged, another program) is
+    /// <summary>An item added to the CB calendar without an inspector (pasted, dragged, another program) is
     /// checked too: a double booking, when the user cancels, is deleted.</summary>
     [Fact]
     public void ItemAdded_DoubleBookingDeleted()
@@ -516,7 +516,7 @@ public class CBClientToolTests
         Assert.Equal(new[] { Slot }, Calendar(objSettings, "Room 1").Items.Cast<OL._AppointmentItem>().Select(a => a.Start).ToArray());
     }
 
-    /// <summary>J16: a CB booking moved without an inspector onto another booking goes back to its time.</summary>
+    /// <summary>A CB booking moved without an inspector onto another booking goes back to its time.</summary>
     [Fact]
     public void ItemChanged_DoubleBookingMovedBack()
     {
@@ -533,7 +533,7 @@ public class CBClientToolTests
         Assert.Equal(Slot.AddHours(2), Item(objApp.EntryID).Start);
     }
 
-    /// <summary>J17: the host and participants pane of a CB booking: what is entered there is saved with it, and
+    /// <summary>The host and participants pane of a CB booking: what is entered there is saved with it, and
     /// the user becomes one of the group's hosts.</summary>
     [Fact]
     public void HostPane_SavesHostAndParticipants()
@@ -556,7 +556,7 @@ public class CBClientToolTests
         Assert.Contains(cCommonFunctions.CurrentUser.ToLower(), Load(objSettings.objCBFolderInfo.NetworkPath).Hosts.DicList.Keys);
     }
 
-    /// <summary>J19: the group's settings changed by another user (their Settings item saved) are read again.</summary>
+    /// <summary>The group's settings changed by another user (their Settings item saved) are read again.</summary>
     [Fact]
     public void GroupSettingsChangedElsewhere_ReadAgain()
     {
@@ -573,7 +573,7 @@ public class CBClientToolTests
         Assert.Contains("adxRbnBtnManage: not offered", strOut);
     }
 
-    /// <summary>J20: CBMonitoring reads the client tool's version from CBClientTool.dll (its COM class Version; Mono has
+    /// <summary>CBMonitoring reads the client tool's version from CBClientTool.dll (its COM class Version; Mono has
     /// no CreateComInstanceFrom, so the class is created from the file as a managed one).</summary>
     [Fact]
     public void Version_ReadAsCBMonitoringDoes()

@@ -142,7 +142,7 @@ static class Driver
         return XDocument.Load(strFile).Root.Elements("value").Where(e => (string)e.Attribute("name") == strName).Select(e => e.Value).FirstOrDefault();
     }
 
-    /// <summary>J1: the programs, libraries, pages and scripts in the new folder; the folder's settings file, the
+    /// <summary>The programs, libraries, pages and scripts in the new folder; the folder's settings file, the
     /// registry values and their script; the Outlook folder's CB view and hidden network path.</summary>
     [Fact]
     public void NewInstall_LeavesProgramsSettingsRegistryAndOutlookFolder()
@@ -177,7 +177,7 @@ static class Driver
         Assert.Equal("", objFolder.WebViewURL);
     }
 
-    /// <summary>J2: the install's client tool check runs the monitoring program of the folder, which finds the client
+    /// <summary>The install's client tool check runs the monitoring program of the folder, which finds the client
     /// tool there (the current version) and leaves its version in ClientToolVersion.txt; the check takes the file up
     /// and, the client tool being current, starts no client tool setup (which it would try, and log as failed here,
     /// without one).</summary>
@@ -204,7 +204,7 @@ static class Driver
         }).Select(int.Parse).ToArray();
     }
 
-    /// <summary>J3: with example data asked for on the last page, the installer starts the example data program of
+    /// <summary>With example data asked for on the last page, the installer starts the example data program of
     /// the new folder and ends.</summary>
     [Fact]
     public void NewInstall_WithExampleData_StartsExampleDataProgram()
@@ -215,7 +215,7 @@ static class Driver
         Assert.Single(intStarted);
     }
 
-    /// <summary>J4: upgrading the install (picking its Outlook folder) moves the files of older versions aside, removes
+    /// <summary>Upgrading the install (picking its Outlook folder) moves the files of older versions aside, removes
     /// the old libraries and home page, writes the programs again and the settings files; the upgrade mark is gone.</summary>
     [Fact]
     public void Upgrade_MovesOldFilesAndWritesProgramsAndSettings()
@@ -236,7 +236,7 @@ static class Driver
         Assert.Null(Reg("Upgrading"));
     }
 
-    /// <summary>J5: with Outlook of the other bitness the installer (CalendarBrowserInstaller.exe the 32-bit build,
+    /// <summary>With Outlook of the other bitness the installer (CalendarBrowserInstaller.exe the 32-bit build,
     /// CalendarBrowserInstaller64.exe the 64-bit one) starts its sibling (in the folder it runs from: here the driver's,
     /// where a copy of the driver stands in for the sibling and says it was started) and ends.</summary>
     [Theory]

@@ -1,4 +1,4 @@
-// Tests of the library jobs no program calls, made as the example (examples/LibraryExample) calls them (issue 22):
+// Tests of the library jobs no program calls, made as the example (examples/LibraryExample) calls them:
 // frmHTMLSearch, cRTFtoHTML, cExcelReport, the document-library upload, cDeleteMonitor, 004's calendar
 // rename/remove from an XML file and 008's cParseRecurringApps.
 using System;

@@ -1,4 +1,4 @@
-// Tests of the installer's custom actions (016), run as Windows Installer runs them: a Session with CustomActionData (issue 9).
+// Tests of the installer's custom actions (016), run as Windows Installer runs them: a Session with CustomActionData.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

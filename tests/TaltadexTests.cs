@@ -1,5 +1,5 @@
 // Tests of taltadex (010): licence status, date and insert formats, error log, Access and SQL Server stores,
-// Excel report, Word export, and its forms as the programs open them (issues 3, 7, 10, 11).
+// Excel report, Word export, and its forms as the programs open them.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -61,7 +61,7 @@ namespace Tests
                 objKey.SetValue(new cCryptographer().Encrypt(strProduct), strValue);
         }
 
-        // ---- issue 10: licence, formats, error log ----
+        // ---- licence, formats, error log ----
 
         /// <summary>strStart: "none" (the first check writes the first-run date),
         /// "tampered" (a value that is no encrypted date), or the trial's age in days.</summary>
@@ -122,7 +122,7 @@ namespace Tests
             Assert.Equal(cCommonFunctions.ErrorState.Error, cCommonFunctions.ErrorStateProperty);
         }
 
-        // ---- issue 3: Access and SQL Server stores ----
+        // ---- Access and SQL Server stores ----
 
         /// <summary>Creates an Access database as 012 does: projects (auto key), settings (text key), tasks (foreign key).</summary>
         private static string NewAccessDatabase(bool blnIs64Bit)
@@ -241,7 +241,7 @@ namespace Tests
             AssertNoErrorLogged(strLog);
         }
 
-        // ---- issue 7: Excel report and Word export ----
+        // ---- Excel report and Word export ----
 
         [Fact]
         public void ExcelReport_DataSheetHoldsDatabaseRows()

@@ -1,4 +1,4 @@
-// Example caller of the library jobs that no program of the repository calls (issue 22):
+// Example caller of the library jobs that no program of the repository calls:
 //   MONO_IOMAP=all xvfb-run -a mono bin/LibraryExample.exe [search|rtf|excel|upload|delete|calendar|recurring]
 // Each job makes its own input in the stand-ins (Outlook store, Word, Excel, Access, SharePoint) and prints
 // what the library computed from it; without an argument all jobs run in turn.
