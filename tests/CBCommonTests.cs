@@ -207,7 +207,7 @@ public class CBCommonTests
         new cOutlookCode().setOutlookItemUserPrperty(objItem, "RegistrationStatus", strStatus, OL.OlUserPropertyType.olText);
         objItem.Save();
 
-        // as 003 AddinModule.2.cs
+        // as 003 AddinModule.Groups.cs
         objSettings = new cSettings();
         objSettings.SetRootFolder(objRoot);
         objSettings.objCBFolderInfo = new cCBFolders { NetworkPath = strNW };

@@ -350,7 +350,7 @@ public class KanbanAddinTests
             StartSynced();
             foreach (string strName in new[] { "Buy nails", "Paint walls" }) RENTERAStatic.ObjDataLayer.AddEditTask(NewTask(strName, intTodo));
             WriteSyncCallBack();
-            string strPage = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "011_KanbanTaskManager", "RENTERAPages", "Views", "KanbanTaskManager.html"));
+            string strPage = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "KanbanTaskManager", "RENTERAPages", "Views", "KanbanTaskManager.html"));
             Jint.Engine objPage = new Jint.Engine().SetValue("external", Board(out string strBoard));
             objPage.Execute(@"function node() { return { style: {}, children: [], appendChild: function (n) { this.children.push(n); return n; }, insertCell: function () { return this.appendChild(node()); } }; }
                 var row = node(), window = { external: external };

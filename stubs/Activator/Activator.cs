@@ -1,5 +1,5 @@
 // Stand-in for the members of System.Activator that 007 calls: Mono does not implement CreateComInstanceFrom
-// (NotImplementedException). Compiled into 007 only (007_CBMonitoring/CBMonitoring.csproj); the source type wins (CS0436).
+// (NotImplementedException). Compiled into 007 only (CBMonitoring/CBMonitoring.csproj); the source type wins (CS0436).
 // No COM exists here: the type is made from its assembly file.
 using System.Reflection;
 using System.Runtime.Remoting;
