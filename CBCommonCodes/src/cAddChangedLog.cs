@@ -43,8 +43,6 @@ namespace CBCommonCodes
                     using (System.IO.StreamWriter f1 = new System.IO.StreamWriter(StrFilePath, true,System.Text.Encoding.Unicode))
                     {
                         f1.Write(Lines);
-                        f1.Flush();
-                        f1.Close();
                     }
                     Succeeded = true;
                 }               

@@ -245,8 +245,6 @@ namespace CBCommonCodes
                     using (oWriter = System.IO.File.CreateText(NetWorkPath))
                     {
                         oWriter.Write(sJSON);
-                        oWriter.Flush();
-                        oWriter.Close();
                     }
                     oWriter = null;
                 }

@@ -568,10 +568,7 @@ namespace RENTERASettings
                 }
                 Cursor = Cursors.Default;
                 tabSettings.Enabled = true;
-                tabSettings.Visible = true;
-                btnOK.Enabled = true;
-                btnCancel.Enabled = true;
-                btnRegister.Enabled = true;
+                SetControlsEnable();
             }
         }
 

@@ -205,10 +205,9 @@ namespace taltadex
                 objCom.CommandText = Command;
                 objCom.Connection = Conn;
 
-                int records = 0;
                 try
                 {
-                    records = objCom.ExecuteNonQuery();
+                    objCom.ExecuteNonQuery();
                 }
                 finally
                 {
@@ -332,7 +331,7 @@ namespace taltadex
 
                 try
                 {
-                    int records = objCom.ExecuteNonQuery();
+                    objCom.ExecuteNonQuery();
                 }
                 finally
                 {

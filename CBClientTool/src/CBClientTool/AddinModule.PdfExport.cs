@@ -236,7 +236,6 @@ namespace CBClientTool
             }
             catch (System.Exception ex)
             {
-                IsExporting = false;
                 cErrorHandling objErrorHandling = new cErrorHandling(new System.Diagnostics.StackTrace(1, true), ex);
             }
             finally
