@@ -542,16 +542,21 @@ public class CBClientToolTests
         OL._AppointmentItem objApp = Book(Calendar(objSettings, "Room 1"), Slot, 60);
         Answer<CBFormHost>(f =>
         {
-            Control<TextBox>(f, "txtName").Text = "Ann Smith";
-            Control<TextBox>(f, "txtCompany").Text = "ACME";
-            Control<Button>(f, "btnAdd").PerformClick();
+            foreach (string strName in new[] { "Ann Smith", "ANN SMITH", "Bob Jones" })   // one name twice, in other letters
+            {
+                Control<TextBox>(f, "txtName").Text = strName;
+                Control<TextBox>(f, "txtCompany").Text = "ACME";
+                Control<Button>(f, "btnAdd").PerformClick();
+            }
             Control<TextBox>(f, "txtNumberParticipants").Text = "12";
         });
         Host("--folder", Folder(Calendar(objSettings, "Room 1")), "--wait", "800", "--inspect", objApp.EntryID, "--wait", "800", "--save");
         objApp = Item(objApp.EntryID);
         Assert.Equal(cCommonFunctions.CurrentUser, (string)Prop(objApp, "CBUPHOST"));
         Assert.Equal(12, Convert.ToInt32(Prop(objApp, "CBUPNumberOfParticipants")));
-        Assert.Contains("Ann Smith", new cOutlookCode().GetOLLongProperty(objApp, "CBUPPARTICIPENTS"));
+        string strParticipants = new cOutlookCode().GetOLLongProperty(objApp, "CBUPPARTICIPENTS");
+        Assert.Contains("ann smith", strParticipants.ToLower());
+        Assert.Contains("Bob Jones", strParticipants);
         CBStatic.setLangObject();
         Assert.Contains(cCommonFunctions.CurrentUser.ToLower(), Load(objSettings.objCBFolderInfo.NetworkPath).Hosts.DicList.Keys);
     }

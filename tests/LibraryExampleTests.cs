@@ -48,7 +48,9 @@ namespace Tests
             string strLog = TaltadexTests.NewErrorLog();
             OL.MAPIFolder objFolder = NewFolder("Quarterly report", "Figures", "Lunch", "Pizza", "Minutes", "The REPORT is late", "Reports", "none");
             cCommonFunctions.OutlookApp.ActiveExplorer().CurrentFolder = objFolder;
-            Dictionary<string, cSearchFiled> dicFields = new Dictionary<string, cSearchFiled> { { "Subject", new cSearchFiled { DisplayName = "Subject", ValueName = "Subject" } } };
+            Dictionary<string, cSearchFiled> dicFields = new Dictionary<string, cSearchFiled> {   // a hidden field before the shown one
+                { "Categories", new cSearchFiled { DisplayName = "Categories", ValueName = "Categories", IsHiddenField = true } },
+                { "Subject", new cSearchFiled { DisplayName = "Subject", ValueName = "Subject" } } };
             frmHTMLSearch objForm = new frmHTMLSearch(dicFields, "Enter a text", "No item has [PARAMETER]", "Searching", "Search", "Search", SystemIcons.Application, null, "Body");
             Action<Form, string> Search = (f, s) => { cAnswers.Find(f, "txtSearch").Text = s; cAnswers.Click(f, "btnSearch"); };
             using (new cAnswers().On<frmHTMLSearch>(f => Search(f, "holiday*"))
@@ -58,7 +60,7 @@ namespace Tests
             string strPage = File.ReadAllText(Path.Combine(Path.GetTempPath(), "OutlookSearch.htm"), Encoding.Unicode);
             List<string> lstIDs = Regex.Matches(strPage, "OpenItem\\(this\\);' id = '([^']*)'").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
             Assert.Equal(new[] { "Quarterly report", "Minutes", "Reports" }, lstIDs.Select(s => (string)cCommonFunctions.OutlookApp.Session.GetItemFromID(s).Subject));
-            Assert.Contains("Quarterly <label class='main_selected'>report</label>", strPage);
+            Assert.Contains("<td class='col-01'>Quarterly <label class='main_selected'>report</label>", strPage);
             objForm.OpenSearchedItem(lstIDs[1]);
             Assert.Equal("Minutes", cCommonFunctions.OutlookApp.ActiveInspector().CurrentItem.Subject);
             TaltadexTests.AssertNoErrorLogged(strLog);

@@ -241,6 +241,36 @@ public class RenteraProgramsTests
         Assert.Equal("New website", RENTERAStatic.objCommonSettings.objProjectProp.Single().ProjectName);
     }
 
+    /// <summary>A phase added below the others gets the next order number, also when the user has cleared the number
+    /// of another phase.</summary>
+    [Fact]
+    public void DisplaySettings_NewPhaseAfterClearedOrder()
+    {
+        if (strChildLog != null)
+        {
+            Drive(new RENTERASettings.frmMain("tester" + SEP + "DisplaySettings "), f =>
+            {
+                if (f.Name != "frmSettings") return;
+                DataGridView objGrid = Grid(f, "tabPhases");
+                objGrid.CurrentCell = objGrid.Rows[0].Cells[5];
+                ((clsAddGridToForm)Private(f, "objPhasesGridClass")).Delete();   // the grid menu's Delete
+                objGrid.CurrentCell = objGrid.Rows[2].Cells[1];
+                objGrid.BeginEdit(false);
+                objGrid.EditingControl.Text = "Review";
+                objGrid.EndEdit();
+                Click(f, "btnOK");
+            });
+            return;
+        }
+        string strConn = NewAccessStore(false);
+        RENTERAStatic.ObjDataLayer.AddEditPhase(new cPhaseProperties { PhaseCaption = "Done", PhaseOrder = 2 });
+        RENTERAStatic.GetSettingsDicFromDB();
+        RENTERAStatic.SetDictionariesInCommonSettings();
+        RENTERAStatic.objCommonSettings.SaveJSonSettings();
+        InChild(nameof(DisplaySettings_NewPhaseAfterClearedOrder));
+        Assert.Equal(new object[] { 3 }, Column(strConn, "select Sequence from tblPhases where PhaseCaption = 'Review'").Select(o => (object)Convert.ToInt32(o)).ToArray());
+    }
+
     [Fact]
     public void DisplaySettings_ExpiredLicence_NoSettingsForm()
     {

@@ -123,7 +123,7 @@ namespace SyvaNia
                 else
                 {
                     blnReturn = checkTaskTable();
-                    blnReturn = checkSettingsTable();
+                    blnReturn = checkSettingsTable() && blnReturn;
 
                 }
                 // Each later step runs only when the step before it succeeded. A failure here
@@ -651,11 +651,11 @@ namespace SyvaNia
                         return retVal;
                     }
                     // The copy must run before DeleteEndDate, because that step removes or alters
-                    // the EndDate source column.
-                    ChangeEndDate("tblProjects", objConn);
-
-
-                    DeleteEndDate(objConn);
+                    // the EndDate source column; when the copy fails, EndDate is kept.
+                    if (ChangeEndDate("tblProjects", objConn))
+                    {
+                        DeleteEndDate(objConn);
+                    }
                     objConn.Close();
                     return retVal;
                 }

@@ -47,7 +47,7 @@ namespace taltadex
 				}
 				cid = info.Name.Replace(" ", "_").ToLower();
 				cid = cCommonFunctions.GetNew6DigitRandom() + cid;
-				objNewAttachment = ((dynamic)objOLItem).Attachments.Add(FilePath, OlAttachmentType.olEmbeddeditem, null, info.Name);
+				objNewAttachment = ((dynamic)objOLItem).Attachments.Add(FilePath, OlAttachmentType.olByValue, null, info.Name);
 				objNewAttachment.PropertyAccessor.SetProperty("http://schemas.microsoft.com/mapi/proptag/0x3712001E", cid);
 				str = "<IMG align=baseline border=0 hspace=0 src=\"cid:" + cid + "\" > ";
 				if (deleteaftermerge)

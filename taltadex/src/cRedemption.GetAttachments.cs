@@ -57,7 +57,10 @@ namespace taltadex
                         saveAttchmentat = taltadex.cCommonFunctions.ClearEndSlash(saveAttchmentat);
 
                         int i = 1;
-                        while ((i) <= ObjItem.Attachments.Count)
+                        // A renamed attachment is added again at the end, so only the ones there at
+                        // the start are read.
+                        int intCount = ObjItem.Attachments.Count;
+                        while ((i) <= intCount)
                         {
                             var ol = ObjItem.Attachments[i];
                             Attachment fr = ol;
@@ -66,7 +69,14 @@ namespace taltadex
                             try
                             {
                                 string fileName = System.IO.Path.GetFileName(fr.FileName);
-                                string imageId = fr.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x3712001E");
+                                string imageId = "";
+                                try
+                                {
+                                    imageId = fr.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x3712001E");
+                                }
+                                catch
+                                {
+                                }
                                 string savePath = "";
                                 if (retAttachements.ContainsKey(fileName))
                                 {
@@ -81,13 +91,16 @@ namespace taltadex
                                     fr.SaveAsFile(savePath);
                                     saveImage = true;
                                     fr.Delete();
+                                    // the next attachment has moved into this place
+                                    i--;
+                                    intCount--;
                                     if (String.IsNullOrEmpty(imageId))
                                     {
                                         fr = ObjItem.Attachments.Add(savePath); // add non image
                                     }
                                     else
                                     {
-                                        fr = ObjItem.Attachments.Add(savePath, Microsoft.Office.Interop.Outlook.OlAttachmentType.olEmbeddeditem, null, fileName);
+                                        fr = ObjItem.Attachments.Add(savePath, Microsoft.Office.Interop.Outlook.OlAttachmentType.olByValue, null, fileName);
                                         fr.PropertyAccessor.SetProperty("http://schemas.microsoft.com/mapi/proptag/0x3712001E", imageId);
                                     }
 

@@ -20,7 +20,14 @@ namespace taltadex
                     targetFileName = targetFileName.Substring(0, targetFileName.Length - _ext.Length);
                     targetFileName = targetFileName.Substring(0, Math.Min(115, targetFileName.Length)) + _ext;
                 }
-                string inlineAttachmentID = attchment.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x3712001E");
+                string inlineAttachmentID = "";
+                try
+                {
+                    inlineAttachmentID = attchment.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x3712001E");
+                }
+                catch
+                {
+                }
                 string result = "";
                 cattach.AttachmentID = targetFileName;
                 cattach.AttachmentName = targetFileName;
@@ -48,8 +55,9 @@ namespace taltadex
                 }
                 return cattach;
             }
-            catch
+            catch (Exception error)
             {
+                new cErrorHandling(new System.Diagnostics.StackTrace(1, true), error, false);
                 return null;
             }
         }

@@ -668,8 +668,9 @@ namespace taltadex
                     Marshal.ReleaseComObject(SafeItem);
                 }
             }
-            catch
+            catch (System.Exception ex)
             {
+                cErrorHandling objError = new cErrorHandling(new System.Diagnostics.StackTrace(1, true), ex, false);
             }
         }
 

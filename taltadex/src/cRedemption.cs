@@ -156,8 +156,8 @@ namespace taltadex
                             if (recordSetClickEntry.Fields("EntryID").Value != null)
                             {
                                 lsEntryIDListbyItemUserProperty.Add(recordSetClickEntry.Fields("EntryID").Value);
-                                recordSetClickEntry.MoveNext();
                             }
+                            recordSetClickEntry.MoveNext();
                         }
                     }
 

@@ -781,6 +781,7 @@ namespace taltadex
                             fld.SchemaXml = fld.SchemaXml.Replace("RichTextMode=\"Compatible\"", "RichTextMode=\"FullHtml\"");
                         }
 
+                        fld.Update();
                         context.Load(fld);
                         context.ExecuteQuery();
                     }

@@ -651,8 +651,8 @@ namespace taltadex
                         SetGridColumnsProperties(FieldName, intColIndex);
 
                         // For a checkbox column flagged CheckBoxInColumnHeader, the configured
-                        // column object is not added. A new checkbox column is inserted at
-                        // position 0 instead: 25 pixels wide, not resizable, with the
+                        // column object is not added. A new checkbox column is inserted at its
+                        // position instead: 25 pixels wide, not resizable, with the
                         // DGVColumnHeader cell as its header. Other checkbox columns are appended
                         // like any other column.
                         if (_ColumnType == cGridColumnsProperties.ColumnType.DataGridViewCheckBoxColumn)
@@ -663,14 +663,14 @@ namespace taltadex
                                 dgvColumnHeader = new DGVColumnHeader();
 
                                 //ADD NEW CHECKBOX COLUMN ON GRID
-                                objGrid.Columns.Insert(0, new DataGridViewCheckBoxColumn());
+                                objGrid.Columns.Insert(intColIndex, new DataGridViewCheckBoxColumn());
 
                                 //SET COLUMN CHECKBOX HEADER TO COLUMN
-                                objGrid.Columns[0].HeaderCell = dgvColumnHeader;
+                                objGrid.Columns[intColIndex].HeaderCell = dgvColumnHeader;
 
                                 //ADJUST SIZE AND PROPERTIES FOR COLUMN AS PER REQUIREMENT
-                                objGrid.Columns[0].Width = 25;
-                                objGrid.Columns[0].Resizable = DataGridViewTriState.False;
+                                objGrid.Columns[intColIndex].Width = 25;
+                                objGrid.Columns[intColIndex].Resizable = DataGridViewTriState.False;
                             }
                             else
                             {
@@ -1256,14 +1256,14 @@ namespace taltadex
                             else if (objDicColumnsProperties[FieldName].GridColumnType == cGridColumnsProperties.ColumnType.DataGridViewComboBoxColumn)
                             {
                                 //SET DATA IN COMBOBOX
-                                if (CheckValueInCombo(FieldName, StrData.Trim()))
+                                if (StrData != null && CheckValueInCombo(FieldName, StrData.Trim()))
                                 {
                                     objDataGridRow.Cells[intColumnIndex].Value = StrData.Trim();
                                 }
                             }
                             else//TEXTBOX DATA TYPE
                             {
-                                objDataGridRow.Cells[intColumnIndex].Value = StrData.Trim();
+                                objDataGridRow.Cells[intColumnIndex].Value = (StrData ?? "").Trim();
                             }
 
                             //CALL MAX WIDTH BUILDER METHOD
@@ -1920,7 +1920,7 @@ namespace taltadex
                             // The value before editing becomes OldOrder: text '3' gives 3, and a
                             // null cell gives 0. The row position is kept so that AutoChangeOrder
                             // can skip this row while shifting the others.
-                            OldOrder = Convert.ToInt32(objGrid.CurrentCell.Value);
+                            OldOrder = OrderOf(objGrid.CurrentCell.Value);
                             OldRowIndex = objGrid.CurrentCell.RowIndex;
                         }
                     }
@@ -2297,11 +2297,11 @@ namespace taltadex
                         // again the numbers 1 to 5.
                         for (int i = 0; i < objGrid.Rows.Count; i++)
                         {
-                            if (Convert.ToInt32(objGrid.Rows[i].Cells[ColumnIndex].Value) > OldOrder && Convert.ToInt32(objGrid.Rows[i].Cells[ColumnIndex].Value) <= NewOrder)
+                            if (OrderOf(objGrid.Rows[i].Cells[ColumnIndex].Value) > OldOrder && OrderOf(objGrid.Rows[i].Cells[ColumnIndex].Value) <= NewOrder)
                             {
                                 if (!(i == OldRowIndex))
                                 {
-                                    int intCurrValue = Convert.ToInt32(objGrid.Rows[i].Cells[ColumnIndex].Value);
+                                    int intCurrValue = OrderOf(objGrid.Rows[i].Cells[ColumnIndex].Value);
                                     objGrid.Rows[i].Cells[ColumnIndex].Value = Convert.ToString(intCurrValue - 1);
                                 }
                             }
@@ -2314,11 +2314,11 @@ namespace taltadex
                         // 2 and 3 into 3 and 4, giving 1, 3, 4, 2, 5 by row.
                         for (int i = 0; i < objGrid.Rows.Count - 1; i++)
                         {
-                            if (Convert.ToInt32(objGrid.Rows[i].Cells[ColumnIndex].Value) < OldOrder && Convert.ToInt32(objGrid.Rows[i].Cells[ColumnIndex].Value) >= NewOrder)
+                            if (OrderOf(objGrid.Rows[i].Cells[ColumnIndex].Value) < OldOrder && OrderOf(objGrid.Rows[i].Cells[ColumnIndex].Value) >= NewOrder)
                             {
                                 if (!(i == OldRowIndex))
                                 {
-                                    int intCurrValue = Convert.ToInt32(objGrid.Rows[i].Cells[ColumnIndex].Value);
+                                    int intCurrValue = OrderOf(objGrid.Rows[i].Cells[ColumnIndex].Value);
                                     objGrid.Rows[i].Cells[ColumnIndex].Value = Convert.ToString(intCurrValue + 1);
                                 }
                             }
@@ -2416,7 +2416,7 @@ namespace taltadex
                         {
                             // The edited row's new number is passed with the numeric column's
                             // position; OldOrder and OldRowIndex come from CellBeginEdit.
-                            AutoChangeOrder(Convert.ToInt32(objGrid.CurrentCell.Value), lstNumColumnIndex[intCounter], objGrid.CurrentRow.Index);
+                            AutoChangeOrder(OrderOf(objGrid.CurrentCell.Value), lstNumColumnIndex[intCounter], objGrid.CurrentRow.Index);
                         }
                         // When the edited row is the last one above the trailing blank row and its
                         // first delete-criteria cell holds data, an empty order cell gets the next
@@ -2766,8 +2766,8 @@ namespace taltadex
                 {
                     for (int i = 0; i < lstDateTimeIndex.Count<int>(); i++)
                     {
-                        // Date cells start at DateTime.UtcNow, a UTC value.
-                        objGrid.Rows[CurrentRowIndex].Cells[lstDateTimeIndex[i]].Value = DateTime.UtcNow;
+                        // Date cells start at the local time, as loaded dates are shown.
+                        objGrid.Rows[CurrentRowIndex].Cells[lstDateTimeIndex[i]].Value = DateTime.Now;
                     }
                 }
 
@@ -2968,13 +2968,12 @@ namespace taltadex
                 int intMax = 0;
                 for (int i = 0; i < objGrid.Rows.Count; i++)
                 {
-                    // Takes the largest integer in the first numeric column, with null cells
-                    // counting as 0; cells '2', '7' and null give 7, so callers assign 8. Empty
-                    // text makes Convert.ToInt32 throw, and with no numeric column
-                    // lstNumColumnIndex[0] throws; both are logged and give 0.
-                    if (intMax < Convert.ToInt32(objGrid.Rows[i].Cells[lstNumColumnIndex[0]].Value))
+                    // Takes the largest integer in the first numeric column, with null and empty
+                    // cells counting as 0; cells '2', '7', '' and null give 7, so callers assign 8.
+                    // With no numeric column lstNumColumnIndex[0] throws; it is logged and gives 0.
+                    if (intMax < OrderOf(objGrid.Rows[i].Cells[lstNumColumnIndex[0]].Value))
                     {
-                        intMax = Convert.ToInt32(objGrid.Rows[i].Cells[lstNumColumnIndex[0]].Value);
+                        intMax = OrderOf(objGrid.Rows[i].Cells[lstNumColumnIndex[0]].Value);
                     }
                 }
                 return intMax;
@@ -2985,6 +2984,14 @@ namespace taltadex
                 cErrorHandling objErrorHandling = new cErrorHandling(new System.Diagnostics.StackTrace(1, true), ex, false);
                 return 0;
             }
+        }
+
+        /// <summary>The number of an order cell; null and empty text, as Delete leaves it, count as 0.</summary>
+        private static int OrderOf(object Value)
+        {
+            int intOrder;
+            int.TryParse(Convert.ToString(Value), out intOrder);
+            return intOrder;
         }
 
         private string RowChangeType(Dictionary<string, object> _objRow, Dictionary<string, object> _objNewRow, out string strOriginalValue)
@@ -3007,6 +3014,11 @@ namespace taltadex
                     string strOldRowValue;
                     if (objDicColumnsProperties[FieldName].GridColumnType == cGridColumnsProperties.ColumnType.CalendarColumn)
                     {
+                        strOldRowValue = Convert.ToString(Convert.ToDateTime(_objRow[StrcolumnName]).ToLocalTime());
+                    }
+                    else if (objDicColumnsProperties[FieldName].GridColumnType == cGridColumnsProperties.ColumnType.DateTimeColumn && !string.IsNullOrEmpty(Convert.ToString(_objRow[StrcolumnName])))
+                    {
+                        // A date-time text column shows a loaded date in local time, as PopulateGrid sets it.
                         strOldRowValue = Convert.ToString(Convert.ToDateTime(_objRow[StrcolumnName]).ToLocalTime());
                     }
                     else if (objDicColumnsProperties[FieldName].GridColumnType == cGridColumnsProperties.ColumnType.DataGridViewCheckBoxColumn)

@@ -653,7 +653,8 @@ namespace taltadex
                 {
                     if (strValue.ToLower() == strLanguage.ToLower())
                     {
-                        intReturnLanguageId = i;
+                        // the language's column, numbered as GetlocalLanguagefromLCID numbers them
+                        intReturnLanguageId = new int[] { 0, 2, 3, 4, 17, 5, 6, 7, 8, 9, 10, 11, 13, 14, 15, 16 }[i];
                         break;
                     }
                     i++;

@@ -17,6 +17,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Diagnostics;
 using System.Collections.Generic;
+using System.Linq;
 using System.Security.Permissions;
 using Redemption;
 using System.Runtime.InteropServices;
@@ -588,11 +589,10 @@ namespace taltadex
                                 foreach (cHTMLPropertyBag objItem in objFoundItem.dicProptryBag.Values)
                                 {
                                     // Bags are enumerated in the order performSeach added them,
-                                    // configured fields first and body last, so the first ColCount
-                                    // values fill the visible columns.
-                                    if (counter < ColCount)
+                                    // configured fields first and body last, so a bag fills a
+                                    // plain cell when its field is visible, as in the header.
+                                    if (counter < objDicSearchFields.Count && !objDicSearchFields.Values.ElementAt(counter).IsHiddenField)
                                     {
-                                        counter++;
                                         if (!objItem.IsFound)
                                         {
                                             // Values are HTML-encoded so message text cannot add
@@ -621,6 +621,7 @@ namespace taltadex
                                         }
 
                                     }
+                                    counter++;
                                 }
                                 isFoundAny = true;
 

@@ -226,7 +226,7 @@ namespace CBClientTool
                             {
                                 objPerson.Company = "";
                             }
-                            objAttendees.DicList.Add(objPerson.Name.ToLower(), objPerson);
+                            objAttendees.DicList[objPerson.Name.ToLower()] = objPerson;
 
                         }
                     }
