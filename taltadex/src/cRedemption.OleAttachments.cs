@@ -55,9 +55,9 @@ namespace taltadex
                 }
                 return cattach;
             }
-            catch (Exception error)
+            catch (Exception ex)
             {
-                new cErrorHandling(new System.Diagnostics.StackTrace(1, true), error, false);
+                cErrorHandling ceh = new cErrorHandling(new System.Diagnostics.StackTrace(1, true), ex, false);
                 return null;
             }
         }

@@ -532,15 +532,12 @@ namespace taltadex
                             @"\images\PostItem.png'></td>";
                         htmlText += "<td class='icon'><img align='middle' alt='' src='" + strIconsPath +
                             @"\images\Attachment.png'></td>";
-                        // ColCount counts visible fields; each row shows that many values as plain
-                        // cells, and the remaining bag entries, hidden fields and the body, become
-                        // '...' tooltip cells.
-                        int ColCount = 0;
+                        // Visible fields get a named header cell; hidden fields and the body get
+                        // '...' tooltip cells, and each row's cells follow the same order.
                         foreach (cSearchFiled objSF in objDicSearchFields.Values)
                         {
                             if (!objSF.IsHiddenField)
                             {
-                                ColCount++;
                                 htmlText += "<td class='col-01'>" + objSF.DisplayName + "</td>";
                             }
                             else { htmlText += "<td class='col-01' title = '" + objSF.DisplayName + "'>...</td>"; }
